@@ -1,0 +1,9 @@
+using HelperLibrary.Models;
+
+namespace HelperLibrary.API.Interfaces
+{
+	public interface IMethodEndpoint
+	{
+		Task<List<MethodModel>> GetAll();
+	}
+}

@@ -1,0 +1,9 @@
+using HelperLibrary.Models;
+
+namespace HelperLibrary.API.Interfaces
+{
+	public interface ISafetyOrientationEndpoint
+	{
+		Task<List<SafetyOrientation>> GetCompletedSignoffs(List<string> userIds, DateTime startDate, DateTime endDate);
+	}
+}

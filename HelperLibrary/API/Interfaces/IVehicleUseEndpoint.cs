@@ -1,0 +1,8 @@
+using HelperLibrary.Models;
+
+namespace HelperLibrary.API.Interfaces
+{
+	public interface IVehicleUseEndpoint
+	{
+	}
+}

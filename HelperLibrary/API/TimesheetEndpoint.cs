@@ -1,0 +1,138 @@
+using HelperLibrary.API.Interfaces;
+using HelperLibrary.Models;
+
+namespace HelperLibrary.API
+{
+	public class TimesheetEndpoint : ITimesheetEndpoint
+	{
+		private readonly IAPIHelper _apiHelper;
+
+		public TimesheetEndpoint(IAPIHelper apiHelper)
+		{
+			_apiHelper = apiHelper;
+		}
+
+		public Task<List<PayPeriodModel>> GetCurrentPayPeriods()
+		{
+			return _apiHelper.Get<List<PayPeriodModel>>("api/Timesheet/GetCurrentPayPeriods");
+		}
+
+		public Task<UserModel> GetUserById(string userId)
+		{
+			return _apiHelper.Get<UserModel>($"api/Timesheet/GetUserById?userId={Uri.EscapeDataString(userId ?? "")}");
+		}
+
+		public Task<List<TimesheetModel>> GetTimesheetList(List<PayPeriodModel> payPeriods, string userId)
+		{
+			return _apiHelper.Get<List<TimesheetModel>>($"api/Timesheet/GetTimesheetList?{string.Join("&", payPeriods.Select(x => $"payPeriodIds={x.Id}"))}&userId={Uri.EscapeDataString(userId ?? "")}");
+		}
+
+		public Task<List<UserModel>> GetRemovedUsers(List<int> timesheetIds)
+		{
+			return _apiHelper.Get<List<UserModel>>($"api/Timesheet/GetRemovedUsers?{string.Join("&", timesheetIds.Select(x => $"timesheetIds={x}"))}");
+		}
+
+		public async Task<TimesheetModel> GetTimesheet(int payPeriodId, string userId)
+		{
+			try
+			{
+				return await _apiHelper.Get<TimesheetModel>($"api/Timesheet/GetTimesheet?payPeriodId={payPeriodId}&userId={Uri.EscapeDataString(userId ?? "")}");
+			}
+			catch (Exception ex)
+			{
+				Console.WriteLine(ex.Message);
+				return null;
+			}
+		}
+
+		public async Task<TimesheetModel> AddTimesheet(TimesheetModel timesheet)
+		{
+			try
+			{
+				return await _apiHelper.Post<TimesheetModel>("api/Timesheet/AddTimesheet", timesheet);
+			}
+			catch (Exception ex)
+			{
+				Console.WriteLine(ex.Message);
+				return null;
+			}
+		}
+
+		public async Task<bool> SubmitTimesheet(TimesheetModel timesheet)
+		{
+			try
+			{
+				return await _apiHelper.Post<bool>("api/Timesheet/SubmitTimesheet", timesheet);
+			}
+			catch (Exception ex)
+			{
+				Console.WriteLine(ex.Message);
+				return false;
+			}
+		}
+
+		public async Task<TimesheetDetailModel> EditTimesheetDetail(TimesheetDetailModel detail)
+		{
+			try
+			{
+				return await _apiHelper.Post<TimesheetDetailModel>("api/Timesheet/EditTimesheetDetail", detail);
+			}
+			catch (Exception ex)
+			{
+				Console.WriteLine(ex.Message);
+				return null;
+			}
+		}
+
+		public async Task<bool> DeleteTimesheetDetail(TimesheetDetailModel detail)
+		{
+			try
+			{
+				return await _apiHelper.Post<bool>("api/Timesheet/DeleteTimesheetDetail", detail);
+			}
+			catch (Exception ex)
+			{
+				Console.WriteLine(ex.Message);
+				return false;
+			}
+		}
+
+		public Task<List<PayPeriodModel>> GetAllPayPeriods()
+		{
+			return _apiHelper.Get<List<PayPeriodModel>>("api/Timesheet/GetAllPayPeriods");
+		}
+
+		public Task<List<TimesheetDetailParameters>> GetAllTimesheets(TimesheetDetailParameters parameters)
+		{
+			return _apiHelper.Post<List<TimesheetDetailParameters>>("api/Timesheet/GetAllTimesheets", parameters);
+		}
+
+		public Task<TimesheetSummaryModel> GetTimesheetSummary(TimesheetDetailParameters parameters)
+		{
+			return _apiHelper.Post<TimesheetSummaryModel>("api/Timesheet/GetTimesheetSummary", parameters);
+		}
+
+		public Task<TimesheetSummaryModel> GetEmployeeTimesheetSummary(TimesheetDetailParameters parameters)
+		{
+			return _apiHelper.Post<TimesheetSummaryModel>("api/Timesheet/GetEmployeeTimesheetSummary", parameters);
+		}
+
+		public async Task<List<PayrollReportModel>> GetPayrollReport(PayPeriodModel payPeriod)
+		{
+			try
+			{
+				return await _apiHelper.Post<List<PayrollReportModel>>("api/Timesheet/GetPayrollReport", payPeriod);
+			}
+			catch (Exception ex)
+			{
+				Console.WriteLine(ex.Message);
+				return null;
+			}
+		}
+
+		public Task<List<TimesheetDetailModel>> UpdateTimesheetDetailStatus(List<int> timesheetDetailIds, bool updated, bool invoice)
+		{
+			return _apiHelper.Post<List<TimesheetDetailModel>>($"api/Timesheet/UpdateTimesheetDetailStatus?updated={updated}&invoice={invoice}", timesheetDetailIds);
+		}
+	}
+}

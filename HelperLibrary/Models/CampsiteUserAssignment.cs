@@ -1,0 +1,8 @@
+namespace HelperLibrary.Models
+{
+	public class CampsiteUserAssignment
+	{
+		public string UserId { get; set; }
+		public int CampsiteId { get; set; }
+	}
+}

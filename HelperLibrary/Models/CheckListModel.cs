@@ -1,0 +1,7 @@
+namespace HelperLibrary.Models
+{
+	public class CheckListModel
+	{
+		public List<CheckListItemModel> Checklist { get; set; } = new();
+	}
+}

@@ -1,0 +1,8 @@
+namespace HelperLibrary.Models
+{
+	public class HerbicideModel
+	{
+		public int Id { get; set; }
+		public string Product { get; set; }
+	}
+}

@@ -1,0 +1,8 @@
+namespace HelperLibrary.Models
+{
+	public class MethodModel
+	{
+		public int Id { get; set; }
+		public string MethodName { get; set; }
+	}
+}

@@ -1,0 +1,8 @@
+namespace HelperLibrary.Models
+{
+	public class PurposeModel
+	{
+		public int Id { get; set; }
+		public string PurposeName { get; set; }
+	}
+}

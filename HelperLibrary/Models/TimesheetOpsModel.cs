@@ -1,0 +1,7 @@
+namespace HelperLibrary.Models
+{
+	public class TimesheetOpsModel
+	{
+		public OpsRecordModel OpsRecord { get; set; }
+	}
+}

@@ -1,0 +1,7 @@
+namespace HelperLibrary.Models
+{
+	public class TimesheetStatusModel
+	{
+		public int Id { get; set; }
+	}
+}

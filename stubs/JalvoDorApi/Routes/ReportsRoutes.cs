@@ -1,0 +1,9 @@
+namespace JalvoDorApi
+{
+	public static class ReportsRoutes
+	{
+		public static void MapReportsRoutes(this RouteGroupBuilder api, Store store)
+		{
+		}
+	}
+}
