@@ -1,3 +1,5 @@
+using System.ComponentModel.DataAnnotations;
+
 namespace HelperLibrary.Models
 {
 	public class TimesheetDetailModel
@@ -14,6 +16,7 @@ namespace HelperLibrary.Models
 		public decimal HaPrice { get; set; }
 		public List<TimesheetItemModel> TimesheetItems { get; set; } = new();
 		public List<RentalReimbursementModel> RentalList { get; set; } = new();
+		[Range(typeof(decimal), "0.01", "24", ErrorMessage = "Please make sure you enter more than 0 hours and less than 24.")]
 		public decimal Hours { get; set; }
 		public string Notes { get; set; }
 		public string FirstName { get; set; }

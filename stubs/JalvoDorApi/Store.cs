@@ -21,6 +21,8 @@ namespace JalvoDorApi
 		// Herbicides
 
 		// Timesheets
+		public List<TimesheetModel> Timesheets { get; set; } = new();
+		public List<CrewListModel> CrewLists { get; set; } = new();
 
 		// Reports
 

@@ -89,6 +89,7 @@ public partial class EditTimesheetOps
             selectedBlockTypeId = model.BlockTypeId;
             originalBlockId = model.BlockId;
             originalHa = model.AreaTreated;
+            selectedBlock = await BlockEndpoint.GetBlockById(model.BlockId) ?? new();
             
         }
         catch (Exception ex)

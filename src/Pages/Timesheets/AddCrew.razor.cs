@@ -12,7 +12,7 @@ namespace JalvoDor.Pages.Timesheets;
 /// Either Admin or Timesheet grants access.
 /// </summary>
 [Authorize(Roles = "Admin, Timesheet")]
-[Route("/addcrew/{userId}/{queryString}")]
+[Route("/addcrew/{userId}/{queryString?}")]
 public class AddCrew : ComponentBase
 {
     [CascadingParameter]
