@@ -1,0 +1,133 @@
+using Bunit;
+using HelperLibrary.API.Interfaces;
+using HelperLibrary.Models;
+using JalvoDor.Pages.Timesheets;
+using Microsoft.AspNetCore.Components;
+using Xunit;
+
+namespace JalvoDor.Tests
+{
+	public class TimesheetsTests
+	{
+		private const string AdminId = "8d4c1f36-0a51-4c8e-9b1e-3f7a2d9e0a01";
+		private const string LeadId = "8d4c1f36-0a51-4c8e-9b1e-3f7a2d9e0a02";
+		private const string EmployeeId = "8d4c1f36-0a51-4c8e-9b1e-3f7a2d9e0a03";
+
+		[Fact]
+		public async Task AddCrewStoresTheCrewAndEditCrewMemberItsProRate()
+		{
+			await using var host = await TestHost.Start();
+			await host.SignIn();
+			var crew = host.Context.Render<AddCrew>(p => p.Add(x => x.userId, AdminId).Add(x => x.queryString, "q"));
+			crew.WaitForAssertion(() => Assert.Contains("Liam", crew.Markup));
+			crew.FindAll("li").First(li => li.TextContent.Contains("Liam Lead")).QuerySelector("button").Click();
+			crew.Find("#btn_savecrewlist").Click();
+
+			crew.WaitForAssertion(() => Assert.Equal(3, host.Store.CrewLists.First(c => c.CrewLeadId == AdminId).CrewMembers.Count));
+			var added = host.Store.CrewLists.First(c => c.CrewLeadId == AdminId).CrewMembers.Last();
+			Assert.Equal((LeadId, 5, 1m), (added.crewMember.Id, added.Id, added.ProRate));
+			Assert.Contains("Crew Lead:", crew.Markup);
+
+			var member = host.Context.Render<EditCrewMember>(p => p.Add(x => x.Id, "5").Add(x => x.userId, AdminId));
+			member.WaitForAssertion(() => Assert.Contains("Liam Lead", member.Markup));
+			member.Find("#prorate").Change("0.75");
+			member.Find("#btn_savecrewmember").Click();
+
+			member.WaitForAssertion(() => Assert.EndsWith("/addcrew/" + AdminId, host.Get<NavigationManager>().Uri));
+			Assert.Equal(0.75m, added.ProRate);
+		}
+
+		[Fact]
+		public async Task AProRateOutOfRangeShowsTheRuleAndIsNotStored()
+		{
+			await using var host = await TestHost.Start();
+			await host.SignIn();
+			var member = host.Context.Render<EditCrewMember>(p => p.Add(x => x.Id, "2").Add(x => x.userId, AdminId));
+			member.WaitForAssertion(() => Assert.Contains("Emma Employee", member.Markup));
+			member.Find("#prorate").Change("3");
+			member.Find("form").Submit();
+			member.Find("#btn_savecrewmember").Click();
+
+			member.WaitForAssertion(() => Assert.Contains("Your crew member was not updated.", member.Markup));
+			Assert.Contains("Pro Rate must be between 0 and 2.", member.Markup);
+			Assert.Equal(1m, host.Store.CrewLists[0].CrewMembers[1].ProRate);
+		}
+
+		[Fact]
+		public async Task CrewsRefuseUnknownOrRepeatedMembersAndRemovedMembersStayNamed()
+		{
+			await using var host = await TestHost.Start();
+			await host.SignIn();
+			var crews = host.Get<ICrewListEndpoint>();
+			var timesheets = host.Get<ITimesheetEndpoint>();
+			var lead = await timesheets.GetUserById(LeadId);
+			Assert.Equal(new[] { LeadId, EmployeeId }, lead.CrewList.CrewMembers.Select(m => m.crewMember.Id));
+			Assert.True(lead.CrewList.CrewMembers[0].IsLead && lead.CrewList.CrewMembers[0].crewMember.IsLead);
+
+			var twice = new CrewListModel { CrewLeadId = LeadId, CrewMembers = { lead.CrewList.CrewMembers[0], lead.CrewList.CrewMembers[0] } };
+			Assert.Null(await crews.AddCrew(twice));
+			var stranger = new CrewListModel { CrewLeadId = LeadId, CrewMembers = { new CrewMemberModel { crewMember = new UserModel { Id = "nobody" } } } };
+			Assert.Null(await crews.AddCrew(stranger));
+			await Assert.ThrowsAnyAsync<Exception>(() => crews.GetById(99));
+
+			// A crew lead without a stored crew still finds themself on it.
+			var manager = await timesheets.GetUserById("8d4c1f36-0a51-4c8e-9b1e-3f7a2d9e0a04");
+			Assert.Equal("8d4c1f36-0a51-4c8e-9b1e-3f7a2d9e0a04", Assert.Single(manager.CrewList.CrewMembers).crewMember.Id);
+
+			// Emma works a day on Liam's timesheet, then leaves the crew: she is a removed user.
+			var periods = await timesheets.GetCurrentPayPeriods();
+			var saved = await timesheets.AddTimesheet(Timesheet(periods[1], LeadId, Detail(periods[1].StartDate, EmployeeId, 8)));
+			lead.CrewList.CrewMembers.RemoveAt(1);
+			Assert.NotNull(await crews.AddCrew(lead.CrewList));
+			var removed = await timesheets.GetRemovedUsers(new List<int> { saved.Id });
+			Assert.Equal("Emma", Assert.Single(removed).FirstName);
+		}
+
+		[Fact]
+		public async Task PayPeriodsFollowTodayAndTimesheetsKeepToTheirRules()
+		{
+			await using var host = await TestHost.Start();
+			await host.SignIn();
+			var timesheets = host.Get<ITimesheetEndpoint>();
+			var periods = await timesheets.GetCurrentPayPeriods();
+			Assert.Equal(3, periods.Count);
+			Assert.InRange(DateTime.Today, periods[1].StartDate, periods[1].EndDate);
+			Assert.Equal(periods[1].StartDate.AddDays(-1), periods[0].EndDate);
+			Assert.Equal(periods[1].EndDate.AddDays(1), periods[2].StartDate);
+			Assert.Equal(13, (periods[1].EndDate - periods[1].StartDate).Days);
+
+			var current = periods[1];
+			Assert.Null(await timesheets.AddTimesheet(Timesheet(current, AdminId, Detail(current.StartDate.AddDays(-1), AdminId, 8))));
+			Assert.Null(await timesheets.AddTimesheet(Timesheet(current, AdminId, Detail(current.StartDate, AdminId, 25))));
+			Assert.Empty(host.Store.Timesheets);
+
+			var saved = await timesheets.AddTimesheet(Timesheet(current, AdminId, Detail(current.StartDate, AdminId, 8), Detail(current.StartDate, EmployeeId, 8)));
+			Assert.Equal(new[] { "Ada", "Emma" }, saved.TimesheetDetails.Select(d => d.FirstName));
+			saved.TimesheetDetails.Add(Detail(current.EndDate, AdminId, 4));
+			saved = await timesheets.AddTimesheet(saved);
+			Assert.Equal(new[] { 1, 2, 3 }, saved.TimesheetDetails.Select(d => d.Id));
+
+			var edited = saved.TimesheetDetails[2];
+			edited.Hours = 6.5m;
+			Assert.Equal(6.5m, (await timesheets.EditTimesheetDetail(edited)).Hours);
+			Assert.True(await timesheets.DeleteTimesheetDetail(saved.TimesheetDetails[1]));
+			Assert.False(await timesheets.DeleteTimesheetDetail(saved.TimesheetDetails[1]));
+			Assert.Equal(new[] { 8m, 6.5m }, host.Store.Timesheets.Single().TimesheetDetails.Select(d => d.Hours));
+
+			saved.Status = new TimesheetStatusModel { Id = 2 };
+			Assert.True(await timesheets.SubmitTimesheet(saved));
+			Assert.False(await timesheets.SubmitTimesheet(saved));
+			Assert.Null(await timesheets.EditTimesheetDetail(edited));
+			Assert.Null(await timesheets.AddTimesheet(Timesheet(current, AdminId, Detail(current.StartDate, AdminId, 8))));
+			saved.Status = new TimesheetStatusModel { Id = 1 };
+			Assert.True(await timesheets.SubmitTimesheet(saved));
+			Assert.Equal(1, (await timesheets.GetTimesheetList(periods, AdminId)).Single().Status.Id);
+		}
+
+		private static TimesheetModel Timesheet(PayPeriodModel period, string leadId, params TimesheetDetailModel[] details) =>
+			new() { PayPeriod = period, CrewLeadId = leadId, Status = new TimesheetStatusModel { Id = 1 }, TimesheetDetails = details.ToList() };
+
+		private static TimesheetDetailModel Detail(DateTime date, string crewMember, decimal hours) =>
+			new() { Date = date.AddHours(9), CrewMember = crewMember, Client = 1, WorkTask = 2, BillingUnit = 1, Hours = hours };
+	}
+}
