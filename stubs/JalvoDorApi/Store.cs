@@ -15,6 +15,8 @@ namespace JalvoDorApi
 		public List<UserModel> Users { get; set; } = new();
 
 		// Employees
+		public List<CampsiteModel> CampsiteCategories { get; set; } = new();
+		public List<CampsiteUserAssignment> CampsiteUserAssignments { get; set; } = new();
 
 		// WorkSetup
 
@@ -29,6 +31,10 @@ namespace JalvoDorApi
 		// SafetyRecords
 
 		// Campsites
+		public List<CampsiteBooking> Bookings { get; set; } = new();
+		public List<BookingSite> BookingSites { get; set; } = new();
+		public List<CampSiteJobApplication> JobApplications { get; set; } = new();
+		public List<JobApplicationFile> JobApplicationFiles { get; set; } = new();
 
 		public static int NextId<T>(List<T> rows, Func<T, int> id) => rows.Count == 0 ? 1 : rows.Max(id) + 1;
 	}

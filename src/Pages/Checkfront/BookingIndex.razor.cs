@@ -373,7 +373,7 @@ public class BookingIndex : ComponentBase
             await GetBookings();
 
         }
-        if (!string.Equals(category, "0"))
+        if (!string.Equals(category, "0") || CampsiteList.Count == 0)
         {
             categoryID = int.Parse(category);
             await GetBookings();
