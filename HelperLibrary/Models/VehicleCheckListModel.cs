@@ -3,7 +3,7 @@ namespace HelperLibrary.Models
 	public class VehicleCheckListModel
 	{
 		public int Id { get; set; }
-		public VehicleModel Vehicle { get; set; }
+		public VehicleModel Vehicle { get; set; } = new();
 		public string OperatorId { get; set; }
 		public DateTime InspectionDate { get; set; }
 		public int Kms { get; set; }

@@ -25,6 +25,9 @@ namespace JalvoDorApi
 		// Reports
 
 		// Vehicles
+		public List<VehicleModel> Vehicles { get; set; } = new();
+		public List<VehicleCheckListModel> VehicleCheckLists { get; set; } = new();
+		public List<CheckListItemModel> CheckListItems { get; set; } = new();
 
 		// SafetyRecords
 

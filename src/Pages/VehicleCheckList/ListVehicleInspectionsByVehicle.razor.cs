@@ -383,7 +383,7 @@ public class ListVehicleInspectionsByVehicle : ComponentBase
             list = await VehiclChecklistEndpoint.GetAllVehicleCheckLists(startDate, endDate);
 
             operators = await UserEndpoint.GetAllUsers();
-
+            await OnParametersSetAsync();
         }
         catch (Exception ex)
         {

@@ -335,17 +335,17 @@ namespace JalvoDor.Pages.VehicleCheckList
             builder.AddAttribute(124, "class", "col-md-9");
             if (item.CheckListItem.RequiresYes)
             {
-                RenderResultOption(builder, 125, item, checkListItemId, "option1", item.Result == "Yes", "yes",
+                RenderResultOption(builder, 125, item, checkListItemId, "option1", item.Result == "yes", "yes",
                     "btn btn-outline-success  me-2", "<i class=\"bi bi-check-lg me-1\"></i>Ok");
             }
             if (item.CheckListItem.RequiresNo)
             {
-                RenderResultOption(builder, 140, item, checkListItemId, "option2", item.Result == "No", "no",
+                RenderResultOption(builder, 140, item, checkListItemId, "option2", item.Result == "no", "no",
                     "btn btn-outline-danger  me-2", "<i class=\"bi bi-x-lg me-1\"></i>Fail");
             }
             if (item.CheckListItem.RequiresNA)
             {
-                RenderResultOption(builder, 155, item, checkListItemId, "option3", item.Result == "N/A", "n/a",
+                RenderResultOption(builder, 155, item, checkListItemId, "option3", item.Result == "n/a", "n/a",
                     "btn btn-outline-secondary  me-2", "N/A");
             }
             builder.CloseElement();
