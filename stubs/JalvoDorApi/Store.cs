@@ -15,8 +15,13 @@ namespace JalvoDorApi
 		public List<UserModel> Users { get; set; } = new();
 
 		// Employees
+		public List<RoleRow> Roles { get; set; } = new();
+		public List<CampsiteModel> Campsites { get; set; } = new();
+		public List<CampsiteUserAssignment> CampsiteUserAssignments { get; set; } = new();
+		public List<ClientModel> Clients { get; set; } = new();
 
 		// WorkSetup
+		public List<WorkTaskModel> WorkTasks { get; set; } = new();
 
 		// Herbicides
 
@@ -27,6 +32,7 @@ namespace JalvoDorApi
 		// Vehicles
 
 		// SafetyRecords
+		public List<CertificateModel> Certificates { get; set; } = new();
 
 		// Campsites
 
