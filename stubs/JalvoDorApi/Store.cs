@@ -15,9 +15,9 @@ namespace JalvoDorApi
 		public List<UserModel> Users { get; set; } = new();
 
 		// Employees
-		public List<RoleRow> Roles { get; set; } = new();
-		public List<CampsiteModel> Campsites { get; set; } = new();
+		public List<CampsiteModel> CampsiteCategories { get; set; } = new();
 		public List<CampsiteUserAssignment> CampsiteUserAssignments { get; set; } = new();
+		public List<RoleRow> Roles { get; set; } = new();
 		public List<ClientModel> Clients { get; set; } = new();
 
 		// WorkSetup

@@ -85,16 +85,16 @@ namespace JalvoDor.Tests
 			await host.SignIn("manager@jalvodor.test", "Manager#2026");
 			var page = host.Context.Render<AssignCampsites>(p => p.Add(x => x.Id, Hana));
 			page.WaitForAssertion(() => Assert.Equal(3, page.FindAll("input[type=checkbox]").Count));
-			Assert.DoesNotContain("FCFS", page.Markup);
-			Assert.Equal(new[] { "Lakeside", "River Bend" }, page.FindAll("input[checked]").Select(i => i.GetAttribute("value")));
+			Assert.DoesNotContain("First Come", page.Markup);
+			Assert.Equal(new[] { "Lakeview", "Riverside" }, page.FindAll("input[checked]").Select(i => i.GetAttribute("value")));
 
-			page.Find("input[value='Lakeside']").Change(false);
+			page.Find("input[value='Lakeview']").Change(false);
 			page.Find("input[value='Pine Ridge']").Change(true);
 			page.Find("#btn_saveuser").Click();
 
 			page.WaitForAssertion(() => Assert.Equal("http://localhost/userlist", host.Get<NavigationManager>().Uri));
-			Assert.Equal(new[] { 2, 4 }, host.Store.CampsiteUserAssignments.Where(a => a.UserId == Hana).Select(a => a.CampsiteId).Order());
-			Assert.Single(host.Store.CampsiteUserAssignments, a => a.UserId != Hana);
+			Assert.Equal(new[] { 2, 3 }, host.Store.CampsiteUserAssignments.Where(a => a.UserId == Hana).Select(a => a.CampsiteId).Order());
+			Assert.Equal(2, host.Store.CampsiteUserAssignments.Count);
 		}
 
 		[Fact]
@@ -123,9 +123,9 @@ namespace JalvoDor.Tests
 			page.WaitForAssertion(() => Assert.Contains("Default Work Items: Fertilizer", page.Markup));
 			Assert.DoesNotContain("Old Survey", page.Markup);
 			page.FindAll("li").Single(li => li.TextContent.Contains("Planting")).QuerySelector("button").Click();
-			page.FindAll("li").Single(li => li.TextContent.Contains("Brushing")).QuerySelector("button").Click();
-			page.FindAll("li").First(li => li.TextContent.Contains("Pre-Commercial Thinning")).QuerySelector("button").Click();
-			Assert.Contains("Removing Pre-Commercial Thinning - click save when you are done!", page.Markup);
+			page.FindAll("li").Single(li => li.TextContent.Trim() == "Add Brushing").QuerySelector("button").Click();
+			page.FindAll("li").Single(li => li.TextContent.Contains("Foliar Backpack Brushing")).QuerySelector("button").Click();
+			Assert.Contains("Removing Foliar Backpack Brushing - click save when you are done!", page.Markup);
 			page.Find("#client-name").Change("Coastal Timber Inc");
 			page.Find("#btn_saveclient").Click();
 
@@ -133,7 +133,7 @@ namespace JalvoDor.Tests
 			var client = await host.Get<IClientEndpoint>().GetClientNameById(2);
 			Assert.Equal("Coastal Timber Inc", client.ClientName);
 			Assert.Equal(new[] { "Brushing", "Planting" }, client.DefaultWorkTasks.Select(d => d.WorkTask.TaskName));
-			Assert.Equal(new[] { "Pre-Commercial Thinning" }, (await host.Get<IClientEndpoint>().GetUnassignedWorkTasks(2)).Select(t => t.TaskName));
+			Assert.Equal(new[] { "Foliar Backpack Brushing", "General Labour" }, (await host.Get<IClientEndpoint>().GetUnassignedWorkTasks(2)).Select(t => t.TaskName));
 		}
 
 		[Fact]

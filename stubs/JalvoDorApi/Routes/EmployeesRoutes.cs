@@ -83,7 +83,7 @@ namespace JalvoDorApi
 			api.MapGet("User/GetAllCampsiteCategories", () =>
 			{
 				lock (store)
-					return Copy(store.Campsites.OrderBy(c => c.CampsiteName).ToList());
+					return Copy(store.CampsiteCategories.OrderBy(c => c.CampsiteName).ToList());
 			});
 			api.MapGet("User/GetCampsiteUserAssignment", (string userId) =>
 			{
@@ -97,7 +97,7 @@ namespace JalvoDorApi
 					if (store.Users.All(u => u.Id != userId))
 						return Results.BadRequest("User not found.");
 					var campsiteIds = (assignments ?? new()).Select(a => a.CampsiteId).Distinct().ToList();
-					int unknown = campsiteIds.FirstOrDefault(id => store.Campsites.All(c => c.Id != id));
+					int unknown = campsiteIds.FirstOrDefault(id => store.CampsiteCategories.All(c => c.Id != id));
 					if (unknown != 0 || campsiteIds.Contains(0))
 						return Results.BadRequest($"There is no campsite {unknown}.");
 
