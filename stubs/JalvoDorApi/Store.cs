@@ -17,8 +17,11 @@ namespace JalvoDorApi
 		// Employees
 		public List<CampsiteModel> CampsiteCategories { get; set; } = new();
 		public List<CampsiteUserAssignment> CampsiteUserAssignments { get; set; } = new();
+		public List<RoleRow> Roles { get; set; } = new();
+		public List<ClientModel> Clients { get; set; } = new();
 
 		// WorkSetup
+		public List<WorkTaskModel> WorkTasks { get; set; } = new();
 
 		// Herbicides
 
@@ -32,6 +35,7 @@ namespace JalvoDorApi
 		public List<CheckListItemModel> CheckListItems { get; set; } = new();
 
 		// SafetyRecords
+		public List<CertificateModel> Certificates { get; set; } = new();
 
 		// Campsites
 		public List<CampsiteBooking> Bookings { get; set; } = new();
