@@ -15,8 +15,13 @@ namespace JalvoDorApi
 		public List<UserModel> Users { get; set; } = new();
 
 		// Employees
+		public List<CampsiteModel> CampsiteCategories { get; set; } = new();
+		public List<CampsiteUserAssignment> CampsiteUserAssignments { get; set; } = new();
+		public List<RoleRow> Roles { get; set; } = new();
+		public List<ClientModel> Clients { get; set; } = new();
 
 		// WorkSetup
+		public List<WorkTaskModel> WorkTasks { get; set; } = new();
 
 		// Herbicides
 
@@ -27,10 +32,18 @@ namespace JalvoDorApi
 		// Reports
 
 		// Vehicles
+		public List<VehicleModel> Vehicles { get; set; } = new();
+		public List<VehicleCheckListModel> VehicleCheckLists { get; set; } = new();
+		public List<CheckListItemModel> CheckListItems { get; set; } = new();
 
 		// SafetyRecords
+		public List<CertificateModel> Certificates { get; set; } = new();
 
 		// Campsites
+		public List<CampsiteBooking> Bookings { get; set; } = new();
+		public List<BookingSite> BookingSites { get; set; } = new();
+		public List<CampSiteJobApplication> JobApplications { get; set; } = new();
+		public List<JobApplicationFile> JobApplicationFiles { get; set; } = new();
 
 		public static int NextId<T>(List<T> rows, Func<T, int> id) => rows.Count == 0 ? 1 : rows.Max(id) + 1;
 	}
