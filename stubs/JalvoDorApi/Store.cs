@@ -27,6 +27,12 @@ namespace JalvoDorApi
 		// Vehicles
 
 		// SafetyRecords
+		public List<CertificateTypeModel> CertificateTypes { get; set; } = new();
+		public List<CertificateModel> Certificates { get; set; } = new();
+		public List<JobEmployeeSafetySignOffModel> JobEmployeeSafetySignOffs { get; set; } = new();
+		public List<SafetyOrientation> SafetyOrientations { get; set; } = new();
+		public List<MeetingMinutes> MeetingMinutes { get; set; } = new();
+		public List<MeetingMinutesSigner> MeetingMinutesSigners { get; set; } = new();
 
 		// Campsites
 
