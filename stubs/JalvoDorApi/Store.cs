@@ -15,8 +15,13 @@ namespace JalvoDorApi
 		public List<UserModel> Users { get; set; } = new();
 
 		// Employees
+		public List<RoleRow> Roles { get; set; } = new();
+		public List<CampsiteModel> Campsites { get; set; } = new();
+		public List<CampsiteUserAssignment> CampsiteUserAssignments { get; set; } = new();
+		public List<ClientModel> Clients { get; set; } = new();
 
 		// WorkSetup
+		public List<WorkTaskModel> WorkTasks { get; set; } = new();
 
 		// Herbicides
 
@@ -27,8 +32,8 @@ namespace JalvoDorApi
 		// Vehicles
 
 		// SafetyRecords
-		public List<CertificateTypeModel> CertificateTypes { get; set; } = new();
 		public List<CertificateModel> Certificates { get; set; } = new();
+		public List<CertificateTypeModel> CertificateTypes { get; set; } = new();
 		public List<JobEmployeeSafetySignOffModel> JobEmployeeSafetySignOffs { get; set; } = new();
 		public List<SafetyOrientation> SafetyOrientations { get; set; } = new();
 		public List<MeetingMinutes> MeetingMinutes { get; set; } = new();
