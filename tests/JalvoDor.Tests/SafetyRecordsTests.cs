@@ -3,6 +3,7 @@ using JalvoDor.Pages.Certification;
 using JalvoDor.Pages.MeetingMinutes;
 using JalvoDor.Pages.Orientations;
 using JalvoDor.Pages.Safety;
+using JalvoDor.Pages.Users;
 using Microsoft.AspNetCore.Components;
 using Xunit;
 
@@ -32,6 +33,8 @@ namespace JalvoDor.Tests
 			page.WaitForAssertion(() => Assert.EndsWith("/editusers/" + Emma, host.Get<NavigationManager>().Uri));
 			var added = host.Store.Certificates.Single(c => c.CertificateNumber == "WH-9001");
 			Assert.Equal((Emma, "WHMIS"), (added.UserId, added.CertificateType));
+			var user = host.Context.Render<EditUsers>(p => p.Add(x => x.Id, Emma));
+			user.WaitForAssertion(() => Assert.Equal("WHMIS", user.Find($"a[href='editcertificate/{added.Id}']").TextContent));
 
 			var edit = host.Context.Render<EditCertificate>(p => p.Add(x => x.Id, added.Id.ToString()));
 			edit.WaitForAssertion(() => Assert.Equal("WH-9001", edit.Find("input#method").GetAttribute("value")));
@@ -61,17 +64,17 @@ namespace JalvoDor.Tests
 			page.Find("form").Submit();
 			page.WaitForAssertion(() => Assert.Contains("Your certificate was not created.", page.Markup));
 			page.Find("select#certtype").Change("WHMIS");
-			page.Find("input#method:not([type=date])").Change("fa-3003");
+			page.Find("input#method:not([type=date])").Change("fa-1187");
 			page.Find("form").Submit();
 			page.WaitForAssertion(() => Assert.Contains("Your certificate was not created.", page.Markup));
 			Assert.Equal(4, host.Store.Certificates.Count);
 
-			var edit = host.Context.Render<EditCertificate>(p => p.Add(x => x.Id, "4"));
-			edit.WaitForAssertion(() => Assert.Equal("WH-3004", edit.Find("input#method").GetAttribute("value")));
-			edit.Find("input#method").Change("FA-3003");
+			var edit = host.Context.Render<EditCertificate>(p => p.Add(x => x.Id, "1"));
+			edit.WaitForAssertion(() => Assert.Equal("WH-2231", edit.Find("input#method").GetAttribute("value")));
+			edit.Find("input#method").Change("FA-1187");
 			edit.Find("#btn_savecertificate").Click();
 			edit.WaitForAssertion(() => Assert.Contains("was not updated", edit.Markup));
-			Assert.Equal("WH-3004", host.Store.Certificates.Single(c => c.Id == 4).CertificateNumber);
+			Assert.Equal("WH-2231", host.Store.Certificates.Single(c => c.Id == 1).CertificateNumber);
 
 			var type = host.Context.Render<EditCertType>(p => p.Add(x => x.Id, "1"));
 			type.WaitForAssertion(() => Assert.Equal("First Aid Level 1", type.Find("#certtype").GetAttribute("value")));
@@ -127,7 +130,7 @@ namespace JalvoDor.Tests
 			await using var host = await TestHost.Start();
 			await host.SignIn("lead@jalvodor.test", "Lead#2026");
 			var unsigned = host.Context.Render<SupervisorJobSafetySignOff>(p => p.Add(x => x.Id, "1"));
-			unsigned.WaitForAssertion(() => Assert.Single(unsigned.FindAll("form")));
+			unsigned.WaitForAssertion(() => Assert.Equal("Liam Lead", unsigned.Find("input#supervisor-signature").GetAttribute("value")));
 			unsigned.Find("form").Submit();
 			unsigned.WaitForAssertion(() => Assert.Contains("The employee has not signed this job safety sign-off yet.", unsigned.Markup));
 			Assert.Null(host.Store.JobEmployeeSafetySignOffs.Single(s => s.Id == 1).SupervisorSignature);
