@@ -23,13 +23,13 @@ namespace JalvoDor.Tests
 			var page = host.Context.Render<NewCertificate>(p => p.Add(x => x.Id, Emma));
 			page.WaitForAssertion(() => Assert.Contains(">WHMIS</option>", page.Markup));
 
-			page.Find("select#certtype").Change("WHMIS");
-			page.Find("form").Submit();
+			await page.InvokeAsync(() => page.Find("select#certtype").Change("WHMIS"));
+			await page.InvokeAsync(() => page.Find("form").Submit());
 			Assert.Contains("The CertificateNumber field is required.", page.Markup);
 			Assert.Equal(4, host.Store.Certificates.Count);
 
-			page.Find("input#method:not([type=date])").Change("WH-9001");
-			page.Find("form").Submit();
+			await page.InvokeAsync(() => page.Find("input#method:not([type=date])").Change("WH-9001"));
+			await page.InvokeAsync(() => page.Find("form").Submit());
 			page.WaitForAssertion(() => Assert.EndsWith("/editusers/" + Emma, host.Get<NavigationManager>().Uri));
 			var added = host.Store.Certificates.Single(c => c.CertificateNumber == "WH-9001");
 			Assert.Equal((Emma, "WHMIS"), (added.UserId, added.CertificateType));
@@ -38,15 +38,15 @@ namespace JalvoDor.Tests
 
 			var edit = host.Context.Render<EditCertificate>(p => p.Add(x => x.Id, added.Id.ToString()));
 			edit.WaitForAssertion(() => Assert.Equal("WH-9001", edit.Find("input#method").GetAttribute("value")));
-			edit.Find("input#method").Change("WH-9002");
-			edit.Find("#archived").Change(true);
-			edit.Find("#btn_savecertificate").Click();
+			await edit.InvokeAsync(() => edit.Find("input#method").Change("WH-9002"));
+			await edit.InvokeAsync(() => edit.Find("#archived").Change(true));
+			await edit.InvokeAsync(() => edit.Find("#btn_savecertificate").Click());
 			edit.WaitForAssertion(() => Assert.Equal(("WH-9002", true), (added.CertificateNumber, added.Archived)));
 
 			var type = host.Context.Render<EditCertType>(p => p.Add(x => x.Id, "2"));
 			type.WaitForAssertion(() => Assert.Equal("WHMIS", type.Find("#certtype").GetAttribute("value")));
-			type.Find("#certtype").Change("WHMIS 2015");
-			type.Find("#btn_savecerttype").Click();
+			await type.InvokeAsync(() => type.Find("#certtype").Change("WHMIS 2015"));
+			await type.InvokeAsync(() => type.Find("#btn_savecerttype").Click());
 			type.WaitForAssertion(() => Assert.EndsWith("/certtypelist", host.Get<NavigationManager>().Uri));
 			Assert.Equal("WHMIS 2015", host.Store.CertificateTypes.Single(t => t.Id == 2).CertType);
 			Assert.Equal("WHMIS 2015", added.CertificateType);
@@ -59,20 +59,20 @@ namespace JalvoDor.Tests
 			await host.SignIn();
 			var page = host.Context.Render<NewCertificate>(p => p.Add(x => x.Id, Emma));
 			page.WaitForAssertion(() => Assert.Contains(">WHMIS</option>", page.Markup));
-			page.Find("input#method:not([type=date])").Change("NEW-1");
-			page.Find("select#certtype").Change("0");
-			page.Find("form").Submit();
+			await page.InvokeAsync(() => page.Find("input#method:not([type=date])").Change("NEW-1"));
+			await page.InvokeAsync(() => page.Find("select#certtype").Change("0"));
+			await page.InvokeAsync(() => page.Find("form").Submit());
 			page.WaitForAssertion(() => Assert.Contains("Your certificate was not created.", page.Markup));
-			page.Find("select#certtype").Change("WHMIS");
-			page.Find("input#method:not([type=date])").Change("fa-1187");
-			page.Find("form").Submit();
+			await page.InvokeAsync(() => page.Find("select#certtype").Change("WHMIS"));
+			await page.InvokeAsync(() => page.Find("input#method:not([type=date])").Change("fa-1187"));
+			await page.InvokeAsync(() => page.Find("form").Submit());
 			page.WaitForAssertion(() => Assert.Contains("Your certificate was not created.", page.Markup));
 			Assert.Equal(4, host.Store.Certificates.Count);
 
 			var edit = host.Context.Render<EditCertificate>(p => p.Add(x => x.Id, "1"));
 			edit.WaitForAssertion(() => Assert.Equal("WH-2231", edit.Find("input#method").GetAttribute("value")));
-			edit.Find("input#method").Change("FA-1187");
-			edit.Find("#btn_savecertificate").Click();
+			await edit.InvokeAsync(() => edit.Find("input#method").Change("FA-1187"));
+			await edit.InvokeAsync(() => edit.Find("#btn_savecertificate").Click());
 			edit.WaitForAssertion(() => Assert.Contains("was not updated", edit.Markup));
 			Assert.Equal("WH-2231", host.Store.Certificates.Single(c => c.Id == 1).CertificateNumber);
 
@@ -80,8 +80,8 @@ namespace JalvoDor.Tests
 			type.WaitForAssertion(() => Assert.Equal("First Aid Level 1", type.Find("#certtype").GetAttribute("value")));
 			foreach (string name in new[] { " whmis ", "" })
 			{
-				type.Find("#certtype").Change(name);
-				type.Find("#btn_savecerttype").Click();
+				await type.InvokeAsync(() => type.Find("#certtype").Change(name));
+				await type.InvokeAsync(() => type.Find("#btn_savecerttype").Click());
 				type.WaitForAssertion(() => Assert.Contains("Your certificate type was not updated.", type.Markup));
 			}
 			Assert.Equal("First Aid Level 1", host.Store.CertificateTypes.Single(t => t.Id == 1).CertType);
@@ -94,17 +94,17 @@ namespace JalvoDor.Tests
 			await host.SignIn("employee@jalvodor.test", "Employee#2026");
 			var page = host.Context.Render<EmployeeJobSafetySignOff>(p => p.Add(x => x.Id, "1"));
 			page.WaitForAssertion(() => Assert.Equal("Emma Employee", page.Find("#employee-signature").GetAttribute("value")));
-			page.Find("#ManualBrushing").Change(true);
-			page.Find("#PileBurning").Change(true);
-			page.Find("#other-text").Change("Road flagging");
-			page.Find("form").Submit();
+			await page.InvokeAsync(() => page.Find("#ManualBrushing").Change(true));
+			await page.InvokeAsync(() => page.Find("#PileBurning").Change(true));
+			await page.InvokeAsync(() => page.Find("#other-text").Change("Road flagging"));
+			await page.InvokeAsync(() => page.Find("form").Submit());
 			page.WaitForAssertion(() => Assert.Equal("Emma Employee", host.Store.JobEmployeeSafetySignOffs.Single(s => s.Id == 1).EmployeeSignature));
 
 			await host.SignIn("lead@jalvodor.test", "Lead#2026");
 			var supervisor = host.Context.Render<SupervisorJobSafetySignOff>(p => p.Add(x => x.Id, "1"));
-			supervisor.WaitForAssertion(() => Assert.Contains("Pile Burning", supervisor.Markup));
-			Assert.Equal("Liam Lead", supervisor.Find("input#supervisor-signature").GetAttribute("value"));
-			supervisor.Find("form").Submit();
+			supervisor.WaitForAssertion(() => Assert.Equal("Liam Lead", supervisor.Find("input#supervisor-signature").GetAttribute("value")));
+			Assert.Contains("Pile Burning", supervisor.Markup);
+			await supervisor.InvokeAsync(() => supervisor.Find("form").Submit());
 			supervisor.WaitForAssertion(() => Assert.Equal("Liam Lead", host.Store.JobEmployeeSafetySignOffs.Single(s => s.Id == 1).SupervisorSignature));
 
 			var signed = host.Context.Render<EmployeeJobSafetySignOff>(p => p.Add(x => x.Id, "1"));
@@ -114,10 +114,10 @@ namespace JalvoDor.Tests
 			await host.SignIn();
 			var list = host.Context.Render<ViewJobSafetyBreakdowns>();
 			list.WaitForAssertion(() => list.Find("input[id='" + Emma + "']"));
-			list.Find("input[id='" + Emma + "']").Change(true);
-			list.Find("input[type=date]").Change("2026-11-01");
-			list.FindAll("input[type=date]")[1].Change(DateTime.Today.ToString("yyyy-MM-dd"));
-			list.Find("#btn_save").Click();
+			await list.InvokeAsync(() => list.Find("input[id='" + Emma + "']").Change(true));
+			await list.InvokeAsync(() => list.Find("input[type=date]").Change("2026-11-01"));
+			await list.InvokeAsync(() => list.FindAll("input[type=date]")[1].Change(DateTime.Today.ToString("yyyy-MM-dd")));
+			await list.InvokeAsync(() => list.Find("#btn_save").Click());
 			list.WaitForAssertion(() => Assert.Equal(2, list.FindAll("table").Count));
 			Assert.Equal(new[] { "Emma Employee", "Liam Lead", "Emma Employee", "Liam Lead" }, list.FindAll("label.signature-name").Select(l => l.TextContent));
 			Assert.Contains("Other: Road flagging", list.Markup);
@@ -131,12 +131,12 @@ namespace JalvoDor.Tests
 			await host.SignIn("lead@jalvodor.test", "Lead#2026");
 			var unsigned = host.Context.Render<SupervisorJobSafetySignOff>(p => p.Add(x => x.Id, "1"));
 			unsigned.WaitForAssertion(() => Assert.Equal("Liam Lead", unsigned.Find("input#supervisor-signature").GetAttribute("value")));
-			unsigned.Find("form").Submit();
+			await unsigned.InvokeAsync(() => unsigned.Find("form").Submit());
 			unsigned.WaitForAssertion(() => Assert.Contains("The employee has not signed this job safety sign-off yet.", unsigned.Markup));
 			Assert.Null(host.Store.JobEmployeeSafetySignOffs.Single(s => s.Id == 1).SupervisorSignature);
 
 			var done = host.Context.Render<SupervisorJobSafetySignOff>(p => p.Add(x => x.Id, "3"));
-			done.WaitForAssertion(() => Assert.Contains("Supervisor Signature:", done.Markup));
+			done.WaitForAssertion(() => Assert.Equal("Emma Employee", done.Find("#employee-signature").GetAttribute("value")));
 			Assert.Empty(done.FindAll("form"));
 			Assert.Equal("Liam Lead", done.Find("input#supervisor-signature").GetAttribute("value"));
 
@@ -154,15 +154,15 @@ namespace JalvoDor.Tests
 			await host.SignIn();
 			var page = host.Context.Render<ViewSafetyOrientation>();
 			page.WaitForAssertion(() => page.Find("#all"));
-			page.Find("#all").Change(true);
-			page.Find("input[type=date]").Change("2026-11-01");
-			page.FindAll("input[type=date]")[1].Change("2026-12-06");
-			page.Find("#btn_save").Click();
+			await page.InvokeAsync(() => page.Find("#all").Change(true));
+			await page.InvokeAsync(() => page.Find("input[type=date]").Change("2026-11-01"));
+			await page.InvokeAsync(() => page.FindAll("input[type=date]")[1].Change("2026-12-06"));
+			await page.InvokeAsync(() => page.Find("#btn_save").Click());
 			page.WaitForAssertion(() => Assert.Equal(new[] { "Hana Host", "Emma Employee" }, Signers(page)));
 
-			page.Find("#all").Change(false);
-			page.Find("input[id='" + Hana + "']").Change(true);
-			page.Find("#btn_save").Click();
+			await page.InvokeAsync(() => page.Find("#all").Change(false));
+			await page.InvokeAsync(() => page.Find("input[id='" + Hana + "']").Change(true));
+			await page.InvokeAsync(() => page.Find("#btn_save").Click());
 			page.WaitForAssertion(() => Assert.Equal(new[] { "Hana Host" }, Signers(page)));
 			Assert.Contains("2026-11-21", page.Markup);
 		}
@@ -177,17 +177,17 @@ namespace JalvoDor.Tests
 			await host.SignIn();
 			var page = host.Context.Render<CreateMeetingMinutes>();
 			page.WaitForAssertion(() => page.Find("#management option[value='" + Lead + "']"));
-			page.Find("input.form-control:not([type=date])").Change("Tailgate meeting");
-			page.FindAll("input.form-control:not([type=date])")[1].Change("Block 7");
-			page.Find("textarea").Change("Bear awareness");
-			page.Find("input[id='" + Emma + "']").Change(true);
-			page.Find("input[id='" + Hana + "']").Change(true);
-			page.Find("form").Submit();
+			await page.InvokeAsync(() => page.Find("input.form-control:not([type=date])").Change("Tailgate meeting"));
+			await page.InvokeAsync(() => page.FindAll("input.form-control:not([type=date])")[1].Change("Block 7"));
+			await page.InvokeAsync(() => page.Find("textarea").Change("Bear awareness"));
+			await page.InvokeAsync(() => page.Find("input[id='" + Emma + "']").Change(true));
+			await page.InvokeAsync(() => page.Find("input[id='" + Hana + "']").Change(true));
+			await page.InvokeAsync(() => page.Find("form").Submit());
 			page.WaitForAssertion(() => Assert.Contains("Sorry, something went wrong.", page.Markup));
 			Assert.Single(host.Store.MeetingMinutes);
 
-			page.Find("#management").Change(Lead);
-			page.Find("form").Submit();
+			await page.InvokeAsync(() => page.Find("#management").Change(Lead));
+			await page.InvokeAsync(() => page.Find("form").Submit());
 			page.WaitForAssertion(() => Assert.Equal(2, host.Store.MeetingMinutes.Count));
 			var stored = host.Store.MeetingMinutes.Single(m => m.Id == 2);
 			Assert.Equal(("Tailgate meeting", "Block 7", "Bear awareness"), (stored.Name, stored.Location, stored.Topics));
@@ -195,7 +195,7 @@ namespace JalvoDor.Tests
 				host.Store.MeetingMinutesSigners.Where(s => s.MeetingMinutesId == 2).Select(s => (s.UserId, s.Management)));
 
 			var list = host.Context.Render<ListMeetingMinutes>();
-			list.Find("#btn_save").Click();
+			await list.InvokeAsync(() => list.Find("#btn_save").Click());
 			list.WaitForAssertion(() => Assert.Equal(2, list.FindAll("a[href^=viewmeetingminutes]").Count));
 			Assert.Contains($"Tailgate meeting - {DateTime.Today:yyyy-MM-dd}", list.Markup);
 			Assert.Contains("href=\"viewmeetingminutes/1\"", list.Markup);
