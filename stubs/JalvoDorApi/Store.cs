@@ -15,9 +15,9 @@ namespace JalvoDorApi
 		public List<UserModel> Users { get; set; } = new();
 
 		// Employees
-		public List<RoleRow> Roles { get; set; } = new();
-		public List<CampsiteModel> Campsites { get; set; } = new();
+		public List<CampsiteModel> CampsiteCategories { get; set; } = new();
 		public List<CampsiteUserAssignment> CampsiteUserAssignments { get; set; } = new();
+		public List<RoleRow> Roles { get; set; } = new();
 		public List<ClientModel> Clients { get; set; } = new();
 
 		// WorkSetup
@@ -30,6 +30,9 @@ namespace JalvoDorApi
 		// Reports
 
 		// Vehicles
+		public List<VehicleModel> Vehicles { get; set; } = new();
+		public List<VehicleCheckListModel> VehicleCheckLists { get; set; } = new();
+		public List<CheckListItemModel> CheckListItems { get; set; } = new();
 
 		// SafetyRecords
 		public List<CertificateModel> Certificates { get; set; } = new();
@@ -40,6 +43,10 @@ namespace JalvoDorApi
 		public List<MeetingMinutesSigner> MeetingMinutesSigners { get; set; } = new();
 
 		// Campsites
+		public List<CampsiteBooking> Bookings { get; set; } = new();
+		public List<BookingSite> BookingSites { get; set; } = new();
+		public List<CampSiteJobApplication> JobApplications { get; set; } = new();
+		public List<JobApplicationFile> JobApplicationFiles { get; set; } = new();
 
 		public static int NextId<T>(List<T> rows, Func<T, int> id) => rows.Count == 0 ? 1 : rows.Max(id) + 1;
 	}
