@@ -38,6 +38,11 @@ namespace JalvoDorApi
 
 		// SafetyRecords
 		public List<CertificateModel> Certificates { get; set; } = new();
+		public List<CertificateTypeModel> CertificateTypes { get; set; } = new();
+		public List<JobEmployeeSafetySignOffModel> JobEmployeeSafetySignOffs { get; set; } = new();
+		public List<SafetyOrientation> SafetyOrientations { get; set; } = new();
+		public List<MeetingMinutes> MeetingMinutes { get; set; } = new();
+		public List<MeetingMinutesSigner> MeetingMinutesSigners { get; set; } = new();
 
 		// Campsites
 		public List<CampsiteBooking> Bookings { get; set; } = new();
