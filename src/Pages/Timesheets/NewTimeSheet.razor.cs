@@ -1437,7 +1437,7 @@ namespace JalvoDor.Pages.Timesheets
                         selectedBlockType = myBlockTypes[0];
                     }
 
-                    if (selectedBlockType == null)
+                    if (myBlockTypes.Count == 0)
                     {
                         errorMessage = "This task requires a worksite, but there are no worksites for this client. Select a new client or task or contact your administrator. ";
                         selectedWorkTask = new WorkTaskModel();
