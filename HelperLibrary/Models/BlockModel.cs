@@ -1,3 +1,5 @@
+using System.ComponentModel.DataAnnotations;
+
 namespace HelperLibrary.Models
 {
 	public class BlockModel
@@ -5,6 +7,7 @@ namespace HelperLibrary.Models
 		public int Id { get; set; }
 		public int BlockTypeId { get; set; }
 		public int ClientId { get; set; }
+		[Required]
 		public string BlockName { get; set; }
 		public decimal BlockHa { get; set; }
 		public decimal BlockPrice { get; set; }

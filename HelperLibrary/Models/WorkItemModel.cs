@@ -1,7 +1,10 @@
+using System.ComponentModel.DataAnnotations;
+
 namespace HelperLibrary.Models
 {
 	public class WorkItemModel
 	{
+		[Required]
 		public string Project { get; set; }
 		public int Id { get; set; }
 		public bool Archived { get; set; }

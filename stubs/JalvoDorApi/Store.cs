@@ -17,6 +17,14 @@ namespace JalvoDorApi
 		// Employees
 
 		// WorkSetup
+		public List<BillingUnit> BillingUnits { get; set; } = new();
+		public List<BillingType> BillingTypes { get; set; } = new();
+		public List<WorkTaskModel> WorkTasks { get; set; } = new();
+		public List<WorkItemModel> WorkItems { get; set; } = new();
+		public List<ItemModel> Items { get; set; } = new();
+		public List<ItemTypeModel> ItemTypes { get; set; } = new();
+		public List<BlockTypeModel> BlockTypes { get; set; } = new();
+		public List<BlockModel> Blocks { get; set; } = new();
 
 		// Herbicides
 

@@ -130,8 +130,7 @@ namespace JalvoDor.Pages.Blocks
             // list with this merged list.
             records.AddRange(blockType.AssignedBlocks);
 
-            csv.Read();
-            csv.ReadHeader();
+            if (csv.Read()) csv.ReadHeader();
             // After a blank file nothing can be read, so no header exists. The page then sends the
             // user back to the edit page without saving anything.
             if (csv.HeaderRecord == null)
@@ -151,11 +150,11 @@ namespace JalvoDor.Pages.Blocks
                 List<int> countLines = new List<int>();
                 while (csv.Read())
                 {
-                    // Every row must reach field 2. A row with fewer than three fields throws
-                    // here, outside the try, and ends the handler.
-                    var test = csv.GetField(0) + csv.GetField(1).ToString() + csv.GetField(2).ToString();
                     try
                     {
+                        // Every row must reach field 2. A row with fewer than three fields throws
+                        // here and is counted below as an invalid record.
+                        var test = csv.GetField(0) + csv.GetField(1).ToString() + csv.GetField(2).ToString();
                         // A missing name or Ha skips the row and records its number. Count is
                         // 1-based over data rows, with the header excluded, so the first data row
                         // is record 1.
