@@ -21,7 +21,14 @@ namespace JalvoDorApi
 		public List<ClientModel> Clients { get; set; } = new();
 
 		// WorkSetup
+		public List<BillingUnit> BillingUnits { get; set; } = new();
+		public List<BillingType> BillingTypes { get; set; } = new();
 		public List<WorkTaskModel> WorkTasks { get; set; } = new();
+		public List<WorkItemModel> WorkItems { get; set; } = new();
+		public List<ItemModel> Items { get; set; } = new();
+		public List<ItemTypeModel> ItemTypes { get; set; } = new();
+		public List<BlockTypeModel> BlockTypes { get; set; } = new();
+		public List<BlockModel> Blocks { get; set; } = new();
 
 		// Herbicides
 

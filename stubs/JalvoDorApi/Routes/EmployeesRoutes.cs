@@ -133,7 +133,7 @@ namespace JalvoDorApi
 					if (client is null)
 						return Results.NotFound("Client not found.");
 					return Results.Ok(store.WorkTasks.Where(t => !t.Archived && client.DefaultWorkTasks.All(d => d.WorkTask.Id != t.Id))
-						.OrderBy(t => t.TaskName).Select(t => WorkTask(store, t.Id)).ToList());
+						.OrderBy(t => t.TaskName).Select(t => WorkSetupRoutes.FillWorkTask(store, t)).ToList());
 				}
 			});
 			api.MapPost("Client/EditClient", (ClientModel client) =>
@@ -186,7 +186,7 @@ namespace JalvoDorApi
 			foreach (var link in copy.DefaultWorkTasks)
 			{
 				link.ClientId = client.Id;
-				link.WorkTask = WorkTask(store, link.WorkTask.Id);
+				link.WorkTask = WorkSetupRoutes.FillWorkTask(store, store.WorkTasks.First(t => t.Id == link.WorkTask.Id));
 			}
 			copy.DefaultWorkTasks = copy.DefaultWorkTasks.OrderBy(d => d.WorkTask.TaskName).ToList();
 			return copy;
