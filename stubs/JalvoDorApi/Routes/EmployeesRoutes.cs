@@ -192,11 +192,6 @@ namespace JalvoDorApi
 			return copy;
 		}
 
-		/// <summary>
-		/// The stored work task as the pages read it (its billing unit, type and default work items).
-		/// </summary>
-		private static WorkTaskModel WorkTask(Store store, int id) => Copy(store.WorkTasks.First(t => t.Id == id));
-
 		private static T Copy<T>(T value) => JsonSerializer.Deserialize<T>(JsonSerializer.Serialize(value));
 	}
 }
