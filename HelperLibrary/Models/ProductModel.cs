@@ -1,3 +1,5 @@
+using System.ComponentModel.DataAnnotations;
+
 namespace HelperLibrary.Models
 {
 	public class ProductModel
@@ -5,6 +7,7 @@ namespace HelperLibrary.Models
 		public int Id { get; set; }
 		public int HerbicideId { get; set; }
 		public string HerbicideName { get; set; }
+		[Range(typeof(decimal), "0.01", "100000", ParseLimitsInInvariantCulture = true, ErrorMessage = "Container volume must be greater than 0.")]
 		public decimal ContainerVolume { get; set; }
 		public bool Archived { get; set; }
 	}

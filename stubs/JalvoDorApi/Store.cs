@@ -19,6 +19,13 @@ namespace JalvoDorApi
 		// WorkSetup
 
 		// Herbicides
+		public List<HerbicideModel> Herbicides { get; set; } = new();
+		public List<ProductModel> HerbicideProducts { get; set; } = new();
+		public List<PestModel> Pests { get; set; } = new();
+		public List<MethodModel> Methods { get; set; } = new();
+		public List<PurposeModel> Purposes { get; set; } = new();
+		public List<OpsRecordModel> OpsRecords { get; set; } = new();
+		public List<HerbicideSignoutModel> HerbicideSignouts { get; set; } = new();
 
 		// Timesheets
 

@@ -410,7 +410,7 @@ public class EditHerbicideSignout : ComponentBase
             return;
         }
 
-        if (model.Litres <= 0 && !(model.SignoutType == SignoutTypes.BackCharge))
+        if (model.Litres <= 0 && !(model.SignoutType == SignoutTypes.Cancelled))
         {
             errorMessage = "Signout must be greater than 0 litres";
             return;
@@ -428,13 +428,13 @@ public class EditHerbicideSignout : ComponentBase
         model.HerbicideId = herbicide.HerbicideId;
 
         // Make it negative if it's a usage
-        model.Litres = model.SignoutType == SignoutTypes.Herbiciding || model.SignoutType == SignoutTypes.Other ? -model.Litres : model.Litres;
-        model.Containers = model.SignoutType == SignoutTypes.Herbiciding || model.SignoutType == SignoutTypes.Other ? -model.Containers : model.Containers;
+        model.Litres = model.SignoutType == SignoutTypes.Usage || model.SignoutType == SignoutTypes.Disposal ? -model.Litres : model.Litres;
+        model.Containers = model.SignoutType == SignoutTypes.Usage || model.SignoutType == SignoutTypes.Disposal ? -model.Containers : model.Containers;
 
         // Determine inventory left in litres
         var inventoryLitres = inventoryDict.Where(x => x.Key == herbicide.HerbicideId).FirstOrDefault().Value;
 
-        if (!model.Archived && model.SignoutType == SignoutTypes.Herbiciding && Math.Abs(model.Litres) > inventoryLitres)
+        if (!model.Archived && model.SignoutType == SignoutTypes.Usage && Math.Abs(model.Litres) > inventoryLitres)
         {
             errorMessage = $"There are {inventoryLitres}L remaining in inventory for {herbicide.HerbicideName}.";
 
