@@ -31,6 +31,13 @@ namespace JalvoDorApi
 		public List<BlockModel> Blocks { get; set; } = new();
 
 		// Herbicides
+		public List<HerbicideModel> Herbicides { get; set; } = new();
+		public List<ProductModel> HerbicideProducts { get; set; } = new();
+		public List<PestModel> Pests { get; set; } = new();
+		public List<MethodModel> Methods { get; set; } = new();
+		public List<PurposeModel> Purposes { get; set; } = new();
+		public List<OpsRecordModel> OpsRecords { get; set; } = new();
+		public List<HerbicideSignoutModel> HerbicideSignouts { get; set; } = new();
 
 		// Timesheets
 
