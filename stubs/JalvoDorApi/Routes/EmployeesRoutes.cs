@@ -133,7 +133,7 @@ namespace JalvoDorApi
 					if (client is null)
 						return Results.NotFound("Client not found.");
 					return Results.Ok(store.WorkTasks.Where(t => !t.Archived && client.DefaultWorkTasks.All(d => d.WorkTask.Id != t.Id))
-						.OrderBy(t => t.TaskName).Select(t => WorkTask(store, t.Id)).ToList());
+						.OrderBy(t => t.TaskName).Select(t => WorkSetupRoutes.FillWorkTask(store, t)).ToList());
 				}
 			});
 			api.MapPost("Client/EditClient", (ClientModel client) =>
@@ -186,16 +186,11 @@ namespace JalvoDorApi
 			foreach (var link in copy.DefaultWorkTasks)
 			{
 				link.ClientId = client.Id;
-				link.WorkTask = WorkTask(store, link.WorkTask.Id);
+				link.WorkTask = WorkSetupRoutes.FillWorkTask(store, store.WorkTasks.First(t => t.Id == link.WorkTask.Id));
 			}
 			copy.DefaultWorkTasks = copy.DefaultWorkTasks.OrderBy(d => d.WorkTask.TaskName).ToList();
 			return copy;
 		}
-
-		/// <summary>
-		/// The stored work task as the pages read it (its billing unit, type and default work items).
-		/// </summary>
-		private static WorkTaskModel WorkTask(Store store, int id) => Copy(store.WorkTasks.First(t => t.Id == id));
 
 		private static T Copy<T>(T value) => JsonSerializer.Deserialize<T>(JsonSerializer.Serialize(value));
 	}
