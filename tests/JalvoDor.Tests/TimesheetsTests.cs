@@ -1,6 +1,7 @@
 using Bunit;
 using HelperLibrary.API.Interfaces;
 using HelperLibrary.Models;
+using JalvoDor.Pages.OpsRecords;
 using JalvoDor.Pages.Timesheets;
 using Microsoft.AspNetCore.Components;
 using Xunit;
@@ -12,6 +13,100 @@ namespace JalvoDor.Tests
 		private const string AdminId = "8d4c1f36-0a51-4c8e-9b1e-3f7a2d9e0a01";
 		private const string LeadId = "8d4c1f36-0a51-4c8e-9b1e-3f7a2d9e0a02";
 		private const string EmployeeId = "8d4c1f36-0a51-4c8e-9b1e-3f7a2d9e0a03";
+
+		[Fact]
+		public async Task NewTimeSheetRecordsTheCrewsDayListsItDeletesADetailAfterTheDialogAndSubmits()
+		{
+			await using var host = await TestHost.Start();
+			await host.SignIn();
+			var page = host.Context.Render<NewTimeSheet>();
+			// A worksite task for a client without a matching worksite type says so.
+			page.WaitForElement("#client", TimeSpan.FromSeconds(10)).Change("2");
+			page.Find("#task").Input("3");
+			page.Find("#task").Change("3");
+			Assert.Contains("This task requires a worksite, but there are no worksites for this client.", page.Markup);
+
+			page.Find("#client").Change("1");
+			page.Find("#task").Input("all");
+			page.Find("#task").Change("all");
+			page.Find("#alltasks").Input("3");
+			page.Find("#alltasks").Change("3");
+			page.Find("input#hours").Input("30");
+			page.Find("input#hours").Change("30");
+			Assert.Contains("Please make sure you enter more than 0 hours and less than 24.", page.Markup);
+			Assert.Empty(page.FindAll("#btn_add"));
+
+			page.Find("input#hours").Input("8");
+			page.Find("input#hours").Change("8");
+			page.Find("#addTruck").Click();
+			page.WaitForElement("#Truck").Change("1");
+			page.WaitForElement("#totalKM").Change("40");
+			page.WaitForElement("#btn_add").Click();
+
+			page.WaitForAssertion(() => Assert.Equal(2, host.Store.Timesheets.Single().TimesheetDetails.Count));
+			var details = host.Store.Timesheets.Single().TimesheetDetails;
+			Assert.Equal(new[] { AdminId, EmployeeId }, details.Select(d => d.CrewMember));
+			Assert.All(details, d => Assert.Equal((8m, 1, 3), (d.Hours, d.Client, d.WorkTask)));
+			Assert.Equal(40, Assert.Single(details[0].VehicleUse).DailyKm);
+			Assert.Empty(details[1].VehicleUse);
+
+			page.Find("#showData").Click();
+			page.WaitForAssertion(() => Assert.Equal(2, page.FindAll("tbody tr").Count));
+			page.FindAll("tbody tr").First(tr => tr.TextContent.Contains("Emma Employee")).QuerySelector("#trash").Click();
+			Assert.Contains("Name: Emma Employee", page.Find(".modal").TextContent);
+			page.Find("#dialog_ok").Click();
+			page.WaitForAssertion(() => Assert.Equal(AdminId, Assert.Single(host.Store.Timesheets.Single().TimesheetDetails).CrewMember));
+
+			page.FindAll("button").First(b => b.TextContent == "Submit Timesheet").Click();
+			page.WaitForAssertion(() => Assert.Contains("Timesheet is now submitted for payroll.", page.Markup));
+			Assert.Equal(2, host.Store.Timesheets.Single().Status.Id);
+		}
+
+		[Fact]
+		public async Task EditTimesheetDetailAndEditTimesheetOpsStoreTheirChangesAndGoBack()
+		{
+			await using var host = await TestHost.Start();
+			await host.SignIn();
+			var period = (await host.Get<ITimesheetEndpoint>().GetCurrentPayPeriods())[1];
+			var ops = await host.Get<IOpsRecordEndpoint>().CreateOpsRecord(new OpsRecordModel
+			{
+				Date = period.StartDate, UserId = AdminId, ClientId = 1, BlockTypeId = 2, BlockId = 5, AreaTreated = 3, ProductLitres = 6, Rate = 2, ProductId = 1,
+				SelectedPests = { new OpsPestModel { Pest = host.Store.Pests[0] } }
+			});
+			var detail = Detail(period.StartDate, AdminId, 8);
+			(detail.WorkTask, detail.BlockType, detail.Worksite, detail.DailyHa, detail.OpsRecordId) = (2, 2, 5, 3, ops.Id);
+			var saved = await host.Get<ITimesheetEndpoint>().AddTimesheet(Timesheet(period, AdminId, detail));
+			Assert.Equal(9m, host.Store.Blocks.Single(b => b.Id == 5).RemainingHa);
+
+			var edit = host.Context.Render<EditTimesheetDetail>(p => p.Add(x => x.userId, AdminId).Add(x => x.TimesheetPayperiodId, period.Id.ToString())
+				.Add(x => x.DetailId, saved.TimesheetDetails[0].Id.ToString()).Add(x => x.fullName, "Ada Admin").Add(x => x.clientName, "North Forest Ltd")
+				.Add(x => x.taskName, "Brushing").Add(x => x.queryString, "q").Add(x => x.opsId, ops.Id.ToString()).Add(x => x.block, "BR-01"));
+			edit.WaitForElement("#dailyha", TimeSpan.FromSeconds(10));
+			edit.Find("input#hours").Change("30");
+			edit.Find("#btn_savecrewmember").Click();
+			edit.WaitForAssertion(() => Assert.Contains("Your timesheet was not updated.", edit.Markup));
+			Assert.Contains("Please make sure you enter more than 0 hours and less than 24.", edit.Markup);
+
+			edit.Find("input#hours").Change("6.5");
+			edit.Find("#dailyha").Change("2");
+			edit.Find("#btn_savecrewmember").Click();
+			edit.WaitForAssertion(() => Assert.EndsWith("/newtimesheet/q", host.Get<NavigationManager>().Uri));
+			var stored = host.Store.Timesheets.Single().TimesheetDetails.Single();
+			Assert.Equal((6.5m, 2m), (stored.Hours, stored.DailyHa));
+			Assert.Equal(10m, host.Store.Blocks.Single(b => b.Id == 5).RemainingHa);
+			Assert.Contains("Edit Ops Record", edit.Markup);
+
+			var opsPage = host.Context.Render<EditTimesheetOps>(p => p.Add(x => x.returnPage, "edittimesheetdetail").Add(x => x.userId, AdminId)
+				.Add(x => x.TimesheetPayperiodId, period.Id.ToString()).Add(x => x.DetailId, stored.Id.ToString()).Add(x => x.fullName, "Ada Admin")
+				.Add(x => x.clientName, "North Forest Ltd").Add(x => x.taskName, "Brushing").Add(x => x.queryString, "q").Add(x => x.opsId, ops.Id.ToString()).Add(x => x.block, "BR-01"));
+			opsPage.WaitForAssertion(() => Assert.Contains("Brushkill RTU", opsPage.Markup));
+			opsPage.Find("#productlitres").Change("4.5");
+			opsPage.Find("#btn_saveopsrecord").Click();
+			opsPage.WaitForAssertion(() => Assert.EndsWith($"/edittimesheetdetail/{AdminId}/{period.Id}/{stored.Id}/Ada Admin/North Forest Ltd/Brushing/q/{ops.Id}/BR-01",
+				Uri.UnescapeDataString(host.Get<NavigationManager>().Uri)));
+			var record = host.Store.OpsRecords.Single();
+			Assert.Equal((4.5m, 3m, 1.5m), (record.ProductLitres, record.AreaTreated, record.Rate));
+		}
 
 		[Fact]
 		public async Task AddCrewStoresTheCrewAndEditCrewMemberItsProRate()

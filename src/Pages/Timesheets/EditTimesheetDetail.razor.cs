@@ -237,11 +237,11 @@ namespace JalvoDor.Pages.Timesheets
             errorMessage = "";
 
             // save the edited timesheet detail
-            detailModel = await TimesheetEndpoint.EditTimesheetDetail(detailModel);
+            var savedDetail = await TimesheetEndpoint.EditTimesheetDetail(detailModel);
 
             // A null result from the endpoint means the save failed; the page stays and shows an
             // error.
-            if (detailModel != null)
+            if (savedDetail != null)
             {
                 // Returns to the timesheet using the query string that came in on this page's
                 // route.

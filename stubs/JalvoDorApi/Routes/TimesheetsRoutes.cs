@@ -248,16 +248,10 @@ namespace JalvoDorApi
 		/// </summary>
 		private static void ChangeRemainingHa(Store store, int worksite, decimal ha)
 		{
-			var block = Rows<BlockModel>(store, "Blocks").FirstOrDefault(b => b.Id == worksite);
+			var block = store.Blocks.FirstOrDefault(b => b.Id == worksite);
 			if (block != null && ha != 0)
 				block.RemainingHa += ha;
 		}
-
-		/// <summary>
-		/// Worksites (WorkSetup) and ops records (Herbicides) are other areas' collections, found by
-		/// name so this file builds before theirs are in.
-		/// </summary>
-		private static List<T> Rows<T>(Store store, string name) => typeof(Store).GetProperty(name)?.GetValue(store) as List<T> ?? new();
 
 		private static TimesheetModel Fill(Store store, TimesheetModel timesheet)
 		{
@@ -265,7 +259,7 @@ namespace JalvoDorApi
 			copy.PayPeriod = PayPeriod(timesheet.PayPeriod.Id);
 			copy.TimesheetDetails = timesheet.TimesheetDetails.Select(d => FillDetail(store, d)).ToList();
 			var opsIds = copy.TimesheetDetails.Select(d => d.OpsRecordId).Where(id => id > 0).ToList();
-			copy.TimesheetOps = Rows<OpsRecordModel>(store, "OpsRecords").Where(o => opsIds.Contains(o.Id))
+			copy.TimesheetOps = store.OpsRecords.Where(o => opsIds.Contains(o.Id))
 				.Select(o => new TimesheetOpsModel { OpsRecord = Copy(o) }).ToList();
 			return copy;
 		}
