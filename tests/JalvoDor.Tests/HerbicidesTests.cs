@@ -171,9 +171,9 @@ namespace JalvoDor.Tests
 			await using var host = await Start();
 			var page = host.Context.Render<NewHerbicideSignout>(p => p.Add(x => x.userId, LeadId).Add(x => x.inventory, "2&30"));
 			page.WaitForAssertion(() => page.Find("#client").Change("1"));
-			page.Find("#type").Change("Signout");
-			page.Find("#product").Input("2");
-			page.Find("form").Submit();
+			await page.InvokeAsync(() => page.Find("#type").Change("Signout"));
+			await page.InvokeAsync(() => page.Find("#product").Input("2"));
+			await page.InvokeAsync(() => page.Find("form").Submit());
 			Assert.Contains("Signout must be greater than 0 litres", page.Markup);
 
 			page.Find("#Containers").Change("2");

@@ -83,6 +83,8 @@ namespace JalvoDor.Tests
 
 		public static async Task<TestHost> Start()
 		{
+			// The pages wait on the stub; a loaded machine needs more than bUnit's one second.
+			BunitContext.DefaultWaitTimeout = TimeSpan.FromSeconds(10);
 			var api = JalvoDorApi.Program.Create(new[] { "--urls", "http://127.0.0.1:0" });
 			await api.StartAsync();
 			return new TestHost(api);
@@ -95,6 +97,20 @@ namespace JalvoDor.Tests
 		/// </summary>
 		public Task<AuthenticatedUserModel> SignIn(string email = AdminEmail, string password = AdminPassword)
 			=> Get<IAuthenticationService>().Login(new AuthenticationUserModel { Email = email, Password = password });
+
+		/// <summary>
+		/// Waits until the page has stopped rendering, so its loads from the API are done before a test acts on it.
+		/// </summary>
+		public static void Settle<T>(IRenderedComponent<T> page) where T : Microsoft.AspNetCore.Components.IComponent
+		{
+			int count;
+			do
+			{
+				count = page.RenderCount;
+				Thread.Sleep(300);
+			}
+			while (page.RenderCount != count);
+		}
 
 		public async ValueTask DisposeAsync()
 		{

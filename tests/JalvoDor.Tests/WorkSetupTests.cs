@@ -18,8 +18,6 @@ namespace JalvoDor.Tests
 	{
 		private static async Task<TestHost> Start()
 		{
-			// The pages wait on the stub; a loaded CI machine needs more than bUnit's one second.
-			BunitContext.DefaultWaitTimeout = TimeSpan.FromSeconds(10);
 			var host = await TestHost.Start();
 			await host.SignIn();
 			return host;
