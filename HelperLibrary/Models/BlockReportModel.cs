@@ -36,4 +36,31 @@ namespace HelperLibrary.Models
 		public bool ShowBlockDetails { get; set; }
 		public bool ShowTaskDetails { get; set; }
 	}
+
+	/// <summary>
+	/// One row per worksite type.
+	/// </summary>
+	public class WorksiteTypeComparer : IEqualityComparer<BlockReportModel>
+	{
+		public bool Equals(BlockReportModel x, BlockReportModel y) => x.WorkSiteTypeId == y.WorkSiteTypeId;
+		public int GetHashCode(BlockReportModel obj) => obj.WorkSiteTypeId;
+	}
+
+	/// <summary>
+	/// One row per worksite.
+	/// </summary>
+	public class ClientBlockComparer : IEqualityComparer<BlockReportModel>
+	{
+		public bool Equals(BlockReportModel x, BlockReportModel y) => x.WorkSiteId == y.WorkSiteId && x.WorkSite == y.WorkSite;
+		public int GetHashCode(BlockReportModel obj) => HashCode.Combine(obj.WorkSiteId, obj.WorkSite);
+	}
+
+	/// <summary>
+	/// One row per task within a worksite.
+	/// </summary>
+	public class BlockTaskComparer : IEqualityComparer<BlockReportModel>
+	{
+		public bool Equals(BlockReportModel x, BlockReportModel y) => x.WorkSiteId == y.WorkSiteId && x.WorkTask == y.WorkTask;
+		public int GetHashCode(BlockReportModel obj) => HashCode.Combine(obj.WorkSiteId, obj.WorkTask);
+	}
 }

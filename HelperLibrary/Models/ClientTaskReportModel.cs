@@ -26,4 +26,31 @@ namespace HelperLibrary.Models
 		public bool ShowTaskDetails { get; set; }
 		public bool ShowRoleDetails { get; set; }
 	}
+
+	/// <summary>
+	/// One row per task and kind of pay (piece rate or hourly).
+	/// </summary>
+	public class TaskComparer : IEqualityComparer<ClientTaskReportModel>
+	{
+		public bool Equals(ClientTaskReportModel x, ClientTaskReportModel y) => x.WorkTask == y.WorkTask && x.PieceRate == y.PieceRate;
+		public int GetHashCode(ClientTaskReportModel obj) => HashCode.Combine(obj.WorkTask, obj.PieceRate);
+	}
+
+	/// <summary>
+	/// One row per task and worksite.
+	/// </summary>
+	public class TaskBlockComparer : IEqualityComparer<ClientTaskReportModel>
+	{
+		public bool Equals(ClientTaskReportModel x, ClientTaskReportModel y) => x.WorkTask == y.WorkTask && x.WorkSite == y.WorkSite;
+		public int GetHashCode(ClientTaskReportModel obj) => HashCode.Combine(obj.WorkTask, obj.WorkSite);
+	}
+
+	/// <summary>
+	/// One row per task, kind of pay and role.
+	/// </summary>
+	public class TaskRoleComparer : IEqualityComparer<ClientTaskReportModel>
+	{
+		public bool Equals(ClientTaskReportModel x, ClientTaskReportModel y) => x.WorkTask == y.WorkTask && x.PieceRate == y.PieceRate && x.Role == y.Role;
+		public int GetHashCode(ClientTaskReportModel obj) => HashCode.Combine(obj.WorkTask, obj.PieceRate, obj.Role);
+	}
 }

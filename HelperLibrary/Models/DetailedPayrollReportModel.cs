@@ -24,4 +24,13 @@ namespace HelperLibrary.Models
 		public string Notes { get; set; }
 		public bool ShowDetails { get; set; }
 	}
+
+	/// <summary>
+	/// One summary row per employee.
+	/// </summary>
+	public class PayrollListComparer : IEqualityComparer<DetailedPayrollReportModel>
+	{
+		public bool Equals(DetailedPayrollReportModel x, DetailedPayrollReportModel y) => x?.UserId == y?.UserId;
+		public int GetHashCode(DetailedPayrollReportModel obj) => obj.UserId?.GetHashCode() ?? 0;
+	}
 }

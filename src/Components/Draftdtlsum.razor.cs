@@ -189,7 +189,7 @@ public class BlockReportSummary : ComponentBase
             : "");
 
         AddNumberCell(builder, 11, rows.Sum(x => x.HaPrice) > 0
-            ? string.Format("{0:C2}", rows.Where(x => x.HaPrice > 0).Sum(x => x.HaPrice))
+            ? string.Format("{0:C2}", rows.Where(x => x.HaPrice > 0).Sum(x => x.HaPrice * x.Ha))
             : "");
 
         if (showItemColumns)

@@ -23,6 +23,18 @@ namespace JalvoDorApi
 		// Timesheets
 
 		// Reports
+		// The reports only read these; their owners declare them (Clients, WorkTasks: Employees/WorkSetup;
+		// Items, ItemTypes, BlockTypes, Blocks: WorkSetup; Herbicides, OpsRecords: Herbicides; Vehicles:
+		// Vehicles). Declared here only so this branch builds alone: when merged, keep the owner's line.
+		public List<ClientModel> Clients { get; set; } = new();
+		public List<WorkTaskModel> WorkTasks { get; set; } = new();
+		public List<ItemModel> Items { get; set; } = new();
+		public List<ItemTypeModel> ItemTypes { get; set; } = new();
+		public List<BlockTypeModel> BlockTypes { get; set; } = new();
+		public List<BlockModel> Blocks { get; set; } = new();
+		public List<HerbicideModel> Herbicides { get; set; } = new();
+		public List<OpsRecordModel> OpsRecords { get; set; } = new();
+		public List<VehicleModel> Vehicles { get; set; } = new();
 
 		// Vehicles
 

@@ -588,11 +588,11 @@ namespace JalvoDor.Pages.Reports
                     AllDetails.Remove(detail);
                     TimesheetList.Remove(TimesheetList.Where(x => x.Detail == detail).FirstOrDefault());
                     TimesheetSummary.CountRecords--;
-                    if(Parameters.PageNumber > TimesheetSummary.CountRecords / Parameters.PageSize)
+                    if(Parameters.PageNumber > 1 && (Parameters.PageNumber - 1) * Parameters.PageSize >= TimesheetSummary.CountRecords)
                     {
                         countPages = TimesheetSummary.CountRecords - (Parameters.PageSize - 1);
                         Parameters.PageNumber -= 1;
-                        await ChangePages(Parameters.PageNumber);
+                        await ChangePages(countPages);
                     }
 
                 }
