@@ -7,33 +7,27 @@ namespace JalvoDorApi
 {
 	/// <summary>
 	/// Reports over the stored timesheets: pay periods, payroll, timesheet summaries and their pages of
-	/// records, client task and worksite reports, and the invoiced / map-submitted flags. Only records of
-	/// submitted timesheets count. Every row and sum is computed here from the stored records, with names
-	/// joined from the users, clients, tasks, worksites, items, vehicles and ops records.
+	/// records, client task and worksite reports, and the invoiced / map-submitted flags. Payroll, client
+	/// task and worksite reports count submitted timesheets only; the summaries, where records are also
+	/// corrected and deleted, show every stored record. Every row and sum is computed here from the stored
+	/// records, with names joined from the users, clients, tasks, worksites, items, vehicles and ops records.
 	/// </summary>
 	public static class ReportsRoutes
 	{
 		private const int Submitted = 2;
 		private const decimal GstRate = 0.05m;
 
-		/// <summary>
-		/// The same 14-day pay periods as the timesheets use: period n starts at Anchor + 14(n - 1).
-		/// </summary>
-		private static readonly DateTime Anchor = new(2024, 1, 1);
-
-		private static PayPeriodModel PayPeriod(int id) =>
-			new() { Id = id, StartDate = Anchor.AddDays(14 * (id - 1)), EndDate = Anchor.AddDays(14 * id - 1) };
-
 		public static void MapReportsRoutes(this RouteGroupBuilder api, Store store)
 		{
-			// From the next period back to the earliest one with a timesheet (at least five back), newest first.
+			// The timesheets' pay periods, from the next one back to the earliest with a timesheet (at least
+			// five back), newest first.
 			api.MapGet("Timesheet/GetAllPayPeriods", () =>
 			{
 				lock (store)
 				{
-					int current = (int)Math.Floor((DateTime.Today - Anchor).TotalDays / 14) + 1;
+					int current = TimesheetsRoutes.PayPeriodOf(DateTime.Today).Id;
 					int first = Math.Max(1, store.Timesheets.Select(t => t.PayPeriod?.Id ?? current).Append(current - 5).Min());
-					return Enumerable.Range(first, current + 2 - first).Reverse().Select(PayPeriod).ToList();
+					return Enumerable.Range(first, current + 2 - first).Reverse().Select(TimesheetsRoutes.PayPeriod).ToList();
 				}
 			});
 
@@ -43,7 +37,7 @@ namespace JalvoDorApi
 				{
 					bool personal = p.GetPersonalVehicle?.Contains(true) == true;
 					int size = p.PageSize > 0 ? p.PageSize : 20;
-					return Entries(store).Where(e => Passes(e, p)).OrderBy(e => e.Detail.Date).ThenBy(e => e.Detail.Id)
+					return Entries(store, false).Where(e => Passes(e, p)).OrderBy(e => e.Detail.Date).ThenBy(e => e.Detail.Id)
 						.Skip((Math.Max(p.PageNumber, 1) - 1) * size).Take(size)
 						.Select(e =>
 						{
@@ -161,8 +155,8 @@ namespace JalvoDorApi
 		/// </summary>
 		private sealed record Entry(TimesheetModel Sheet, TimesheetDetailModel Detail);
 
-		private static IEnumerable<Entry> Entries(Store store) =>
-			store.Timesheets.Where(t => t.Status?.Id == Submitted).SelectMany(t => t.TimesheetDetails.Select(d => new Entry(t, d)));
+		private static IEnumerable<Entry> Entries(Store store, bool submittedOnly = true) =>
+			store.Timesheets.Where(t => !submittedOnly || t.Status?.Id == Submitted).SelectMany(t => t.TimesheetDetails.Select(d => new Entry(t, d)));
 
 		private static IEnumerable<Entry> InPeriod(Store store, PayPeriodModel period) =>
 			Entries(store).Where(e => InRange(e.Detail.Date, period.StartDate, period.EndDate));
@@ -195,7 +189,7 @@ namespace JalvoDorApi
 		private static TimesheetSummaryModel Summary(Store store, TimesheetDetailParameters p, bool employee)
 		{
 			bool personal = p.GetPersonalVehicle?.Contains(true) == true;
-			var inRange = Entries(store).Where(e => InRange(e.Detail.Date, p.StartDate, p.EndDate) && (!employee || Match(p.CrewMemberId, e.Detail.CrewMember))).ToList();
+			var inRange = Entries(store, false).Where(e => InRange(e.Detail.Date, p.StartDate, p.EndDate) && (!employee || Match(p.CrewMemberId, e.Detail.CrewMember))).ToList();
 			var summary = new TimesheetSummaryModel();
 			foreach (var (sheet, d) in inRange)
 			{
