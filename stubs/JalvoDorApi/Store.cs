@@ -15,8 +15,13 @@ namespace JalvoDorApi
 		public List<UserModel> Users { get; set; } = new();
 
 		// Employees
+		public List<CampsiteModel> CampsiteCategories { get; set; } = new();
+		public List<CampsiteUserAssignment> CampsiteUserAssignments { get; set; } = new();
+		public List<RoleRow> Roles { get; set; } = new();
+		public List<ClientModel> Clients { get; set; } = new();
 
 		// WorkSetup
+		public List<WorkTaskModel> WorkTasks { get; set; } = new();
 
 		// Herbicides
 
@@ -25,24 +30,34 @@ namespace JalvoDorApi
 		public List<CrewListModel> CrewLists { get; set; } = new();
 
 		// Reports
-		// The reports only read these; their owners declare them (Clients, WorkTasks: Employees/WorkSetup;
-		// Items, ItemTypes, BlockTypes, Blocks: WorkSetup; Herbicides, OpsRecords: Herbicides; Vehicles:
-		// Vehicles). Declared here only so this branch builds alone: when merged, keep the owner's line.
-		public List<ClientModel> Clients { get; set; } = new();
-		public List<WorkTaskModel> WorkTasks { get; set; } = new();
+		// The reports only read these; their owners declare them (Items, ItemTypes, BlockTypes, Blocks:
+		// WorkSetup; Herbicides, OpsRecords: Herbicides). Declared here only so this branch builds alone:
+		// when merged, keep the owner's line.
 		public List<ItemModel> Items { get; set; } = new();
 		public List<ItemTypeModel> ItemTypes { get; set; } = new();
 		public List<BlockTypeModel> BlockTypes { get; set; } = new();
 		public List<BlockModel> Blocks { get; set; } = new();
 		public List<HerbicideModel> Herbicides { get; set; } = new();
 		public List<OpsRecordModel> OpsRecords { get; set; } = new();
-		public List<VehicleModel> Vehicles { get; set; } = new();
 
 		// Vehicles
+		public List<VehicleModel> Vehicles { get; set; } = new();
+		public List<VehicleCheckListModel> VehicleCheckLists { get; set; } = new();
+		public List<CheckListItemModel> CheckListItems { get; set; } = new();
 
 		// SafetyRecords
+		public List<CertificateModel> Certificates { get; set; } = new();
+		public List<CertificateTypeModel> CertificateTypes { get; set; } = new();
+		public List<JobEmployeeSafetySignOffModel> JobEmployeeSafetySignOffs { get; set; } = new();
+		public List<SafetyOrientation> SafetyOrientations { get; set; } = new();
+		public List<MeetingMinutes> MeetingMinutes { get; set; } = new();
+		public List<MeetingMinutesSigner> MeetingMinutesSigners { get; set; } = new();
 
 		// Campsites
+		public List<CampsiteBooking> Bookings { get; set; } = new();
+		public List<BookingSite> BookingSites { get; set; } = new();
+		public List<CampSiteJobApplication> JobApplications { get; set; } = new();
+		public List<JobApplicationFile> JobApplicationFiles { get; set; } = new();
 
 		public static int NextId<T>(List<T> rows, Func<T, int> id) => rows.Count == 0 ? 1 : rows.Max(id) + 1;
 	}
