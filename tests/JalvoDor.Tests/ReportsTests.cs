@@ -28,27 +28,26 @@ namespace JalvoDor.Tests
 			if (first.Year != first.AddDays(2).Year)
 				first = new DateTime(first.Year + 1, 1, 1);
 			var s = host.Store;
-			s.Clients.Add(new ClientModel { Id = 1, ClientName = "Acme Forestry" });
-			s.WorkTasks.AddRange(new[] { new WorkTaskModel { Id = 1, TaskName = "Planting" }, new WorkTaskModel { Id = 2, TaskName = "Brushing" } });
-			s.BlockTypes.Add(new BlockTypeModel { Id = 1, Name = "Planting Units", ClientId = 1 });
-			s.Blocks.AddRange(new[] { new BlockModel { Id = 1, BlockTypeId = 1, BlockName = "Block A" }, new BlockModel { Id = 2, BlockTypeId = 1, BlockName = "Block B" } });
-			s.ItemTypes.Add(new ItemTypeModel { Id = 1, TypeName = "Seedling" });
-			s.Items.Add(new ItemModel { Id = 1, ItemTypeId = 1, Description = "Pine" });
-			s.Vehicles.Add(new VehicleModel { Id = 1, UnitNumber = "T-1", Personal = true, User = Emma, DayRate = 100, KmRate = 0.5m });
+			// Client 1 and tasks 1 Planting and 2 Brushing are seeded; the rest gets ids of its own.
+			s.BlockTypes.Add(new BlockTypeModel { Id = 71, Name = "Planting Units", ClientId = 1 });
+			s.Blocks.AddRange(new[] { new BlockModel { Id = 71, BlockTypeId = 71, BlockName = "Block A" }, new BlockModel { Id = 72, BlockTypeId = 71, BlockName = "Block B" } });
+			s.ItemTypes.Add(new ItemTypeModel { Id = 71, TypeName = "Seedling" });
+			s.Items.Add(new ItemModel { Id = 71, ItemTypeId = 71, Description = "Pine" });
+			s.Vehicles.Add(new VehicleModel { Id = 71, UnitNumber = "T-71", Personal = true, User = Emma, DayRate = 100, KmRate = 0.5m });
 
 			TimesheetDetailModel Detail(int id, string who, int task, int site, decimal hours, int day) =>
-				new() { Id = id, Date = first.AddDays(day - 1), CrewMember = who, Client = 1, WorkTask = task, BlockType = 1, Worksite = site, Hours = hours };
-			var brushing = Detail(1, Emma, 2, 1, 8, 1);
+				new() { Id = id, Date = first.AddDays(day - 1), CrewMember = who, Client = 1, WorkTask = task, BlockType = 71, Worksite = site, Hours = hours };
+			var brushing = Detail(1, Emma, 2, 71, 8, 1);
 			(brushing.DailyHa, brushing.HaPrice) = (2, 100);
-			brushing.VehicleUse.Add(new VehicleUseModel { VehicleId = 1, DayPart = 1, DayRate = 100 });
+			brushing.VehicleUse.Add(new VehicleUseModel { VehicleId = 71, DayPart = 1, DayRate = 100 });
 			brushing.RentalList.Add(new RentalReimbursementModel { Id = 1, Description = "Saw rental", Units = 1, UnitAmount = 40, Amount = 40 });
-			var liam = Detail(2, Liam, 1, 2, 6, 2);
-			liam.TimesheetItems.Add(new TimesheetItemModel { ItemId = 1, ItemCount = 500, ItemPrice = 0.2m, ItemHours = 6 });
-			var emma = Detail(3, Emma, 1, 2, 4, 2);
-			emma.TimesheetItems.Add(new TimesheetItemModel { ItemId = 1, ItemCount = 300, ItemPrice = 0.2m, ItemHours = 4 });
-			emma.VehicleUse.Add(new VehicleUseModel { VehicleId = 1, DailyKm = 100, KmRate = 0.5m });
+			var liam = Detail(2, Liam, 1, 72, 6, 2);
+			liam.TimesheetItems.Add(new TimesheetItemModel { ItemId = 71, ItemCount = 500, ItemPrice = 0.2m, ItemHours = 6 });
+			var emma = Detail(3, Emma, 1, 72, 4, 2);
+			emma.TimesheetItems.Add(new TimesheetItemModel { ItemId = 71, ItemCount = 300, ItemPrice = 0.2m, ItemHours = 4 });
+			emma.VehicleUse.Add(new VehicleUseModel { VehicleId = 71, DailyKm = 100, KmRate = 0.5m });
 			s.Timesheets.Add(new TimesheetModel { Id = 1, CrewLeadId = Ada, PayPeriod = period, Status = new() { Id = 2 }, TimesheetDetails = { brushing, liam, emma } });
-			s.Timesheets.Add(new TimesheetModel { Id = 2, CrewLeadId = Liam, PayPeriod = period, Status = new() { Id = 1 }, TimesheetDetails = { Detail(4, Liam, 2, 1, 9, 3) } });
+			s.Timesheets.Add(new TimesheetModel { Id = 2, CrewLeadId = Liam, PayPeriod = period, Status = new() { Id = 1 }, TimesheetDetails = { Detail(4, Liam, 2, 71, 9, 3) } });
 			return period;
 		}
 
@@ -175,13 +174,13 @@ namespace JalvoDor.Tests
 			page.Find("#client").Input("1");
 			page.WaitForAssertion(() => page.Find("#worksitetype"));
 			Assert.Equal(new[] { "Total", "18", "2", C(200), "", "800" }, Cells(page, "Total").Where((c, i) => i != 1).Take(6));
-			page.Find("#worksitetype").Input("1");
+			page.Find("#worksitetype").Input("71");
 			page.WaitForAssertion(() => Assert.Contains("Block A", page.Markup));
 
 			page.FindAll("a").First(a => a.TextContent == "Show Tasks").Click();
 			page.FindAll("input[id$=map]").First().Change(true);
 			await Eventually(() => host.Store.Timesheets[0].TimesheetDetails[0].MapSubmitted);
-			var rows = await host.Get<IReportEndpoint>().GetSummaryByWorksiteType(1, "Acme Forestry", 1, "Planting Units");
+			var rows = await host.Get<IReportEndpoint>().GetSummaryByWorksiteType(1, "North Forest Ltd", 71, "Planting Units");
 			Assert.Equal(new[] { "Block A:True", "Block B:False" }, rows.Select(r => r.WorkSite + ":" + r.MapSubmitted));
 		}
 
