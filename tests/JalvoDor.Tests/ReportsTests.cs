@@ -125,6 +125,24 @@ namespace JalvoDor.Tests
 			// A record of a submitted timesheet stays: the stub refuses and the page says so.
 			page.WaitForAssertion(() => { page.FindAll("i#trash").First().Click(); page.Find("#dialog_ok").Click(); });
 			page.WaitForAssertion(() => Assert.Contains("Your timesheet detail was not deleted.", page.Markup));
+
+			// Choosing a period again starts from fresh filters.
+			page.Find("select").Input(period.Id.ToString());
+			page.WaitForAssertion(() => Assert.Equal(3, page.FindAll("i#trash").Count));
+		}
+
+		[Fact]
+		public async Task SummaryReopensWithTheFiltersTheEditPageHandsBack()
+		{
+			await using var host = await TestHost.Start();
+			await host.SignIn("reports@jalvodor.test", "Reports#2026");
+			var period = await Seed(host);
+			// Page 1, Brushing only, of Emma and of someone whose records are gone since.
+			string back = $"{period.Id}&{period.StartDate:yyyy-MM-dd}&{period.EndDate:yyyy-MM-dd}&1&2&71&{Emma},gone-user&{Ada},{Liam}&1&True";
+			var page = host.Context.Render<DetailedTimesheetSummary>(p => p.Add(x => x.queryString, back));
+			page.WaitForAssertion(() => Assert.Contains("Displaying records 1 to 1 of 1", page.Markup));
+			Assert.Contains("Emma Employee</td>", page.Markup);
+			Assert.NotNull(page.Find("#startdate_filter"));
 		}
 
 		[Fact]

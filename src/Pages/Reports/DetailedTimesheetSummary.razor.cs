@@ -209,6 +209,7 @@ namespace JalvoDor.Pages.Reports
             {
                 Parameters = new TimesheetDetailParameters();
                 countPages = 1;
+                ResetFilters();
             }
             AllDetails = new List<TimesheetDetailModel>();
             selectedPayPeriodId = e.Value.ToString();
@@ -342,7 +343,7 @@ namespace JalvoDor.Pages.Reports
                 {
                     var crew = TimesheetSummary.CrewMemberList.Where(x => x.Key == crewId).FirstOrDefault();
 
-                    filteredCrew.Add(crew.Key, crew.Value);
+                    if (crew.Key != null) filteredCrew.Add(crew.Key, crew.Value);
                 }
             }
             if (Parameters.CrewLeadId.Count() == 0)
@@ -360,7 +361,7 @@ namespace JalvoDor.Pages.Reports
                 {
                     var lead = TimesheetSummary.LeadList.Where(x => x.Key == leadId).FirstOrDefault();
 
-                    filteredLeads.Add(lead.Key, lead.Value);
+                    if (lead.Key != null) filteredLeads.Add(lead.Key, lead.Value);
                 }
             }
 
