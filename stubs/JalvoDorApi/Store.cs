@@ -21,24 +21,29 @@ namespace JalvoDorApi
 		public List<ClientModel> Clients { get; set; } = new();
 
 		// WorkSetup
+		public List<BillingUnit> BillingUnits { get; set; } = new();
+		public List<BillingType> BillingTypes { get; set; } = new();
 		public List<WorkTaskModel> WorkTasks { get; set; } = new();
+		public List<WorkItemModel> WorkItems { get; set; } = new();
+		public List<ItemModel> Items { get; set; } = new();
+		public List<ItemTypeModel> ItemTypes { get; set; } = new();
+		public List<BlockTypeModel> BlockTypes { get; set; } = new();
+		public List<BlockModel> Blocks { get; set; } = new();
 
 		// Herbicides
+		public List<HerbicideModel> Herbicides { get; set; } = new();
+		public List<ProductModel> HerbicideProducts { get; set; } = new();
+		public List<PestModel> Pests { get; set; } = new();
+		public List<MethodModel> Methods { get; set; } = new();
+		public List<PurposeModel> Purposes { get; set; } = new();
+		public List<OpsRecordModel> OpsRecords { get; set; } = new();
+		public List<HerbicideSignoutModel> HerbicideSignouts { get; set; } = new();
 
 		// Timesheets
 		public List<TimesheetModel> Timesheets { get; set; } = new();
 		public List<CrewListModel> CrewLists { get; set; } = new();
 
 		// Reports
-		// The reports only read these; their owners declare them (Items, ItemTypes, BlockTypes, Blocks:
-		// WorkSetup; Herbicides, OpsRecords: Herbicides). Declared here only so this branch builds alone:
-		// when merged, keep the owner's line.
-		public List<ItemModel> Items { get; set; } = new();
-		public List<ItemTypeModel> ItemTypes { get; set; } = new();
-		public List<BlockTypeModel> BlockTypes { get; set; } = new();
-		public List<BlockModel> Blocks { get; set; } = new();
-		public List<HerbicideModel> Herbicides { get; set; } = new();
-		public List<OpsRecordModel> OpsRecords { get; set; } = new();
 
 		// Vehicles
 		public List<VehicleModel> Vehicles { get; set; } = new();
