@@ -40,6 +40,8 @@ namespace JalvoDorApi
 		public List<HerbicideSignoutModel> HerbicideSignouts { get; set; } = new();
 
 		// Timesheets
+		public List<TimesheetModel> Timesheets { get; set; } = new();
+		public List<CrewListModel> CrewLists { get; set; } = new();
 
 		// Reports
 
