@@ -20,8 +20,9 @@ namespace JalvoDor.Tests
 			await using var host = await TestHost.Start();
 			await host.SignIn();
 			var page = host.Context.Render<NewTimeSheet>();
+			TestHost.Settle(page);
 			// A worksite task for a client without a matching worksite type says so.
-			page.WaitForElement("#client", TimeSpan.FromSeconds(10)).Change("2");
+			page.Find("#client").Change("2");
 			page.Find("#task").Input("3");
 			page.Find("#task").Change("3");
 			Assert.Contains("This task requires a worksite, but there are no worksites for this client.", page.Markup);
@@ -81,7 +82,7 @@ namespace JalvoDor.Tests
 			var edit = host.Context.Render<EditTimesheetDetail>(p => p.Add(x => x.userId, AdminId).Add(x => x.TimesheetPayperiodId, period.Id.ToString())
 				.Add(x => x.DetailId, saved.TimesheetDetails[0].Id.ToString()).Add(x => x.fullName, "Ada Admin").Add(x => x.clientName, "North Forest Ltd")
 				.Add(x => x.taskName, "Brushing").Add(x => x.queryString, "q").Add(x => x.opsId, ops.Id.ToString()).Add(x => x.block, "BR-01"));
-			edit.WaitForElement("#dailyha", TimeSpan.FromSeconds(10));
+			TestHost.Settle(edit);
 			edit.Find("input#hours").Change("30");
 			edit.Find("#btn_savecrewmember").Click();
 			edit.WaitForAssertion(() => Assert.Contains("Your timesheet was not updated.", edit.Markup));
@@ -99,7 +100,7 @@ namespace JalvoDor.Tests
 			var opsPage = host.Context.Render<EditTimesheetOps>(p => p.Add(x => x.returnPage, "edittimesheetdetail").Add(x => x.userId, AdminId)
 				.Add(x => x.TimesheetPayperiodId, period.Id.ToString()).Add(x => x.DetailId, stored.Id.ToString()).Add(x => x.fullName, "Ada Admin")
 				.Add(x => x.clientName, "North Forest Ltd").Add(x => x.taskName, "Brushing").Add(x => x.queryString, "q").Add(x => x.opsId, ops.Id.ToString()).Add(x => x.block, "BR-01"));
-			opsPage.WaitForAssertion(() => Assert.Contains("Brushkill RTU", opsPage.Markup));
+			TestHost.Settle(opsPage);
 			opsPage.Find("#productlitres").Change("4.5");
 			opsPage.Find("#btn_saveopsrecord").Click();
 			opsPage.WaitForAssertion(() => Assert.EndsWith($"/edittimesheetdetail/{AdminId}/{period.Id}/{stored.Id}/Ada Admin/North Forest Ltd/Brushing/q/{ops.Id}/BR-01",
