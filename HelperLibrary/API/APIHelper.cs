@@ -48,6 +48,32 @@ namespace HelperLibrary.API
 			await EnsureSuccess(response);
 		}
 
+		public async Task<T> GetOrDefault<T>(string route)
+		{
+			try
+			{
+				return await Get<T>(route);
+			}
+			catch (Exception ex)
+			{
+				Console.WriteLine(ex.Message);
+				return default;
+			}
+		}
+
+		public async Task<T> PostOrDefault<T>(string route, object body)
+		{
+			try
+			{
+				return await Post<T>(route, body);
+			}
+			catch (Exception ex)
+			{
+				Console.WriteLine(ex.Message);
+				return default;
+			}
+		}
+
 		private static async Task EnsureSuccess(HttpResponseMessage response)
 		{
 			if (response.IsSuccessStatusCode)

@@ -12,17 +12,9 @@ namespace HelperLibrary.API
 			_apiHelper = apiHelper;
 		}
 
-		public async Task<bool> CreateBlock(BlockModel model)
+		public Task<bool> CreateBlock(BlockModel model)
 		{
-			try
-			{
-				return await _apiHelper.Post<bool>("api/Block/CreateBlock", model);
-			}
-			catch (Exception ex)
-			{
-				Console.WriteLine(ex.Message);
-				return false;
-			}
+			return _apiHelper.PostOrDefault<bool>("api/Block/CreateBlock", model);
 		}
 
 		public Task<BlockModel> GetBlockById(int id)

@@ -27,17 +27,9 @@ namespace HelperLibrary.API
 			return _apiHelper.Get<List<BlockTypeModel>>("api/BlockType/GetActiveBlockTypes");
 		}
 
-		public async Task<bool> EditBlockType(BlockTypeModel model)
+		public Task<bool> EditBlockType(BlockTypeModel model)
 		{
-			try
-			{
-				return await _apiHelper.Post<bool>("api/BlockType/EditBlockType", model);
-			}
-			catch (Exception ex)
-			{
-				Console.WriteLine(ex.Message);
-				return false;
-			}
+			return _apiHelper.PostOrDefault<bool>("api/BlockType/EditBlockType", model);
 		}
 	}
 }

@@ -12,30 +12,14 @@ namespace HelperLibrary.API
 			_apiHelper = apiHelper;
 		}
 
-		public async Task<bool> CreateCertificate(CertificateModel model)
+		public Task<bool> CreateCertificate(CertificateModel model)
 		{
-			try
-			{
-				return await _apiHelper.Post<bool>("api/Certificate/CreateCertificate", model);
-			}
-			catch (Exception ex)
-			{
-				Console.WriteLine(ex.Message);
-				return false;
-			}
+			return _apiHelper.PostOrDefault<bool>("api/Certificate/CreateCertificate", model);
 		}
 
-		public async Task<bool> EditCertificate(CertificateModel model)
+		public Task<bool> EditCertificate(CertificateModel model)
 		{
-			try
-			{
-				return await _apiHelper.Post<bool>("api/Certificate/EditCertificate", model);
-			}
-			catch (Exception ex)
-			{
-				Console.WriteLine(ex.Message);
-				return false;
-			}
+			return _apiHelper.PostOrDefault<bool>("api/Certificate/EditCertificate", model);
 		}
 
 		public Task<CertificateModel> GetCertificateById(int id)

@@ -22,17 +22,9 @@ namespace HelperLibrary.API
 			return _apiHelper.Get<CertificateTypeModel>($"api/CertificateType/GetCertificateTypeById?id={id}");
 		}
 
-		public async Task<bool> EditCertificateType(CertificateTypeModel model)
+		public Task<bool> EditCertificateType(CertificateTypeModel model)
 		{
-			try
-			{
-				return await _apiHelper.Post<bool>("api/CertificateType/EditCertificateType", model);
-			}
-			catch (Exception ex)
-			{
-				Console.WriteLine(ex.Message);
-				return false;
-			}
+			return _apiHelper.PostOrDefault<bool>("api/CertificateType/EditCertificateType", model);
 		}
 	}
 }

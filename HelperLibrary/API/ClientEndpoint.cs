@@ -32,17 +32,9 @@ namespace HelperLibrary.API
 			return _apiHelper.Get<List<WorkTaskModel>>($"api/Client/GetUnassignedWorkTasks?clientId={clientId}");
 		}
 
-		public async Task<bool> EditClient(ClientModel client)
+		public Task<bool> EditClient(ClientModel client)
 		{
-			try
-			{
-				return await _apiHelper.Post<bool>("api/Client/EditClient", client);
-			}
-			catch (Exception ex)
-			{
-				Console.WriteLine(ex.Message);
-				return false;
-			}
+			return _apiHelper.PostOrDefault<bool>("api/Client/EditClient", client);
 		}
 	}
 }

@@ -17,17 +17,9 @@ namespace HelperLibrary.API
 			return _apiHelper.Get<List<UserModel>>("api/CrewList/GetActiveUsers");
 		}
 
-		public async Task<CrewListModel> AddCrew(CrewListModel crewList)
+		public Task<CrewListModel> AddCrew(CrewListModel crewList)
 		{
-			try
-			{
-				return await _apiHelper.Post<CrewListModel>("api/CrewList/AddCrew", crewList);
-			}
-			catch (Exception ex)
-			{
-				Console.WriteLine(ex.Message);
-				return null;
-			}
+			return _apiHelper.PostOrDefault<CrewListModel>("api/CrewList/AddCrew", crewList);
 		}
 
 		public Task<CrewMemberModel> GetById(int id)
@@ -35,17 +27,9 @@ namespace HelperLibrary.API
 			return _apiHelper.Get<CrewMemberModel>($"api/CrewList/GetById?id={id}");
 		}
 
-		public async Task<bool> EditCrewMember(CrewMemberModel crewMember)
+		public Task<bool> EditCrewMember(CrewMemberModel crewMember)
 		{
-			try
-			{
-				return await _apiHelper.Post<bool>("api/CrewList/EditCrewMember", crewMember);
-			}
-			catch (Exception ex)
-			{
-				Console.WriteLine(ex.Message);
-				return false;
-			}
+			return _apiHelper.PostOrDefault<bool>("api/CrewList/EditCrewMember", crewMember);
 		}
 	}
 }

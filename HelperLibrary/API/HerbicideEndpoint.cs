@@ -27,30 +27,14 @@ namespace HelperLibrary.API
 			return _apiHelper.Get<ProductModel>($"api/Herbicide/GetProductById?id={id}");
 		}
 
-		public async Task<bool> CreateProduct(ProductModel model)
+		public Task<bool> CreateProduct(ProductModel model)
 		{
-			try
-			{
-				return await _apiHelper.Post<bool>("api/Herbicide/CreateProduct", model);
-			}
-			catch (Exception ex)
-			{
-				Console.WriteLine(ex.Message);
-				return false;
-			}
+			return _apiHelper.PostOrDefault<bool>("api/Herbicide/CreateProduct", model);
 		}
 
-		public async Task<bool> EditProduct(ProductModel model)
+		public Task<bool> EditProduct(ProductModel model)
 		{
-			try
-			{
-				return await _apiHelper.Post<bool>("api/Herbicide/EditProduct", model);
-			}
-			catch (Exception ex)
-			{
-				Console.WriteLine(ex.Message);
-				return false;
-			}
+			return _apiHelper.PostOrDefault<bool>("api/Herbicide/EditProduct", model);
 		}
 	}
 }

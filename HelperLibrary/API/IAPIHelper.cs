@@ -11,5 +11,11 @@ namespace HelperLibrary.API
 		Task<T> Get<T>(string route);
 		Task<T> Post<T>(string route, object body);
 		Task Post(string route, object body);
+		/// <summary>
+		/// As Get and Post, but a call the API refuses gives default(T) (false, null): what the
+		/// pages check for.
+		/// </summary>
+		Task<T> GetOrDefault<T>(string route);
+		Task<T> PostOrDefault<T>(string route, object body);
 	}
 }

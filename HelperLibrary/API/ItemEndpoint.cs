@@ -17,17 +17,9 @@ namespace HelperLibrary.API
 			return _apiHelper.Get<ItemModel>($"api/Item/GetItemById?id={id}");
 		}
 
-		public async Task<bool> EditItem(ItemModel model)
+		public Task<bool> EditItem(ItemModel model)
 		{
-			try
-			{
-				return await _apiHelper.Post<bool>("api/Item/EditItem", model);
-			}
-			catch (Exception ex)
-			{
-				Console.WriteLine(ex.Message);
-				return false;
-			}
+			return _apiHelper.PostOrDefault<bool>("api/Item/EditItem", model);
 		}
 	}
 }

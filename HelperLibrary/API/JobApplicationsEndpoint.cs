@@ -12,43 +12,19 @@ namespace HelperLibrary.API
 			_apiHelper = apiHelper;
 		}
 
-		public async Task<List<CampSiteJobApplication>> GetAll()
+		public Task<List<CampSiteJobApplication>> GetAll()
 		{
-			try
-			{
-				return await _apiHelper.Get<List<CampSiteJobApplication>>("api/JobApplications/GetAll");
-			}
-			catch (Exception ex)
-			{
-				Console.WriteLine(ex.Message);
-				return null;
-			}
+			return _apiHelper.GetOrDefault<List<CampSiteJobApplication>>("api/JobApplications/GetAll");
 		}
 
-		public async Task<CampSiteJobApplication> GetById(int id)
+		public Task<CampSiteJobApplication> GetById(int id)
 		{
-			try
-			{
-				return await _apiHelper.Get<CampSiteJobApplication>($"api/JobApplications/GetById?id={id}");
-			}
-			catch (Exception ex)
-			{
-				Console.WriteLine(ex.Message);
-				return null;
-			}
+			return _apiHelper.GetOrDefault<CampSiteJobApplication>($"api/JobApplications/GetById?id={id}");
 		}
 
-		public async Task<byte[]> DownloadFiles(int id, string fileType)
+		public Task<byte[]> DownloadFiles(int id, string fileType)
 		{
-			try
-			{
-				return await _apiHelper.Get<byte[]>($"api/JobApplications/DownloadFiles?id={id}&fileType={Uri.EscapeDataString(fileType ?? "")}");
-			}
-			catch (Exception ex)
-			{
-				Console.WriteLine(ex.Message);
-				return null;
-			}
+			return _apiHelper.GetOrDefault<byte[]>($"api/JobApplications/DownloadFiles?id={id}&fileType={Uri.EscapeDataString(fileType ?? "")}");
 		}
 	}
 }

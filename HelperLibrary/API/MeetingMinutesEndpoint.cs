@@ -12,17 +12,9 @@ namespace HelperLibrary.API
 			_apiHelper = apiHelper;
 		}
 
-		public async Task<bool> CreateMeetingMinutes(MeetingMinutes model, List<string> userIds, string managementUserId)
+		public Task<bool> CreateMeetingMinutes(MeetingMinutes model, List<string> userIds, string managementUserId)
 		{
-			try
-			{
-				return await _apiHelper.Post<bool>($"api/MeetingMinutes/CreateMeetingMinutes?{string.Join("&", userIds.Select(x => $"userIds={Uri.EscapeDataString(x)}"))}&managementUserId={Uri.EscapeDataString(managementUserId ?? "")}", model);
-			}
-			catch (Exception ex)
-			{
-				Console.WriteLine(ex.Message);
-				return false;
-			}
+			return _apiHelper.PostOrDefault<bool>($"api/MeetingMinutes/CreateMeetingMinutes?{string.Join("&", userIds.Select(x => $"userIds={Uri.EscapeDataString(x)}"))}&managementUserId={Uri.EscapeDataString(managementUserId ?? "")}", model);
 		}
 
 		public Task<List<MeetingMinutes>> GetSignoffs(string userId)

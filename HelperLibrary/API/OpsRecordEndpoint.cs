@@ -22,43 +22,19 @@ namespace HelperLibrary.API
 			return _apiHelper.Get<OpsRecordModel>($"api/OpsRecord/GetOpsRecordById?id={id}");
 		}
 
-		public async Task<OpsRecordModel> CreateOpsRecord(OpsRecordModel model)
+		public Task<OpsRecordModel> CreateOpsRecord(OpsRecordModel model)
 		{
-			try
-			{
-				return await _apiHelper.Post<OpsRecordModel>("api/OpsRecord/CreateOpsRecord", model);
-			}
-			catch (Exception ex)
-			{
-				Console.WriteLine(ex.Message);
-				return null;
-			}
+			return _apiHelper.PostOrDefault<OpsRecordModel>("api/OpsRecord/CreateOpsRecord", model);
 		}
 
-		public async Task<bool> EditOpsRecord(OpsRecordModel model)
+		public Task<bool> EditOpsRecord(OpsRecordModel model)
 		{
-			try
-			{
-				return await _apiHelper.Post<bool>("api/OpsRecord/EditOpsRecord", model);
-			}
-			catch (Exception ex)
-			{
-				Console.WriteLine(ex.Message);
-				return false;
-			}
+			return _apiHelper.PostOrDefault<bool>("api/OpsRecord/EditOpsRecord", model);
 		}
 
-		public async Task<bool> DeleteOpsRecord(OpsRecordModel model)
+		public Task<bool> DeleteOpsRecord(OpsRecordModel model)
 		{
-			try
-			{
-				return await _apiHelper.Post<bool>("api/OpsRecord/DeleteOpsRecord", model);
-			}
-			catch (Exception ex)
-			{
-				Console.WriteLine(ex.Message);
-				return false;
-			}
+			return _apiHelper.PostOrDefault<bool>("api/OpsRecord/DeleteOpsRecord", model);
 		}
 
 		public Task<List<OpsPestModel>> GetSelectedPests(int id)
@@ -71,30 +47,14 @@ namespace HelperLibrary.API
 			return _apiHelper.Get<List<UserModel>>("api/OpsRecord/GetCertifiedUsers");
 		}
 
-		public async Task<bool> CreateSignout(HerbicideSignoutModel model)
+		public Task<bool> CreateSignout(HerbicideSignoutModel model)
 		{
-			try
-			{
-				return await _apiHelper.Post<bool>("api/OpsRecord/CreateSignout", model);
-			}
-			catch (Exception ex)
-			{
-				Console.WriteLine(ex.Message);
-				return false;
-			}
+			return _apiHelper.PostOrDefault<bool>("api/OpsRecord/CreateSignout", model);
 		}
 
-		public async Task<bool> EditSignout(HerbicideSignoutModel model)
+		public Task<bool> EditSignout(HerbicideSignoutModel model)
 		{
-			try
-			{
-				return await _apiHelper.Post<bool>("api/OpsRecord/EditSignout", model);
-			}
-			catch (Exception ex)
-			{
-				Console.WriteLine(ex.Message);
-				return false;
-			}
+			return _apiHelper.PostOrDefault<bool>("api/OpsRecord/EditSignout", model);
 		}
 
 		public Task<HerbicideSignoutModel> GetSignoutById(int id)

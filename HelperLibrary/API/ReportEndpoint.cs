@@ -27,17 +27,9 @@ namespace HelperLibrary.API
 			return _apiHelper.Get<Dictionary<int, DateTime>>($"api/Report/GetClientDates?clientId={clientId}");
 		}
 
-		public async Task<List<DetailedPayrollReportModel>> GetDetailedPayrollReport(PayPeriodModel payPeriod)
+		public Task<List<DetailedPayrollReportModel>> GetDetailedPayrollReport(PayPeriodModel payPeriod)
 		{
-			try
-			{
-				return await _apiHelper.Post<List<DetailedPayrollReportModel>>("api/Report/GetDetailedPayrollReport", payPeriod);
-			}
-			catch (Exception ex)
-			{
-				Console.WriteLine(ex.Message);
-				return null;
-			}
+			return _apiHelper.PostOrDefault<List<DetailedPayrollReportModel>>("api/Report/GetDetailedPayrollReport", payPeriod);
 		}
 
 		public Task<List<BlockReportModel>> GetSummaryByClient(int clientId, string clientName)

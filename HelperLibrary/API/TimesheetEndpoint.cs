@@ -32,69 +32,29 @@ namespace HelperLibrary.API
 			return _apiHelper.Get<List<UserModel>>($"api/Timesheet/GetRemovedUsers?{string.Join("&", timesheetIds.Select(x => $"timesheetIds={x}"))}");
 		}
 
-		public async Task<TimesheetModel> GetTimesheet(int payPeriodId, string userId)
+		public Task<TimesheetModel> GetTimesheet(int payPeriodId, string userId)
 		{
-			try
-			{
-				return await _apiHelper.Get<TimesheetModel>($"api/Timesheet/GetTimesheet?payPeriodId={payPeriodId}&userId={Uri.EscapeDataString(userId ?? "")}");
-			}
-			catch (Exception ex)
-			{
-				Console.WriteLine(ex.Message);
-				return null;
-			}
+			return _apiHelper.GetOrDefault<TimesheetModel>($"api/Timesheet/GetTimesheet?payPeriodId={payPeriodId}&userId={Uri.EscapeDataString(userId ?? "")}");
 		}
 
-		public async Task<TimesheetModel> AddTimesheet(TimesheetModel timesheet)
+		public Task<TimesheetModel> AddTimesheet(TimesheetModel timesheet)
 		{
-			try
-			{
-				return await _apiHelper.Post<TimesheetModel>("api/Timesheet/AddTimesheet", timesheet);
-			}
-			catch (Exception ex)
-			{
-				Console.WriteLine(ex.Message);
-				return null;
-			}
+			return _apiHelper.PostOrDefault<TimesheetModel>("api/Timesheet/AddTimesheet", timesheet);
 		}
 
-		public async Task<bool> SubmitTimesheet(TimesheetModel timesheet)
+		public Task<bool> SubmitTimesheet(TimesheetModel timesheet)
 		{
-			try
-			{
-				return await _apiHelper.Post<bool>("api/Timesheet/SubmitTimesheet", timesheet);
-			}
-			catch (Exception ex)
-			{
-				Console.WriteLine(ex.Message);
-				return false;
-			}
+			return _apiHelper.PostOrDefault<bool>("api/Timesheet/SubmitTimesheet", timesheet);
 		}
 
-		public async Task<TimesheetDetailModel> EditTimesheetDetail(TimesheetDetailModel detail)
+		public Task<TimesheetDetailModel> EditTimesheetDetail(TimesheetDetailModel detail)
 		{
-			try
-			{
-				return await _apiHelper.Post<TimesheetDetailModel>("api/Timesheet/EditTimesheetDetail", detail);
-			}
-			catch (Exception ex)
-			{
-				Console.WriteLine(ex.Message);
-				return null;
-			}
+			return _apiHelper.PostOrDefault<TimesheetDetailModel>("api/Timesheet/EditTimesheetDetail", detail);
 		}
 
-		public async Task<bool> DeleteTimesheetDetail(TimesheetDetailModel detail)
+		public Task<bool> DeleteTimesheetDetail(TimesheetDetailModel detail)
 		{
-			try
-			{
-				return await _apiHelper.Post<bool>("api/Timesheet/DeleteTimesheetDetail", detail);
-			}
-			catch (Exception ex)
-			{
-				Console.WriteLine(ex.Message);
-				return false;
-			}
+			return _apiHelper.PostOrDefault<bool>("api/Timesheet/DeleteTimesheetDetail", detail);
 		}
 
 		public Task<List<PayPeriodModel>> GetAllPayPeriods()
@@ -117,17 +77,9 @@ namespace HelperLibrary.API
 			return _apiHelper.Post<TimesheetSummaryModel>("api/Timesheet/GetEmployeeTimesheetSummary", parameters);
 		}
 
-		public async Task<List<PayrollReportModel>> GetPayrollReport(PayPeriodModel payPeriod)
+		public Task<List<PayrollReportModel>> GetPayrollReport(PayPeriodModel payPeriod)
 		{
-			try
-			{
-				return await _apiHelper.Post<List<PayrollReportModel>>("api/Timesheet/GetPayrollReport", payPeriod);
-			}
-			catch (Exception ex)
-			{
-				Console.WriteLine(ex.Message);
-				return null;
-			}
+			return _apiHelper.PostOrDefault<List<PayrollReportModel>>("api/Timesheet/GetPayrollReport", payPeriod);
 		}
 
 		public Task<List<TimesheetDetailModel>> UpdateTimesheetDetailStatus(List<int> timesheetDetailIds, bool updated, bool invoice)

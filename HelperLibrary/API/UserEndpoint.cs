@@ -37,17 +37,9 @@ namespace HelperLibrary.API
 			return _apiHelper.Get<List<CertificateModel>>($"api/User/GetUserCertificates?id={Uri.EscapeDataString(id ?? "")}");
 		}
 
-		public async Task<bool> EditUser(UserModel user)
+		public Task<bool> EditUser(UserModel user)
 		{
-			try
-			{
-				return await _apiHelper.Post<bool>("api/User/EditUser", user);
-			}
-			catch (Exception ex)
-			{
-				Console.WriteLine(ex.Message);
-				return false;
-			}
+			return _apiHelper.PostOrDefault<bool>("api/User/EditUser", user);
 		}
 
 		public Task<List<CampsiteModel>> GetAllCampsiteCategories()

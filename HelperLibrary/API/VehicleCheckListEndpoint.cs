@@ -17,17 +17,9 @@ namespace HelperLibrary.API
 			return _apiHelper.Get<CheckListModel>("api/VehicleCheckList/GetVehicleCheckList");
 		}
 
-		public async Task<bool> CreateVehicleCheckList(VehicleCheckListModel checklist)
+		public Task<bool> CreateVehicleCheckList(VehicleCheckListModel checklist)
 		{
-			try
-			{
-				return await _apiHelper.Post<bool>("api/VehicleCheckList/CreateVehicleCheckList", checklist);
-			}
-			catch (Exception ex)
-			{
-				Console.WriteLine(ex.Message);
-				return false;
-			}
+			return _apiHelper.PostOrDefault<bool>("api/VehicleCheckList/CreateVehicleCheckList", checklist);
 		}
 
 		public Task<List<VehicleCheckListModel>> GetAllVehicleCheckLists(DateTime startDate, DateTime endDate)
@@ -50,17 +42,9 @@ namespace HelperLibrary.API
 			return _apiHelper.Get<List<VehicleCheckListModel>>($"api/VehicleCheckList/GetVehicleCorrectiveActionsById?id={id}");
 		}
 
-		public async Task<bool> EditCorrectiveActions(VehicleCheckListModel checklist)
+		public Task<bool> EditCorrectiveActions(VehicleCheckListModel checklist)
 		{
-			try
-			{
-				return await _apiHelper.Post<bool>("api/VehicleCheckList/EditCorrectiveActions", checklist);
-			}
-			catch (Exception ex)
-			{
-				Console.WriteLine(ex.Message);
-				return false;
-			}
+			return _apiHelper.PostOrDefault<bool>("api/VehicleCheckList/EditCorrectiveActions", checklist);
 		}
 	}
 }

@@ -17,17 +17,9 @@ namespace HelperLibrary.API
 			return _apiHelper.Get<List<VehicleModel>>("api/Vehicle/GetAll");
 		}
 
-		public async Task<bool> CreateVehicle(VehicleModel vehicle)
+		public Task<bool> CreateVehicle(VehicleModel vehicle)
 		{
-			try
-			{
-				return await _apiHelper.Post<bool>("api/Vehicle/CreateVehicle", vehicle);
-			}
-			catch (Exception ex)
-			{
-				Console.WriteLine(ex.Message);
-				return false;
-			}
+			return _apiHelper.PostOrDefault<bool>("api/Vehicle/CreateVehicle", vehicle);
 		}
 
 		public Task<List<VehicleSummary>> GetLatestChecklists()

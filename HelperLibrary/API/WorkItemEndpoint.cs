@@ -12,17 +12,9 @@ namespace HelperLibrary.API
 			_apiHelper = apiHelper;
 		}
 
-		public async Task<bool> CreateWorkItem(WorkItemModel model)
+		public Task<bool> CreateWorkItem(WorkItemModel model)
 		{
-			try
-			{
-				return await _apiHelper.Post<bool>("api/WorkItem/CreateWorkItem", model);
-			}
-			catch (Exception ex)
-			{
-				Console.WriteLine(ex.Message);
-				return false;
-			}
+			return _apiHelper.PostOrDefault<bool>("api/WorkItem/CreateWorkItem", model);
 		}
 
 		public Task<WorkItemModel> GetWorkItemById(int id)
@@ -30,17 +22,9 @@ namespace HelperLibrary.API
 			return _apiHelper.Get<WorkItemModel>($"api/WorkItem/GetWorkItemById?id={id}");
 		}
 
-		public async Task<bool> EditWorkItem(WorkItemModel model)
+		public Task<bool> EditWorkItem(WorkItemModel model)
 		{
-			try
-			{
-				return await _apiHelper.Post<bool>("api/WorkItem/EditWorkItem", model);
-			}
-			catch (Exception ex)
-			{
-				Console.WriteLine(ex.Message);
-				return false;
-			}
+			return _apiHelper.PostOrDefault<bool>("api/WorkItem/EditWorkItem", model);
 		}
 
 		public Task<List<WorkItemModel>> GetAll()

@@ -27,17 +27,9 @@ namespace HelperLibrary.API
 			return _apiHelper.Get<List<WorkItemModel>>($"api/WorkTask/GetUnassignedWorkItems?id={id}");
 		}
 
-		public async Task<bool> EditWorkTask(WorkTaskModel model)
+		public Task<bool> EditWorkTask(WorkTaskModel model)
 		{
-			try
-			{
-				return await _apiHelper.Post<bool>("api/WorkTask/EditWorkTask", model);
-			}
-			catch (Exception ex)
-			{
-				Console.WriteLine(ex.Message);
-				return false;
-			}
+			return _apiHelper.PostOrDefault<bool>("api/WorkTask/EditWorkTask", model);
 		}
 
 		public Task<List<WorkTaskModel>> GetActive()

@@ -1,3 +1,4 @@
+using System.Text.Json;
 using HelperLibrary.Models;
 
 namespace JalvoDorApi
@@ -63,6 +64,11 @@ namespace JalvoDorApi
 		public List<BookingSite> BookingSites { get; set; } = new();
 		public List<CampSiteJobApplication> JobApplications { get; set; } = new();
 		public List<JobApplicationFile> JobApplicationFiles { get; set; } = new();
+
+		/// <summary>
+		/// A detached copy of a stored row, so a route can fill in joined values without changing the store.
+		/// </summary>
+		public static T Copy<T>(T row) => JsonSerializer.Deserialize<T>(JsonSerializer.Serialize(row));
 
 		public static int NextId<T>(List<T> rows, Func<T, int> id) => rows.Count == 0 ? 1 : rows.Max(id) + 1;
 	}

@@ -1,4 +1,3 @@
-using System.Text.Json;
 using HelperLibrary.Models;
 
 namespace JalvoDorApi
@@ -83,12 +82,12 @@ namespace JalvoDorApi
 			api.MapGet("User/GetAllCampsiteCategories", () =>
 			{
 				lock (store)
-					return Copy(store.CampsiteCategories.OrderBy(c => c.CampsiteName).ToList());
+					return Store.Copy(store.CampsiteCategories.OrderBy(c => c.CampsiteName).ToList());
 			});
 			api.MapGet("User/GetCampsiteUserAssignment", (string userId) =>
 			{
 				lock (store)
-					return Copy(store.CampsiteUserAssignments.Where(a => a.UserId == userId).ToList());
+					return Store.Copy(store.CampsiteUserAssignments.Where(a => a.UserId == userId).ToList());
 			});
 			api.MapPost("User/SaveCampsiteAssignment", (string userId, List<CampsiteUserAssignment> assignments) =>
 			{
@@ -172,17 +171,17 @@ namespace JalvoDorApi
 
 		private static UserModel FillUser(Store store, UserModel user)
 		{
-			var copy = Copy(user);
+			var copy = Store.Copy(user);
 			copy.Certificates = Certificates(store, user.Id);
 			return copy;
 		}
 
 		private static List<CertificateModel> Certificates(Store store, string userId)
-			=> Copy(store.Certificates.Where(c => c.UserId == userId).OrderBy(c => c.Archived).ThenBy(c => c.CertificateType).ToList());
+			=> Store.Copy(store.Certificates.Where(c => c.UserId == userId).OrderBy(c => c.Archived).ThenBy(c => c.CertificateType).ToList());
 
 		private static ClientModel FillClient(Store store, ClientModel client)
 		{
-			var copy = Copy(client);
+			var copy = Store.Copy(client);
 			foreach (var link in copy.DefaultWorkTasks)
 			{
 				link.ClientId = client.Id;
@@ -192,6 +191,5 @@ namespace JalvoDorApi
 			return copy;
 		}
 
-		private static T Copy<T>(T value) => JsonSerializer.Deserialize<T>(JsonSerializer.Serialize(value));
 	}
 }

@@ -1,4 +1,3 @@
-using System.Text.Json;
 using HelperLibrary.Models;
 
 namespace JalvoDorApi
@@ -79,7 +78,7 @@ namespace JalvoDorApi
 					if (refusal != null) return Results.BadRequest(refusal);
 					model.Id = Store.NextId(store.OpsRecords, x => x.Id);
 					model.SelectedPests.ForEach(x => x.OpsRecordId = model.Id);
-					store.OpsRecords.Add(Copy(model));
+					store.OpsRecords.Add(Store.Copy(model));
 					return Results.Ok(FillOpsRecord(store, model));
 				}
 			});
@@ -91,7 +90,7 @@ namespace JalvoDorApi
 					string refusal = index < 0 ? "Ops record not found." : CheckOpsRecord(store, model);
 					if (refusal != null) return Results.BadRequest(refusal);
 					model.SelectedPests.ForEach(x => x.OpsRecordId = model.Id);
-					store.OpsRecords[index] = Copy(model);
+					store.OpsRecords[index] = Store.Copy(model);
 					return Results.Ok(true);
 				}
 			});
@@ -201,14 +200,14 @@ namespace JalvoDorApi
 
 		private static ProductModel FillProduct(Store store, ProductModel product)
 		{
-			var copy = Copy(product);
+			var copy = Store.Copy(product);
 			copy.HerbicideName = store.Herbicides.FirstOrDefault(x => x.Id == product.HerbicideId)?.Product ?? product.HerbicideName;
 			return copy;
 		}
 
 		private static OpsRecordModel FillOpsRecord(Store store, OpsRecordModel record)
 		{
-			var copy = Copy(record);
+			var copy = Store.Copy(record);
 			var user = store.Users.FirstOrDefault(x => x.Id == record.UserId);
 			var certificate = user == null ? null : CertifiedUser(store, user).Certificates.FirstOrDefault();
 			copy.UserName = user == null ? null : $"{user.FirstName} {user.LastName}" + (certificate == null ? "" : $" - {certificate.CertificateNumber}");
@@ -230,13 +229,12 @@ namespace JalvoDorApi
 		/// </summary>
 		private static UserModel CertifiedUser(Store store, UserModel user)
 		{
-			var copy = Copy(user);
+			var copy = Store.Copy(user);
 			copy.Certificates = store.Certificates.Where(x => x.UserId == user.Id).Concat(user.Certificates)
 				.Where(x => !x.Archived && (x.CertificateType ?? "").Contains("Pesticide", StringComparison.OrdinalIgnoreCase))
 				.DistinctBy(x => x.Id).OrderByDescending(x => x.ExpiryDate).ToList();
 			return copy;
 		}
 
-		private static T Copy<T>(T row) => JsonSerializer.Deserialize<T>(JsonSerializer.Serialize(row));
 	}
 }

@@ -1,4 +1,3 @@
-using System.Text.Json;
 using HelperLibrary.Models;
 using HelperLibrary.Services;
 using Microsoft.AspNetCore.Mvc;
@@ -41,7 +40,7 @@ namespace JalvoDorApi
 						.Skip((Math.Max(p.PageNumber, 1) - 1) * size).Take(size)
 						.Select(e =>
 						{
-							var detail = Copy(e.Detail);
+							var detail = Store.Copy(e.Detail);
 							detail.VehicleUse = Uses(store, detail, personal);
 							return new TimesheetDetailParameters { Detail = detail, TimesheetId = e.Sheet.Id, CrewLeadId = new() { e.Sheet.CrewLeadId } };
 						}).ToList();
@@ -74,7 +73,7 @@ namespace JalvoDorApi
 				{
 					var details = store.Timesheets.SelectMany(t => t.TimesheetDetails).Where(d => ids.Contains(d.Id)).ToList();
 					details.ForEach(d => { if (invoice) d.Invoiced = updated; else d.MapSubmitted = updated; });
-					return details.Select(Copy).ToList();
+					return details.Select(Store.Copy).ToList();
 				}
 			});
 
@@ -251,7 +250,7 @@ namespace JalvoDorApi
 			foreach (var (_, d) in entries.OrderBy(e => e.Detail.Date))
 				foreach (var r in d.RentalList)
 				{
-					var copy = Copy(r);
+					var copy = Store.Copy(r);
 					copy.TimesheetDetailId = d.Id;
 					copy.TaskId = d.WorkTask;
 					string label = $"{(string.IsNullOrWhiteSpace(r.Description) ? "Reimbursement" : r.Description)} {d.Date:dd-MMM}";
@@ -364,6 +363,5 @@ namespace JalvoDorApi
 			return store.ItemTypes.FirstOrDefault(t => t.Id == typeId)?.TypeName;
 		}
 
-		private static T Copy<T>(T row) => JsonSerializer.Deserialize<T>(JsonSerializer.Serialize(row));
 	}
 }

@@ -1,4 +1,3 @@
-using System.Text.Json;
 using HelperLibrary.Models;
 using Microsoft.AspNetCore.Mvc;
 
@@ -36,7 +35,7 @@ namespace JalvoDorApi
 					var user = store.Users.FirstOrDefault(u => u.Id == userId);
 					if (user == null)
 						return Results.NotFound("There is no such user.");
-					var copy = Copy(user);
+					var copy = Store.Copy(user);
 					// A lead without a stored crew gets an unsaved one holding just the lead.
 					copy.CrewList = FillCrew(store, store.CrewLists.FirstOrDefault(c => c.CrewLeadId == userId)
 						?? new CrewListModel { CrewLeadId = userId, CrewMembers = { new CrewMemberModel { crewMember = new UserModel { Id = userId }, ProRate = 1 } } });
@@ -91,7 +90,7 @@ namespace JalvoDorApi
 					}
 					foreach (var detail in added)
 					{
-						var stored = Copy(detail);
+						var stored = Store.Copy(detail);
 						stored.Id = Store.NextId(AllDetails(store), d => d.Id);
 						NumberRentals(store, stored);
 						ChangeRemainingHa(store, stored.Worksite, -stored.DailyHa);
@@ -132,7 +131,7 @@ namespace JalvoDorApi
 						return Results.BadRequest(refusal);
 					int index = timesheet.TimesheetDetails.FindIndex(d => d.Id == posted.Id);
 					var old = timesheet.TimesheetDetails[index];
-					var stored = Copy(posted);
+					var stored = Store.Copy(posted);
 					NumberRentals(store, stored);
 					ChangeRemainingHa(store, old.Worksite, old.DailyHa);
 					ChangeRemainingHa(store, stored.Worksite, -stored.DailyHa);
@@ -209,7 +208,6 @@ namespace JalvoDorApi
 			});
 		}
 
-		private static T Copy<T>(T row) => JsonSerializer.Deserialize<T>(JsonSerializer.Serialize(row));
 
 		/// <summary>
 		/// The stored timesheet a posted one means: the same id, else the lead's for that pay period.
@@ -255,18 +253,18 @@ namespace JalvoDorApi
 
 		private static TimesheetModel Fill(Store store, TimesheetModel timesheet)
 		{
-			var copy = Copy(timesheet);
+			var copy = Store.Copy(timesheet);
 			copy.PayPeriod = PayPeriod(timesheet.PayPeriod.Id);
 			copy.TimesheetDetails = timesheet.TimesheetDetails.Select(d => FillDetail(store, d)).ToList();
 			var opsIds = copy.TimesheetDetails.Select(d => d.OpsRecordId).Where(id => id > 0).ToList();
 			copy.TimesheetOps = store.OpsRecords.Where(o => opsIds.Contains(o.Id))
-				.Select(o => new TimesheetOpsModel { OpsRecord = Copy(o) }).ToList();
+				.Select(o => new TimesheetOpsModel { OpsRecord = Store.Copy(o) }).ToList();
 			return copy;
 		}
 
 		private static TimesheetDetailModel FillDetail(Store store, TimesheetDetailModel detail)
 		{
-			var copy = Copy(detail);
+			var copy = Store.Copy(detail);
 			var user = store.Users.FirstOrDefault(u => u.Id == detail.CrewMember);
 			copy.FirstName = user?.FirstName;
 			copy.LastName = user?.LastName;

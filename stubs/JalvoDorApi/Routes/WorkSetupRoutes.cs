@@ -1,4 +1,3 @@
-using System.Text.Json;
 using HelperLibrary.Models;
 
 namespace JalvoDorApi
@@ -18,7 +17,7 @@ namespace JalvoDorApi
 				var task = store.WorkTasks.FirstOrDefault(t => t.Id == id);
 				return task == null ? Results.NotFound("There is no work task " + id + ".") : Results.Ok(FillWorkTask(store, task));
 			}));
-			api.MapGet("WorkTask/GetBillingUnits", () => Locked(store, () => Results.Ok(store.BillingUnits.OrderBy(u => u.Id).Select(Copy).ToList())));
+			api.MapGet("WorkTask/GetBillingUnits", () => Locked(store, () => Results.Ok(store.BillingUnits.OrderBy(u => u.Id).Select(Store.Copy).ToList())));
 			api.MapGet("WorkTask/GetUnassignedWorkItems", (int id) => Locked(store, () =>
 			{
 				var assigned = store.WorkTasks.FirstOrDefault(t => t.Id == id)?.DefaultWorkItems.Select(l => l.WorkItem?.Id).ToList() ?? new();
@@ -39,8 +38,8 @@ namespace JalvoDorApi
 				task.BlockInfo = model.BlockInfo;
 				task.Archived = model.Archived;
 				// The page changes only the Id of the loaded unit and type; the names come from here.
-				task.DefaultBillingUnit = Copy(unit);
-				task.DefaultBillingType = Copy(type);
+				task.DefaultBillingUnit = Store.Copy(unit);
+				task.DefaultBillingType = Store.Copy(type);
 				task.DefaultWorkItems = (model.DefaultWorkItems ?? new()).Select(l => l.WorkItem?.Id ?? 0).Distinct()
 					.Where(wid => store.WorkItems.Any(w => w.Id == wid))
 					.Select(wid => new WorkTaskItemModel { WorkTaskId = task.Id, WorkItem = new WorkItemModel { Id = wid } }).ToList();
@@ -78,7 +77,7 @@ namespace JalvoDorApi
 			api.MapGet("Item/GetItemById", (int id) => Locked(store, () =>
 			{
 				var item = store.Items.FirstOrDefault(i => i.Id == id);
-				return item == null ? Results.NotFound("There is no item " + id + ".") : Results.Ok(Copy(item));
+				return item == null ? Results.NotFound("There is no item " + id + ".") : Results.Ok(Store.Copy(item));
 			}));
 			api.MapPost("Item/EditItem", (ItemModel model) => Locked(store, () =>
 			{
@@ -86,10 +85,10 @@ namespace JalvoDorApi
 				if (index < 0) return Results.BadRequest("There is no such item.");
 				if (!store.WorkItems.Any(w => w.Id == model.WorkItemId)) return Results.BadRequest("Pick the item's project.");
 				if (!store.ItemTypes.Any(t => t.Id == model.ItemTypeId)) return Results.BadRequest("Pick the item's type.");
-				store.Items[index] = Copy(model);
+				store.Items[index] = Store.Copy(model);
 				return Results.Ok(true);
 			}));
-			api.MapGet("ItemType/GetAll", () => Locked(store, () => Results.Ok(store.ItemTypes.OrderBy(t => t.Id).Select(Copy).ToList())));
+			api.MapGet("ItemType/GetAll", () => Locked(store, () => Results.Ok(store.ItemTypes.OrderBy(t => t.Id).Select(Store.Copy).ToList())));
 
 			// Worksite types and worksites
 			api.MapGet("BlockType/GetBlockTypeById", (int id) => Locked(store, () =>
@@ -115,7 +114,7 @@ namespace JalvoDorApi
 				// import sends them) are added to this type.
 				foreach (var block in model.AssignedBlocks ?? new())
 				{
-					var row = Copy(block);
+					var row = Store.Copy(block);
 					row.BlockTypeId = type.Id;
 					int index = row.Id > 0 ? store.Blocks.FindIndex(b => b.Id == row.Id) : -1;
 					if (index >= 0)
@@ -134,7 +133,7 @@ namespace JalvoDorApi
 				if (!store.BlockTypes.Any(b => b.Id == model.BlockTypeId)) return Results.BadRequest("Pick the worksite type.");
 				if (store.Blocks.Any(b => b.BlockTypeId == model.BlockTypeId && b.ClientId == model.ClientId && SameName(b.BlockName, model.BlockName)))
 					return Results.BadRequest("There is already a worksite with that name, worksite type and client.");
-				var row = Copy(model);
+				var row = Store.Copy(model);
 				row.Id = Store.NextId(store.Blocks, b => b.Id);
 				row.BlockName = row.BlockName.Trim();
 				store.Blocks.Add(row);
@@ -144,7 +143,7 @@ namespace JalvoDorApi
 			api.MapGet("Block/GetBlockById", (int id) => Locked(store, () =>
 			{
 				var block = store.Blocks.FirstOrDefault(b => b.Id == id);
-				return block == null ? Results.Text("null", "application/json") : Results.Ok(Copy(block));
+				return block == null ? Results.Text("null", "application/json") : Results.Ok(Store.Copy(block));
 			}));
 			api.MapPost("Block/UpdateBlockStatus", (int id, bool mapSubmitted, bool invoiced) => Locked(store, () =>
 			{
@@ -162,9 +161,9 @@ namespace JalvoDorApi
 		/// </summary>
 		public static WorkTaskModel FillWorkTask(Store store, WorkTaskModel task)
 		{
-			var copy = Copy(task);
-			copy.DefaultBillingUnit = store.BillingUnits.Where(u => u.Id == task.DefaultBillingUnit?.Id).Select(Copy).FirstOrDefault();
-			copy.DefaultBillingType = store.BillingTypes.Where(b => b.Id == task.DefaultBillingType?.Id).Select(Copy).FirstOrDefault();
+			var copy = Store.Copy(task);
+			copy.DefaultBillingUnit = store.BillingUnits.Where(u => u.Id == task.DefaultBillingUnit?.Id).Select(Store.Copy).FirstOrDefault();
+			copy.DefaultBillingType = store.BillingTypes.Where(b => b.Id == task.DefaultBillingType?.Id).Select(Store.Copy).FirstOrDefault();
 			copy.DefaultWorkItems = task.DefaultWorkItems
 				.Select(l => store.WorkItems.FirstOrDefault(w => w.Id == l.WorkItem?.Id))
 				.Where(w => w != null)
@@ -174,15 +173,15 @@ namespace JalvoDorApi
 
 		public static WorkItemModel FillWorkItem(Store store, WorkItemModel item)
 		{
-			var copy = Copy(item);
-			copy.AssignedItems = store.Items.Where(i => i.WorkItemId == item.Id).Select(Copy).ToList();
+			var copy = Store.Copy(item);
+			copy.AssignedItems = store.Items.Where(i => i.WorkItemId == item.Id).Select(Store.Copy).ToList();
 			return copy;
 		}
 
 		public static BlockTypeModel FillBlockType(Store store, BlockTypeModel type)
 		{
-			var copy = Copy(type);
-			copy.AssignedBlocks = store.Blocks.Where(b => b.BlockTypeId == type.Id).Select(Copy).ToList();
+			var copy = Store.Copy(type);
+			copy.AssignedBlocks = store.Blocks.Where(b => b.BlockTypeId == type.Id).Select(Store.Copy).ToList();
 			return copy;
 		}
 
@@ -204,6 +203,5 @@ namespace JalvoDorApi
 
 		private static bool Has(string text, string word) => text != null && text.Contains(word, StringComparison.OrdinalIgnoreCase);
 
-		private static T Copy<T>(T row) => JsonSerializer.Deserialize<T>(JsonSerializer.Serialize(row));
 	}
 }
