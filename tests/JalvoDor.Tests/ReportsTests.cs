@@ -75,14 +75,15 @@ namespace JalvoDor.Tests
 
 			var page = host.Context.Render<DetailedPayroll>();
 			page.WaitForAssertion(() => Assert.Contains("Emma", page.Markup));
+			TestHost.Settle(page);
 			// Name, total and regular hours, ha, ha price, hourly items, tree bonus, piece-rate items, item price, km, rental, GST, total, reimbursements.
 			Assert.Equal(new[] { "Emma Employee", "12", "", "2", C(100), "", "", "300", C(0.2m, 4), "100", C(150), C(7.5m), C(157.5m), C(40) }, Cells(page, "Emma"));
 
-			page.FindAll("a").First(a => a.TextContent.Contains("Emma")).Click();
+			await page.InvokeAsync(() => page.FindAll("a").First(a => a.TextContent.Contains("Emma")).Click());
 			Assert.Contains("Brushing - Piece Rate Ha", page.Markup);
-			page.FindAll("a").First(a => a.TextContent.StartsWith("Saw rental")).Click();
+			await page.InvokeAsync(() => page.FindAll("a").First(a => a.TextContent.StartsWith("Saw rental")).Click());
 			Assert.Contains("card-title\">Saw rental", page.Markup);
-			page.Find(".card button").Click();
+			await page.InvokeAsync(() => page.Find(".card button").Click());
 			Assert.DoesNotContain("card-title", page.Markup);
 
 			page.Find("button.btn-primary").Click();
@@ -101,12 +102,13 @@ namespace JalvoDor.Tests
 			var period = await Seed(host);
 			var page = host.Context.Render<DetailedTimesheetSummary>();
 			page.WaitForAssertion(() => page.Find("select"));
+			TestHost.Settle(page);
 
 			page.Find("select").Input(period.Id.ToString());
 			page.WaitForAssertion(() => Assert.Contains("Displaying records 1 to 4 of 4", page.Markup));
 			Assert.Contains("<th class=\"text-end\" scope=\"col\">27</th>", page.Markup);
 
-			page.Find("#showFilters").Click();
+			await page.InvokeAsync(() => page.Find("#showFilters").Click());
 			var liam = page.FindAll("label").First(l => l.TextContent == "Liam Lead" && l.GetAttribute("for").StartsWith("crew"));
 			page.Find("#" + liam.GetAttribute("for")).Input(false);
 			page.Find("button.btn-success").Click();
@@ -153,6 +155,7 @@ namespace JalvoDor.Tests
 			var period = await Seed(host);
 			var page = host.Context.Render<EmployeeTimesheetSummary>();
 			page.WaitForAssertion(() => page.Find("select"));
+			TestHost.Settle(page);
 
 			page.Find("select").Input(period.Id.ToString());
 			page.WaitForAssertion(() => Assert.Contains("Displaying records 1 to 2 of 2", page.Markup));
@@ -168,6 +171,7 @@ namespace JalvoDor.Tests
 			await Seed(host);
 			var page = host.Context.Render<ClientTaskReport>();
 			page.WaitForAssertion(() => page.Find("#client"));
+			TestHost.Settle(page);
 
 			page.Find("#client").Input("1");
 			page.WaitForAssertion(() => Assert.Contains("Planting (Piece Rate)", page.Markup));
@@ -188,6 +192,7 @@ namespace JalvoDor.Tests
 			await Seed(host);
 			var page = host.Context.Render<BlockReport>();
 			page.WaitForAssertion(() => page.Find("#client"));
+			TestHost.Settle(page);
 
 			page.Find("#client").Input("1");
 			page.WaitForAssertion(() => page.Find("#worksitetype"));
@@ -195,7 +200,7 @@ namespace JalvoDor.Tests
 			page.Find("#worksitetype").Input("71");
 			page.WaitForAssertion(() => Assert.Contains("Block A", page.Markup));
 
-			page.FindAll("a").First(a => a.TextContent == "Show Tasks").Click();
+			await page.InvokeAsync(() => page.FindAll("a").First(a => a.TextContent == "Show Tasks").Click());
 			page.FindAll("input[id$=map]").First().Change(true);
 			await Eventually(() => host.Store.Timesheets[0].TimesheetDetails[0].MapSubmitted);
 			var rows = await host.Get<IReportEndpoint>().GetSummaryByWorksiteType(1, "North Forest Ltd", 71, "Planting Units");

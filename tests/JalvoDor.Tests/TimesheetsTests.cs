@@ -20,6 +20,7 @@ namespace JalvoDor.Tests
 			await using var host = await TestHost.Start();
 			await host.SignIn();
 			var page = host.Context.Render<NewTimeSheet>();
+			page.WaitForAssertion(() => Assert.Contains("North Forest Ltd", page.Markup));
 			TestHost.Settle(page);
 			// A worksite task for a client without a matching worksite type says so.
 			page.Find("#client").Change("2");
@@ -53,7 +54,9 @@ namespace JalvoDor.Tests
 
 			page.Find("#showData").Click();
 			page.WaitForAssertion(() => Assert.Equal(2, page.FindAll("tbody tr").Count));
-			page.FindAll("tbody tr").First(tr => tr.TextContent.Contains("Emma Employee")).QuerySelector("#trash").Click();
+			// While saving, the page lists the new records without ids; act on the saved ones.
+			page.WaitForAssertion(() => Assert.Contains($"/{details[1].Id}/Emma Employee/", page.Markup));
+			await page.InvokeAsync(() => page.FindAll("tbody tr").First(tr => tr.TextContent.Contains("Emma Employee")).QuerySelector("#trash").Click());
 			Assert.Contains("Name: Emma Employee", page.Find(".modal").TextContent);
 			page.Find("#dialog_ok").Click();
 			page.WaitForAssertion(() => Assert.Equal(AdminId, Assert.Single(host.Store.Timesheets.Single().TimesheetDetails).CrewMember));
@@ -82,6 +85,7 @@ namespace JalvoDor.Tests
 			var edit = host.Context.Render<EditTimesheetDetail>(p => p.Add(x => x.userId, AdminId).Add(x => x.TimesheetPayperiodId, period.Id.ToString())
 				.Add(x => x.DetailId, saved.TimesheetDetails[0].Id.ToString()).Add(x => x.fullName, "Ada Admin").Add(x => x.clientName, "North Forest Ltd")
 				.Add(x => x.taskName, "Brushing").Add(x => x.queryString, "q").Add(x => x.opsId, ops.Id.ToString()).Add(x => x.block, "BR-01"));
+			edit.WaitForAssertion(() => edit.Find("#dailyha"));
 			TestHost.Settle(edit);
 			edit.Find("input#hours").Change("30");
 			edit.Find("#btn_savecrewmember").Click();
@@ -100,6 +104,7 @@ namespace JalvoDor.Tests
 			var opsPage = host.Context.Render<EditTimesheetOps>(p => p.Add(x => x.returnPage, "edittimesheetdetail").Add(x => x.userId, AdminId)
 				.Add(x => x.TimesheetPayperiodId, period.Id.ToString()).Add(x => x.DetailId, stored.Id.ToString()).Add(x => x.fullName, "Ada Admin")
 				.Add(x => x.clientName, "North Forest Ltd").Add(x => x.taskName, "Brushing").Add(x => x.queryString, "q").Add(x => x.opsId, ops.Id.ToString()).Add(x => x.block, "BR-01"));
+			opsPage.WaitForAssertion(() => Assert.Contains("Brushkill RTU", opsPage.Markup));
 			TestHost.Settle(opsPage);
 			opsPage.Find("#productlitres").Change("4.5");
 			opsPage.Find("#btn_saveopsrecord").Click();
@@ -116,7 +121,8 @@ namespace JalvoDor.Tests
 			await host.SignIn();
 			var crew = host.Context.Render<AddCrew>(p => p.Add(x => x.userId, AdminId).Add(x => x.queryString, "q"));
 			crew.WaitForAssertion(() => Assert.Contains("Liam", crew.Markup));
-			crew.FindAll("li").First(li => li.TextContent.Contains("Liam Lead")).QuerySelector("button").Click();
+			TestHost.Settle(crew);
+			await crew.InvokeAsync(() => crew.FindAll("li").First(li => li.TextContent.Contains("Liam Lead")).QuerySelector("button").Click());
 			crew.Find("#btn_savecrewlist").Click();
 
 			crew.WaitForAssertion(() => Assert.Equal(3, host.Store.CrewLists.First(c => c.CrewLeadId == AdminId).CrewMembers.Count));
@@ -126,6 +132,7 @@ namespace JalvoDor.Tests
 
 			var member = host.Context.Render<EditCrewMember>(p => p.Add(x => x.Id, "5").Add(x => x.userId, AdminId));
 			member.WaitForAssertion(() => Assert.Contains("Liam Lead", member.Markup));
+			TestHost.Settle(member);
 			member.Find("#prorate").Change("0.75");
 			member.Find("#btn_savecrewmember").Click();
 
@@ -140,6 +147,7 @@ namespace JalvoDor.Tests
 			await host.SignIn();
 			var member = host.Context.Render<EditCrewMember>(p => p.Add(x => x.Id, "2").Add(x => x.userId, AdminId));
 			member.WaitForAssertion(() => Assert.Contains("Emma Employee", member.Markup));
+			TestHost.Settle(member);
 			member.Find("#prorate").Change("3");
 			member.Find("form").Submit();
 			member.Find("#btn_savecrewmember").Click();
