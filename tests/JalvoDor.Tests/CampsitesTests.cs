@@ -50,6 +50,7 @@ namespace JalvoDor.Tests
 			await host.SignIn(HostEmail, HostPassword);
 			var page = host.Context.Render<BookingIndex>(p => p.Add(x => x.category, "102"));
 			page.WaitForAssertion(() => Assert.Contains("RVBK-2001", page.Markup));
+			TestHost.Settle(page);
 
 			page.FindAll("input[type=date]")[0].Change(Day(30));
 			Assert.Contains("Your start date must be before your end date", page.Markup);

@@ -27,6 +27,9 @@ namespace JalvoDor.Tests
 
 			var page = host.Context.Render<EditUsers>(p => p.Add(x => x.Id, Emma));
 			page.WaitForAssertion(() => Assert.Contains("WHMIS", page.Markup));
+			// The user comes first; the roles they can be given load after it.
+			page.WaitForAssertion(() => Assert.Contains("Available Roles", page.Markup));
+			TestHost.Settle(page);
 			Assert.Equal("Emma", page.Find("#first-name").GetAttribute("value"));
 			Assert.Contains("Available Roles", page.Markup);
 			page.FindAll("li").Last(li => li.TextContent.Contains("Safety")).QuerySelector("button").Click();
@@ -52,6 +55,8 @@ namespace JalvoDor.Tests
 			await host.SignIn();
 			var page = host.Context.Render<EditUsers>(p => p.Add(x => x.Id, Emma));
 			page.WaitForAssertion(() => Assert.Equal("employee@jalvodor.test", page.Find("#email").GetAttribute("value")));
+			page.WaitForAssertion(() => Assert.Contains("Available Roles", page.Markup));
+			TestHost.Settle(page);
 			page.Find("#email").Change("LEAD@jalvodor.test");
 			page.Find("#btn_saveuser").Click();
 
@@ -85,6 +90,9 @@ namespace JalvoDor.Tests
 			await host.SignIn("manager@jalvodor.test", "Manager#2026");
 			var page = host.Context.Render<AssignCampsites>(p => p.Add(x => x.Id, Hana));
 			page.WaitForAssertion(() => Assert.Equal(3, page.FindAll("input[type=checkbox]").Count));
+			// The campsites come first; the user's assignment loads after them.
+			page.WaitForAssertion(() => page.Find("input[checked]"));
+			TestHost.Settle(page);
 			Assert.DoesNotContain("First Come", page.Markup);
 			Assert.Equal(new[] { "Lakeview", "Riverside" }, page.FindAll("input[checked]").Select(i => i.GetAttribute("value")));
 
@@ -121,6 +129,9 @@ namespace JalvoDor.Tests
 
 			var page = host.Context.Render<EditClientRazor>(p => p.Add(x => x.Id, "2"));
 			page.WaitForAssertion(() => Assert.Contains("Default Work Items: Fertilizer", page.Markup));
+			// The tasks the client does not have load after its own.
+			page.WaitForAssertion(() => page.FindAll("li").Single(li => li.TextContent.Trim() == "Add Brushing"));
+			TestHost.Settle(page);
 			Assert.DoesNotContain("Old Survey", page.Markup);
 			page.FindAll("li").Single(li => li.TextContent.Contains("Planting")).QuerySelector("button").Click();
 			page.FindAll("li").Single(li => li.TextContent.Trim() == "Add Brushing").QuerySelector("button").Click();

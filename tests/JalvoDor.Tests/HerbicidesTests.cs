@@ -39,6 +39,7 @@ namespace JalvoDor.Tests
 			await using var host = await Start();
 			var page = host.Context.Render<NewProduct>();
 			page.WaitForAssertion(() => Assert.Contains("VisionMax", page.Markup));
+			TestHost.Settle(page);
 			page.Find("#product").Change("4");
 			page.Find("#containervolume").Change("20");
 			page.Find("form").Submit();
@@ -48,6 +49,7 @@ namespace JalvoDor.Tests
 
 			var edit = host.Context.Render<EditProduct>(p => p.Add(x => x.Id, id.ToString()));
 			edit.WaitForAssertion(() => Assert.Equal("20", edit.Find("#containervolume").GetAttribute("value")));
+			TestHost.Settle(edit);
 			edit.Find("#product").Change("5");
 			edit.Find("#containervolume").Change("18.5");
 			edit.Find("#archived").Change(true);
@@ -63,6 +65,7 @@ namespace JalvoDor.Tests
 			await using var host = await Start();
 			var page = host.Context.Render<NewProduct>();
 			page.WaitForAssertion(() => Assert.Contains("VisionMax", page.Markup));
+			TestHost.Settle(page);
 			page.Find("form").Submit();
 			Assert.Contains("Container volume must be greater than 0.", page.Markup);
 
@@ -73,6 +76,7 @@ namespace JalvoDor.Tests
 
 			var edit = host.Context.Render<EditProduct>(p => p.Add(x => x.Id, "2"));
 			edit.WaitForAssertion(() => Assert.Equal("9.46", edit.Find("#containervolume").GetAttribute("value")));
+			TestHost.Settle(edit);
 			edit.Find("#product").Change("1");
 			edit.Find("#containervolume").Change("10");
 			edit.Find("#btn_saveherbicide").Click();
@@ -86,6 +90,7 @@ namespace JalvoDor.Tests
 			await using var host = await Start();
 			var page = host.Context.Render<NewOpsRecord>();
 			page.WaitForAssertion(() => Assert.Contains("Willow", page.Markup));
+			TestHost.Settle(page);
 			page.Find("#usercert").Change(LeadId);
 			page.Find("#client").Change("1");
 			page.Find("#blocktype").Change("2");
@@ -123,6 +128,7 @@ namespace JalvoDor.Tests
 
 			var page = host.Context.Render<OpsRecordList>();
 			page.WaitForAssertion(() => Assert.Equal(3, page.FindAll("li.list-group-item a").Count));
+			TestHost.Settle(page);
 			Assert.Contains("North Forest Ltd BR-01 Liam Lead - PAC-1002", page.Find("a[href='editopsrecord/1']").TextContent);
 
 			page.Find("button").Click();
@@ -149,6 +155,7 @@ namespace JalvoDor.Tests
 
 			var page = host.Context.Render<EditOpsRecord>(p => p.Add(x => x.Id, "1"));
 			page.WaitForAssertion(() => Assert.Contains("12 Ha remaining", page.Markup));
+			TestHost.Settle(page);
 			page.Find("#productlitres").Change("9");
 			page.FindAll("input[type=checkbox]")[2].Change(true);
 			page.Find("#btn_saveopsrecord").Click();
@@ -160,6 +167,7 @@ namespace JalvoDor.Tests
 
 			page = host.Context.Render<EditOpsRecord>(p => p.Add(x => x.Id, "1"));
 			page.WaitForAssertion(() => Assert.Contains("12 Ha remaining", page.Markup));
+			TestHost.Settle(page);
 			page.Find("#btn_warndelete").Click();
 			page.Find("#btn_deleteopsrecord").Click();
 			page.WaitForAssertion(() => Assert.Empty(host.Store.OpsRecords));
@@ -233,6 +241,9 @@ namespace JalvoDor.Tests
 			var page = host.Context.Render<OpsComponent>(p => p.Add(x => x.queryString, $"{DateTime.Today.Ticks}&{LeadId}&1&2&5&3&Fasal Spot&0")
 				.Add(x => x.opsSaved, m => saved = m));
 			page.WaitForAssertion(() => Assert.Contains("Willow", page.Markup));
+			// The pests load before the signout summary; the task's product is picked after it.
+			page.WaitForAssertion(() => Assert.Equal("2", page.Find("#product").GetAttribute("value")));
+			TestHost.Settle(page);
 			page.Find("#productlitres").Input("25");
 			Assert.Contains("You have 9.92 L of Brushkill XRT signed out for this client", page.Markup);
 			page.Find("#adjuvantlitres").Input("2");

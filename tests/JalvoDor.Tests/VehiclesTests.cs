@@ -43,6 +43,7 @@ namespace JalvoDor.Tests
 			await host.SignIn();
 			var page = host.Context.Render<NewVehicle>();
 			page.WaitForAssertion(() => Assert.Contains("Liam", page.Find("#user").InnerHtml));
+			TestHost.Settle(page);
 
 			page.Find("#unitnumber").Change("T-300");
 			page.Find("#license").Change("XYZ 300");
@@ -57,9 +58,10 @@ namespace JalvoDor.Tests
 			var stored = host.Store.Vehicles.Single(v => v.UnitNumber == "T-300");
 			Assert.Equal(("XYZ 300", 0.65m, 55m, 1000, true, LeadId), (stored.License, stored.KmRate, stored.DayRate, stored.StartKm, stored.Personal, stored.User));
 
-			page.Find("#unitnumber").Change("t-300 ");
-			page.Find("#license").Change("NEW 1");
-			page.Find("form").Submit();
+			// The save's own render can still be under way after the navigation.
+			await page.InvokeAsync(() => page.Find("#unitnumber").Change("t-300 "));
+			await page.InvokeAsync(() => page.Find("#license").Change("NEW 1"));
+			await page.InvokeAsync(() => page.Find("form").Submit());
 			page.WaitForAssertion(() => Assert.Contains("You may already have a vehicle with that VIN, license plate or unit number.", page.Markup));
 			Assert.Equal(4, host.Store.Vehicles.Count);
 		}
@@ -76,6 +78,8 @@ namespace JalvoDor.Tests
 			var page = host.Context.Render<VehicleList>();
 
 			page.WaitForAssertion(() => Assert.Contains("T-101 (ABC 101)", page.Markup));
+			// The vehicles can show before the inspection summaries, which load after them.
+			page.WaitForAssertion(() => page.Find("tbody td a"));
 			var rows = page.FindAll("tbody tr");
 			Assert.Contains("2026-03-09", rows[0].TextContent);
 			Assert.Contains("1 Incomplete", rows[0].TextContent);
@@ -91,6 +95,7 @@ namespace JalvoDor.Tests
 			await host.SignIn();
 			var page = host.Context.Render<NewVehicleCheckList>();
 			page.WaitForAssertion(() => Assert.Contains("Fire extinguisher", page.Markup));
+			TestHost.Settle(page);
 			Assert.DoesNotContain("Tape deck", page.Markup);
 			Assert.Equal("1", page.Find("#vehicle").GetAttribute("value"));
 
@@ -133,6 +138,7 @@ namespace JalvoDor.Tests
 
 			var list = host.Context.Render<ListVehicleInspections>();
 			list.WaitForAssertion(() => Assert.Contains("T-102 (ABC 102)", list.Markup));
+			TestHost.Settle(list);
 			Assert.DoesNotContain("T-101", list.Markup);
 			Assert.Contains("Ada Admin", list.Markup);
 			list.FindAll("input[type=date]")[0].Change(thisMonth.AddMonths(-1).ToString("yyyy-MM-dd"));
@@ -143,6 +149,7 @@ namespace JalvoDor.Tests
 
 			var byVehicle = host.Context.Render<ListVehicleInspectionsByVehicle>(p => p.Add(x => x.Id, "1").Add(x => x.Status, "incomplete"));
 			byVehicle.WaitForAssertion(() => Assert.Contains(thisMonth.AddMonths(-3).ToString("yyyy-MM-dd"), byVehicle.Find("tbody").TextContent));
+			TestHost.Settle(byVehicle);
 			Assert.DoesNotContain(thisMonth.AddDays(-20).ToString("yyyy-MM-dd"), byVehicle.Find("tbody").TextContent);
 			Assert.Contains("1 Incomplete", byVehicle.Markup);
 			byVehicle.Find("#all").Click();
@@ -165,6 +172,7 @@ namespace JalvoDor.Tests
 			var page = host.Context.Render<ViewVehicleCheckList>(p => p.Add(x => x.Id, checklist.Id.ToString())
 				.Add(x => x.ReturnString, "listvehicleinspectionsbyvehicle").Add(x => x.Status, "incomplete"));
 			page.WaitForAssertion(() => Assert.Contains("Worn tire", page.Find("#problem").GetAttribute("value")));
+			TestHost.Settle(page);
 			Assert.True(page.Find("input[id='option1+1']").HasAttribute("checked"));
 			Assert.True(page.Find("input[id='option2+2']").HasAttribute("checked"));
 			Assert.EndsWith("/listvehicleinspectionsbyvehicle/1/incomplete", page.Find("h3 a").GetAttribute("href"));

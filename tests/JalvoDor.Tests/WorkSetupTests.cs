@@ -121,6 +121,8 @@ namespace JalvoDor.Tests
 			var page = host.Context.Render<EditItem>(p => p.Add(x => x.Id, "2").Add(x => x.Client, "1"));
 			// The item is fetched twice; the first load puts the item's own id in the project select.
 			page.WaitForAssertion(() => Assert.Equal(("1", "PL-101"), (page.Find("#workitem").GetAttribute("value"), page.Find("#requestkey input").GetAttribute("value"))));
+			// The first fetch alone shows the same values; the client's name comes with the loads after it.
+			page.WaitForAssertion(() => Assert.Equal("North Forest Ltd", page.Find("#client").GetAttribute("value")));
 			Assert.Contains("Request Key", page.Markup);
 			await Change(page, "select#type", "2");
 			Assert.Contains("Equipment", page.Markup);
@@ -141,6 +143,7 @@ namespace JalvoDor.Tests
 			await using var host = await Start();
 			var page = host.Context.Render<EditItem>(p => p.Add(x => x.Id, "4").Add(x => x.Client, "1"));
 			page.WaitForAssertion(() => Assert.Equal(("2", "Quad"), (page.Find("#workitem").GetAttribute("value"), page.Find("#requestkey input").GetAttribute("value"))));
+			page.WaitForAssertion(() => Assert.Equal("North Forest Ltd", page.Find("#client").GetAttribute("value")));
 			await Change(page, "select#type", "0");
 			Assert.True(page.Find("div#requestkey").HasAttribute("hidden"));
 			await Click(page, "#btn_saveitem");
