@@ -121,11 +121,9 @@ namespace JalvoDorApi
 			{
 				lock (store)
 				{
-					var timesheet = store.Timesheets.FirstOrDefault(t => t.TimesheetDetails.Any(d => d.Id == posted.Id));
-					if (timesheet == null)
-						return Results.BadRequest("There is no such timesheet record.");
-					if (timesheet.Status.Id == 2)
-						return Results.BadRequest("This timesheet has been submitted.");
+					var (timesheet, closed) = OpenTimesheetOf(store, posted.Id);
+					if (closed != null)
+						return closed;
 					string refusal = CheckDetail(posted, timesheet.PayPeriod.Id);
 					if (refusal != null)
 						return Results.BadRequest(refusal);
@@ -144,11 +142,9 @@ namespace JalvoDorApi
 			{
 				lock (store)
 				{
-					var timesheet = store.Timesheets.FirstOrDefault(t => t.TimesheetDetails.Any(d => d.Id == posted.Id));
-					if (timesheet == null)
-						return Results.BadRequest("There is no such timesheet record.");
-					if (timesheet.Status.Id == 2)
-						return Results.BadRequest("This timesheet has been submitted.");
+					var (timesheet, closed) = OpenTimesheetOf(store, posted.Id);
+					if (closed != null)
+						return closed;
 					var old = timesheet.TimesheetDetails.First(d => d.Id == posted.Id);
 					timesheet.TimesheetDetails.Remove(old);
 					ChangeRemainingHa(store, old.Worksite, old.DailyHa);
@@ -212,6 +208,19 @@ namespace JalvoDorApi
 		/// <summary>
 		/// The stored timesheet a posted one means: the same id, else the lead's for that pay period.
 		/// </summary>
+		/// <summary>
+		/// The timesheet that holds the detail, or the refusal to send when there is none or it is submitted.
+		/// </summary>
+		private static (TimesheetModel Timesheet, IResult Refusal) OpenTimesheetOf(Store store, int detailId)
+		{
+			var timesheet = store.Timesheets.FirstOrDefault(t => t.TimesheetDetails.Any(d => d.Id == detailId));
+			if (timesheet == null)
+				return (null, Results.BadRequest("There is no such timesheet record."));
+			if (timesheet.Status.Id == 2)
+				return (null, Results.BadRequest("This timesheet has been submitted."));
+			return (timesheet, null);
+		}
+
 		private static TimesheetModel Find(Store store, TimesheetModel posted) =>
 			store.Timesheets.FirstOrDefault(t => posted.Id != 0 && t.Id == posted.Id)
 			?? store.Timesheets.FirstOrDefault(t => t.CrewLeadId == posted.CrewLeadId && t.PayPeriod.Id == posted.PayPeriod?.Id);
