@@ -76,6 +76,8 @@ namespace JalvoDor.Components
         protected override async Task OnInitializedAsync()
         {
             model.Date = DateTime.Now;
+            // Read before the first await: the parent's next render may set queryString anew.
+            var paramArray = queryString?.Split('&');
             try
             {
                 PestList = await PestEndpoint.GetAll();
@@ -88,7 +90,6 @@ namespace JalvoDor.Components
                 myblocktypeid = model.BlockTypeId;
                 opsModel = new OpsRecordModel();
 
-                var paramArray = queryString?.Split('&');
                 if (paramArray != null && paramArray.Length > 0)
                 {
                     // The query string is positional, split on '&': ticks, user id, client id,

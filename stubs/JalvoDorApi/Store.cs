@@ -70,6 +70,15 @@ namespace JalvoDorApi
 		/// </summary>
 		public static T Copy<T>(T row) => JsonSerializer.Deserialize<T>(JsonSerializer.Serialize(row));
 
-		public static int NextId<T>(List<T> rows, Func<T, int> id) => rows.Count == 0 ? 1 : rows.Max(id) + 1;
+		/// <summary>
+		/// The highest id given so far for each kind of row.
+		/// </summary>
+		private readonly Dictionary<Type, int> lastIds = new();
+
+		/// <summary>
+		/// An id above every stored one and every one given before, so an id is never given twice, even after a delete.
+		/// </summary>
+		public int NextId<T>(List<T> rows, Func<T, int> id) =>
+			lastIds[typeof(T)] = Math.Max(lastIds.GetValueOrDefault(typeof(T)), rows.Count == 0 ? 0 : rows.Max(id)) + 1;
 	}
 }

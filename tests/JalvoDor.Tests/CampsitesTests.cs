@@ -81,7 +81,9 @@ namespace JalvoDor.Tests
 			Assert.Equal("3", customers.FindAll("td.bg-success").First(td => td.TextContent.Contains("Ben Carter")).GetAttribute("colspan"));
 			Assert.DoesNotContain("Dan Evans", customers.Markup);
 
-			var fees = host.Context.Render<CheckBookingFee>(p => p.Add(x => x.category, "101"));
+			var fees = host.Context.Render<CheckBookingFee>(p => p.Add(x => x.category, "0"));
+			fees.WaitForAssertion(() => Assert.Equal(new[] { "Select One", "Lakeview", "Riverside" }, fees.FindAll("#campaign option").Select(o => o.TextContent)));
+			await fees.InvokeAsync(() => fees.Find("#campaign").Change("101"));
 			fees.WaitForAssertion(() => Assert.Equal(2, fees.FindAll("tbody tr").Count));
 			Assert.Contains("LVBK-1002", fees.Markup);
 			Assert.DoesNotContain("LVBK-1001", fees.Markup);

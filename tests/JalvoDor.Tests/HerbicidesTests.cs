@@ -68,6 +68,7 @@ namespace JalvoDor.Tests
 			TestHost.Settle(page);
 			page.Find("form").Submit();
 			Assert.Contains("Container volume must be greater than 0.", page.Markup);
+			Assert.Contains("Please select a herbicide.", page.Markup);
 
 			page.Find("#product").Change("2");
 			page.Find("#containervolume").Change("9.46");
@@ -150,8 +151,9 @@ namespace JalvoDor.Tests
 		public async Task EditOpsRecordChangesAndDeletesTheRecord()
 		{
 			await using var host = await Start();
-			host.Store.OpsRecords.Add(Record(LeadId, 1, 2, 6, 1));
-			host.Store.OpsRecords[0].Id = 1;
+			Assert.Equal(1, (await host.Get<IOpsRecordEndpoint>().CreateOpsRecord(Record(LeadId, 1, 2, 6, 1))).Id);
+			var linked = new TimesheetDetailModel { Id = 1, OpsRecordId = 1 };
+			host.Store.Timesheets.Add(new TimesheetModel { Id = 1, TimesheetDetails = { linked } });
 
 			var page = host.Context.Render<EditOpsRecord>(p => p.Add(x => x.Id, "1"));
 			page.WaitForAssertion(() => Assert.Contains("12 Ha remaining", page.Markup));
@@ -171,6 +173,9 @@ namespace JalvoDor.Tests
 			page.Find("#btn_warndelete").Click();
 			page.Find("#btn_deleteopsrecord").Click();
 			page.WaitForAssertion(() => Assert.Empty(host.Store.OpsRecords));
+			// The link goes with the record, and its id is never given again.
+			Assert.Equal(0, linked.OpsRecordId);
+			Assert.Equal(2, (await host.Get<IOpsRecordEndpoint>().CreateOpsRecord(Record(LeadId, 1, 2, 6, 1))).Id);
 		}
 
 		[Fact]
@@ -240,6 +245,8 @@ namespace JalvoDor.Tests
 			OpsRecordModel saved = null;
 			var page = host.Context.Render<OpsComponent>(p => p.Add(x => x.queryString, $"{DateTime.Today.Ticks}&{LeadId}&1&2&5&3&Fasal Spot&0")
 				.Add(x => x.opsSaved, m => saved = m));
+			// The parent renders again while the form loads, with its own return string in the same field.
+			page.Render(p => p.Add(x => x.queryString, $"3&{DateTime.Today:yyyy-MM-dd}&1&2&2&6&x&False&False&"));
 			page.WaitForAssertion(() => Assert.Contains("Willow", page.Markup));
 			// The pests load before the signout summary; the task's product is picked after it.
 			page.WaitForAssertion(() => Assert.Equal("2", page.Find("#product").GetAttribute("value")));
@@ -252,7 +259,7 @@ namespace JalvoDor.Tests
 
 			page.FindAll("input[type=checkbox]")[1].Change(true);
 			page.Find("form").Submit();
-			Assert.Equivalent(new { ProductId = 2, ProductLitres = 9.92m, AdjuvantId = 3, AdjuvantLitres = 2m, MethodId = 2, ClientId = 1, BlockId = 5, AreaTreated = 3m }, saved);
+			Assert.Equivalent(new { Date = DateTime.Today, UserId = LeadId, ProductId = 2, ProductLitres = 9.92m, AdjuvantId = 3, AdjuvantLitres = 2m, MethodId = 2, ClientId = 1, BlockId = 5, AreaTreated = 3m }, saved);
 		}
 	}
 }

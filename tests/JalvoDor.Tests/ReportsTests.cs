@@ -100,28 +100,31 @@ namespace JalvoDor.Tests
 			await using var host = await TestHost.Start();
 			await host.SignIn("reports@jalvodor.test", "Reports#2026");
 			var period = await Seed(host);
+			// Emma's record with no worksite: no worksite filter lists or drops it.
+			var brushing = host.Store.Timesheets[0].TimesheetDetails[0];
+			host.Store.Timesheets[0].TimesheetDetails.Add(new TimesheetDetailModel { Id = 5, Date = brushing.Date, CrewMember = Emma, Client = 1, WorkTask = 2, Hours = 2 });
 			var page = host.Context.Render<DetailedTimesheetSummary>();
 			page.WaitForAssertion(() => page.Find("select"));
 			TestHost.Settle(page);
 
 			page.Find("select").Input(period.Id.ToString());
-			page.WaitForAssertion(() => Assert.Contains("Displaying records 1 to 4 of 4", page.Markup));
-			Assert.Contains("<th class=\"text-end\" scope=\"col\">27</th>", page.Markup);
+			page.WaitForAssertion(() => Assert.Contains("Displaying records 1 to 5 of 5", page.Markup));
+			Assert.Contains("<th class=\"text-end\" scope=\"col\">29</th>", page.Markup);
 
 			await page.InvokeAsync(() => page.Find("#showFilters").Click());
 			var liam = page.FindAll("label").First(l => l.TextContent == "Liam Lead" && l.GetAttribute("for").StartsWith("crew"));
 			page.Find("#" + liam.GetAttribute("for")).Input(false);
 			page.Find("button.btn-success").Click();
-			page.WaitForAssertion(() => Assert.Equal(2, page.FindAll("i#trash").Count));
-			Assert.Contains("Displaying records 1 to 2 of 2", page.Markup);
+			page.WaitForAssertion(() => Assert.Equal(3, page.FindAll("i#trash").Count));
+			Assert.Contains("Displaying records 1 to 3 of 3", page.Markup);
 			Assert.DoesNotContain("Liam Lead</td>", page.Markup);
 
 			page.Find("#clearFilters").Click();
-			page.WaitForAssertion(() => Assert.Equal(4, page.FindAll("i#trash").Count));
+			page.WaitForAssertion(() => Assert.Equal(5, page.FindAll("i#trash").Count));
 			// Renders of the reload may still follow: open the Dialog once they have settled.
 			page.WaitForAssertion(() => { page.FindAll("i#trash").Last().Click(); Assert.Contains("Name: Liam Lead", page.Find(".modal-body").TextContent); });
 			page.Find("#dialog_ok").Click();
-			page.WaitForAssertion(() => Assert.Contains("of 3", page.Markup));
+			page.WaitForAssertion(() => Assert.Contains("of 4", page.Markup));
 			Assert.DoesNotContain(host.Store.Timesheets.SelectMany(t => t.TimesheetDetails), d => d.Id == 4);
 
 			// A record of a submitted timesheet stays: the stub refuses and the page says so.
@@ -130,7 +133,30 @@ namespace JalvoDor.Tests
 
 			// Choosing a period again starts from fresh filters.
 			page.Find("select").Input(period.Id.ToString());
-			page.WaitForAssertion(() => Assert.Equal(3, page.FindAll("i#trash").Count));
+			page.WaitForAssertion(() => Assert.Equal(4, page.FindAll("i#trash").Count));
+		}
+
+		[Fact]
+		public async Task EditFromTheSummaryKeepsTheFormOnARefusedSaveThenStoresTheEdit()
+		{
+			await using var host = await TestHost.Start();
+			await host.SignIn("reports@jalvodor.test", "Reports#2026");
+			await Seed(host);
+			var edit = host.Context.Render<EditTimesheetSummaryDetail>(p => p.Add(x => x.userId, Liam).Add(x => x.TimesheetId, "2").Add(x => x.DetailId, "4")
+				.Add(x => x.fullName, "Liam Lead").Add(x => x.clientName, "North Forest Ltd").Add(x => x.taskName, "Brushing").Add(x => x.queryString, "q")
+				.Add(x => x.opsId, "0").Add(x => x.block, "Block A"));
+			edit.WaitForAssertion(() => Assert.Equal("9", edit.Find("input#hours").GetAttribute("value")));
+			TestHost.Settle(edit);
+			edit.Find("input#hours").Change("30");
+			edit.Find("#btn_savecrewmember").Click();
+			edit.WaitForAssertion(() => Assert.Contains("Your timesheet was not updated.", edit.Markup));
+			Assert.Contains("Please make sure you enter more than 0 hours and less than 24.", edit.Markup);
+			Assert.Equal(9m, host.Store.Timesheets[1].TimesheetDetails.Single().Hours);
+
+			edit.Find("input#hours").Change("7");
+			edit.Find("#btn_savecrewmember").Click();
+			edit.WaitForAssertion(() => Assert.EndsWith("/detailedtimesheetsummary/q", host.Get<Microsoft.AspNetCore.Components.NavigationManager>().Uri));
+			Assert.Equal(7m, host.Store.Timesheets[1].TimesheetDetails.Single().Hours);
 		}
 
 		[Fact]

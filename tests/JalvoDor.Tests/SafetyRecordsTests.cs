@@ -194,11 +194,17 @@ namespace JalvoDor.Tests
 			Assert.Equal(new[] { (Emma, false), (Hana, false), (Lead, true) },
 				host.Store.MeetingMinutesSigners.Where(s => s.MeetingMinutesId == 2).Select(s => (s.UserId, s.Management)));
 
+			// The current month lists today's minutes only; the seeded ones were held on another day.
 			var list = host.Context.Render<ListMeetingMinutes>();
 			await list.InvokeAsync(() => list.Find("#btn_save").Click());
-			list.WaitForAssertion(() => Assert.Equal(2, list.FindAll("a[href^=viewmeetingminutes]").Count));
+			list.WaitForAssertion(() => Assert.Single(list.FindAll("a[href^=viewmeetingminutes]")));
 			Assert.Contains($"Tailgate meeting - {DateTime.Today:yyyy-MM-dd}", list.Markup);
-			Assert.Contains("href=\"viewmeetingminutes/1\"", list.Markup);
+			string seeded = host.Store.MeetingMinutes.Single(m => m.Id == 1).MeetingDate.ToString("yyyy-MM-dd");
+			await list.InvokeAsync(() => list.FindAll("input[type=date]")[0].Change(seeded));
+			await list.InvokeAsync(() => list.FindAll("input[type=date]")[1].Change(seeded));
+			await list.InvokeAsync(() => list.Find("#btn_save").Click());
+			list.WaitForAssertion(() => Assert.Equal("viewmeetingminutes/1", list.Find("a[href^=viewmeetingminutes]").GetAttribute("href")));
+			Assert.Single(list.FindAll("a[href^=viewmeetingminutes]"));
 		}
 	}
 }

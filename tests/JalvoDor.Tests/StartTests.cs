@@ -7,6 +7,7 @@ using JalvoDor.Pages.Policies.LandingPages;
 using JalvoDor.Shared;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace JalvoDor.Tests
@@ -37,6 +38,8 @@ namespace JalvoDor.Tests
 			page.Find("form").Submit();
 			Assert.Contains("Email Address is required.", page.Markup);
 			Assert.Contains("Password is required.", page.Markup);
+			// Below the button, so the messages clearing as the fields are left does not move the button from under the pointer.
+			Assert.Equal("BUTTON", page.Find("ul.validation-errors").PreviousElementSibling.TagName);
 
 			page.Find("#email").Change(TestHost.AdminEmail);
 			page.Find("#password").Change("not the password");
@@ -75,6 +78,17 @@ namespace JalvoDor.Tests
 
 			Assert.Contains("ANTI-HARASSMENT POLICY", page.Markup);
 			Assert.Equal("/policieslandingpage", page.Find("h3 a").GetAttribute("href"));
+		}
+
+		[Fact]
+		public async Task JsbContentsEntriesEachLeadToOneSection()
+		{
+			await using var host = await TestHost.Start();
+			var page = host.Context.Render<JSB>();
+
+			var targets = page.FindAll("nav button[onclick]").Select(b => Regex.Match(b.GetAttribute("onclick"), @"getElementById\('([^']+)'\)").Groups[1].Value).ToList();
+			Assert.Contains("workingwithchemicals", targets);
+			Assert.All(targets, id => Assert.Single(page.FindAll($"[id='{id}']")));
 		}
 	}
 }

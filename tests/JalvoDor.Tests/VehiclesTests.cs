@@ -155,9 +155,13 @@ namespace JalvoDor.Tests
 			byVehicle.Find("#all").Click();
 			Assert.Contains(thisMonth.AddDays(-20).ToString("yyyy-MM-dd"), byVehicle.Find("tbody").TextContent);
 			Assert.DoesNotContain("T-102", byVehicle.Markup);
+			// View keeps to this vehicle, whatever else was inspected between the dates.
 			byVehicle.FindAll("input[type=date]")[0].Change(thisMonth.AddMonths(-1).ToString("yyyy-MM-dd"));
+			byVehicle.FindAll("input[type=date]")[1].Change(thisMonth.ToString("yyyy-MM-dd"));
 			byVehicle.Find("#btn_save").Click();
 			byVehicle.WaitForAssertion(() => Assert.DoesNotContain(thisMonth.AddMonths(-3).ToString("yyyy-MM-dd"), byVehicle.Find("tbody").TextContent));
+			Assert.Contains(thisMonth.AddDays(-20).ToString("yyyy-MM-dd"), byVehicle.Find("tbody").TextContent);
+			Assert.DoesNotContain("T-102", byVehicle.Markup);
 		}
 
 		[Fact]

@@ -1,6 +1,7 @@
 using HelperLibrary.API.Interfaces;
 using HelperLibrary.Models;
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using System;
@@ -18,6 +19,9 @@ namespace JalvoDor.Pages.Checkfront
 
         [Parameter]
         public string category { get; set; }
+
+        [CascadingParameter]
+        public Task<AuthenticationState> AuthState { get; set; }
 
         private bool loaded = true;
         private List<BookingItem> bookings = new List<BookingItem>();
@@ -257,9 +261,22 @@ namespace JalvoDor.Pages.Checkfront
 
         protected override async Task OnInitializedAsync()
         {
+            string userId = "";
+            var authState = await AuthState;
+            if (authState.User.Identity.IsAuthenticated)
+            {
+                userId = authState.User.FindFirst(c => c.Type == System.Security.Claims.ClaimTypes.NameIdentifier).Value;
+            }
+
+            CampsiteList = await CheckfrontEndpoint.GetCampsitesForUser(userId, false);
             if (category != "0")
             {
                 categoryID = int.Parse(category);
+                await GetBookings();
+            }
+            else if (CampsiteList.Count() == 1)
+            {
+                categoryID = CampsiteList.FirstOrDefault().CheckfrontCategoryId;
                 await GetBookings();
             }
 

@@ -44,9 +44,8 @@ public partial class NewProduct : ComponentBase
         successMessage = "";
         try
         {
-            // HerbicideName is copied from the loaded list, not taken from input. If the select is
-            // still on "Select Herbicide" (0) or the list failed to load, FirstOrDefault returns
-            // null and .Product throws; the catch below then shows that exception's message.
+            // HerbicideName is copied from the loaded list, not taken from input. The model's rule
+            // keeps "Select Herbicide" (0) from reaching here, so the chosen id is in the list.
             model.HerbicideName = HerbicideList.Where(x => x.Id == model.HerbicideId).FirstOrDefault().Product;
             bool success = await HerbicideEndpoint.CreateProduct(model);
             if (success == true)

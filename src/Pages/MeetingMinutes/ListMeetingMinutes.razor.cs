@@ -30,7 +30,8 @@ public partial class ListMeetingMinutes
 
     async Task LoadMeetingMinutes()
     {
-        list = await MeetingMiniutesEndpoint.GetSignoffs(null);
+        // The minutes whose meeting falls between the two dates, both days included.
+        list = (await MeetingMiniutesEndpoint.GetSignoffs(null)).Where(x => x.MeetingDate.Date >= startDate.Date && x.MeetingDate.Date <= endDate.Date).ToList();
 
     }
 

@@ -860,8 +860,8 @@ public class EditTimesheetSummaryDetail : ComponentBase
         errorMessage = "";
 
         // A null result means the save failed. The page then stays put and shows the message.
-        detailModel = await TimesheetEndpoint.EditTimesheetDetail(detailModel);
-        if (detailModel != null)
+        var savedDetail = await TimesheetEndpoint.EditTimesheetDetail(detailModel);
+        if (savedDetail != null)
         {
             NavManager.NavigateTo("/detailedtimesheetsummary/" + queryString, forceLoad: false, replace: false);
         }

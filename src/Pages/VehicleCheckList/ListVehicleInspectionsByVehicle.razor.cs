@@ -371,7 +371,7 @@ public class ListVehicleInspectionsByVehicle : ComponentBase
     }
 
     /// <summary>
-    /// Replaces list with all vehicle checklists between startDate and endDate, then reloads the
+    /// Replaces list with this vehicle's checklists between startDate and endDate, then reloads the
     /// users used to name each operator.
     /// </summary>
     private async Task Load()
@@ -380,7 +380,7 @@ public class ListVehicleInspectionsByVehicle : ComponentBase
         try
         {
             errorMessage = "";
-            list = await VehiclChecklistEndpoint.GetAllVehicleCheckLists(startDate, endDate);
+            list = (await VehiclChecklistEndpoint.GetAllVehicleCheckLists(startDate, endDate)).Where(x => x.Vehicle.Id == int.Parse(Id)).ToList();
 
             operators = await UserEndpoint.GetAllUsers();
             await OnParametersSetAsync();

@@ -29,7 +29,7 @@ namespace JalvoDorApi
 				{
 					string refusal = CheckProduct(store, model);
 					if (refusal != null) return Results.BadRequest(refusal);
-					model.Id = Store.NextId(store.HerbicideProducts, x => x.Id);
+					model.Id = store.NextId(store.HerbicideProducts, x => x.Id);
 					store.HerbicideProducts.Add(FillProduct(store, model));
 					return Results.Ok(true);
 				}
@@ -76,7 +76,7 @@ namespace JalvoDorApi
 				{
 					string refusal = CheckOpsRecord(store, model);
 					if (refusal != null) return Results.BadRequest(refusal);
-					model.Id = Store.NextId(store.OpsRecords, x => x.Id);
+					model.Id = store.NextId(store.OpsRecords, x => x.Id);
 					model.SelectedPests.ForEach(x => x.OpsRecordId = model.Id);
 					store.OpsRecords.Add(Store.Copy(model));
 					return Results.Ok(FillOpsRecord(store, model));
@@ -98,7 +98,10 @@ namespace JalvoDorApi
 			{
 				lock (store)
 				{
-					return store.OpsRecords.RemoveAll(x => x.Id == model.Id) == 0 ? Results.BadRequest("Ops record not found.") : Results.Ok(true);
+					if (store.OpsRecords.RemoveAll(x => x.Id == model.Id) == 0) return Results.BadRequest("Ops record not found.");
+					// The timesheet records that linked to it no longer have an ops record.
+					store.Timesheets.SelectMany(t => t.TimesheetDetails).Where(d => d.OpsRecordId == model.Id).ToList().ForEach(d => d.OpsRecordId = 0);
+					return Results.Ok(true);
 				}
 			});
 
@@ -124,7 +127,7 @@ namespace JalvoDorApi
 				{
 					string refusal = CheckSignout(store, model);
 					if (refusal != null) return Results.BadRequest(refusal);
-					model.Id = Store.NextId(store.HerbicideSignouts, x => x.Id);
+					model.Id = store.NextId(store.HerbicideSignouts, x => x.Id);
 					store.HerbicideSignouts.Add(model);
 					return Results.Ok(true);
 				}

@@ -168,9 +168,12 @@ namespace JalvoDorApi
 		/// </summary>
 		private static bool Match<T>(List<T> ids, T value) => ids == null || ids.Count == 0 || ids.Contains(value);
 
+		/// <summary>
+		/// Worksite 0 is no worksite: such a record is kept or dropped by the other filters only.
+		/// </summary>
 		private static bool Passes(Entry e, TimesheetDetailParameters p) =>
 			InRange(e.Detail.Date, p.StartDate, p.EndDate) && Match(p.ClientId, e.Detail.Client) && Match(p.WorkTaskId, e.Detail.WorkTask)
-			&& Match(p.WorkSiteId, e.Detail.Worksite) && Match(p.CrewMemberId, e.Detail.CrewMember) && Match(p.CrewLeadId, e.Sheet.CrewLeadId);
+			&& (e.Detail.Worksite == 0 || Match(p.WorkSiteId, e.Detail.Worksite)) && Match(p.CrewMemberId, e.Detail.CrewMember) && Match(p.CrewLeadId, e.Sheet.CrewLeadId);
 
 		/// <summary>
 		/// The record's vehicle uses; only the crew member's own personal vehicles when asked.
@@ -194,7 +197,8 @@ namespace JalvoDorApi
 			{
 				summary.ClientList.TryAdd(d.Client, ClientName(store, d.Client));
 				summary.TaskList.TryAdd(d.WorkTask, TaskName(store, d.WorkTask));
-				summary.BlockList.TryAdd(d.Worksite, d.Worksite == 0 ? "No Worksite" : BlockName(store, d.Worksite));
+				if (d.Worksite != 0)
+					summary.BlockList.TryAdd(d.Worksite, BlockName(store, d.Worksite));
 				summary.CrewMemberList.TryAdd(d.CrewMember, UserName(store, d.CrewMember));
 				summary.LeadList.TryAdd(sheet.CrewLeadId, UserName(store, sheet.CrewLeadId));
 				Uses(store, d, personal).ForEach(u => summary.VehicleList.TryAdd(u.VehicleId, store.Vehicles.FirstOrDefault(v => v.Id == u.VehicleId)?.UnitNumber ?? $"#{u.VehicleId}"));

@@ -67,7 +67,7 @@ namespace JalvoDorApi
 					string refusal = CertificateRefusal(store, model);
 					if (refusal != null)
 						return Results.BadRequest(refusal);
-					model.Id = Store.NextId(store.Certificates, c => c.Id);
+					model.Id = store.NextId(store.Certificates, c => c.Id);
 					store.Certificates.Add(model);
 					return Results.Ok(true);
 				}
@@ -154,7 +154,7 @@ namespace JalvoDorApi
 						return Results.BadRequest("Choose the management signer.");
 					if (userIds.Any(id => !store.Users.Any(u => u.Id == id)))
 						return Results.BadRequest("An attendee is not a stored user.");
-					model.Id = Store.NextId(store.MeetingMinutes, m => m.Id);
+					model.Id = store.NextId(store.MeetingMinutes, m => m.Id);
 					store.MeetingMinutes.Add(model);
 					store.MeetingMinutesSigners.AddRange(userIds.Distinct().Select(id => new MeetingMinutesSigner { MeetingMinutesId = model.Id, UserId = id }));
 					store.MeetingMinutesSigners.Add(new MeetingMinutesSigner { MeetingMinutesId = model.Id, UserId = managementUserId, Management = true });

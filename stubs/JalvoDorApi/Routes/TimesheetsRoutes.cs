@@ -85,13 +85,13 @@ namespace JalvoDorApi
 						return Results.BadRequest(refusal);
 					if (timesheet == null)
 					{
-						timesheet = new TimesheetModel { Id = Store.NextId(store.Timesheets, t => t.Id), CrewLeadId = posted.CrewLeadId, PayPeriod = new PayPeriodModel { Id = posted.PayPeriod.Id }, Status = new TimesheetStatusModel { Id = 1 } };
+						timesheet = new TimesheetModel { Id = store.NextId(store.Timesheets, t => t.Id), CrewLeadId = posted.CrewLeadId, PayPeriod = new PayPeriodModel { Id = posted.PayPeriod.Id }, Status = new TimesheetStatusModel { Id = 1 } };
 						store.Timesheets.Add(timesheet);
 					}
 					foreach (var detail in added)
 					{
 						var stored = Store.Copy(detail);
-						stored.Id = Store.NextId(AllDetails(store), d => d.Id);
+						stored.Id = store.NextId(AllDetails(store), d => d.Id);
 						NumberRentals(store, stored);
 						ChangeRemainingHa(store, stored.Worksite, -stored.DailyHa);
 						timesheet.TimesheetDetails.Add(stored);
@@ -173,9 +173,9 @@ namespace JalvoDorApi
 					var crew = store.CrewLists.FirstOrDefault(c => c.CrewLeadId == posted.CrewLeadId);
 					if (crew == null)
 						store.CrewLists.Add(crew = new CrewListModel { CrewLeadId = posted.CrewLeadId });
-					int nextId = Store.NextId(store.CrewLists.SelectMany(c => c.CrewMembers).ToList(), m => m.Id);
+					var members = store.CrewLists.SelectMany(c => c.CrewMembers).ToList();
 					crew.CrewMembers = posted.CrewMembers.Select(m => crew.CrewMembers.FirstOrDefault(s => s.crewMember.Id == m.crewMember.Id)
-						?? new CrewMemberModel { Id = nextId++, crewMember = new UserModel { Id = m.crewMember.Id }, ProRate = m.ProRate }).ToList();
+						?? new CrewMemberModel { Id = store.NextId(members, m => m.Id), crewMember = new UserModel { Id = m.crewMember.Id }, ProRate = m.ProRate }).ToList();
 					return Results.Ok(FillCrew(store, crew));
 				}
 			});
@@ -239,11 +239,11 @@ namespace JalvoDorApi
 
 		private static void NumberRentals(Store store, TimesheetDetailModel detail)
 		{
-			int nextId = Store.NextId(AllDetails(store).SelectMany(d => d.RentalList).ToList(), r => r.Id);
+			var rentals = AllDetails(store).SelectMany(d => d.RentalList).ToList();
 			foreach (var rental in detail.RentalList)
 			{
 				if (rental.Id == 0 || AllDetails(store).Any(d => d.Id != detail.Id && d.RentalList.Any(r => r.Id == rental.Id)))
-					rental.Id = nextId++;
+					rental.Id = store.NextId(rentals, r => r.Id);
 				rental.TimesheetDetailId = detail.Id;
 				rental.CrewMembers = new();
 			}

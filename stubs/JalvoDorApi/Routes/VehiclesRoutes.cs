@@ -19,7 +19,7 @@ namespace JalvoDorApi
 					static bool Same(string a, string b) => !string.IsNullOrWhiteSpace(a) && string.Equals(a.Trim(), b?.Trim(), StringComparison.OrdinalIgnoreCase);
 					if (store.Vehicles.Any(v => Same(vehicle.UnitNumber, v.UnitNumber) || Same(vehicle.License, v.License) || Same(vehicle.Vin, v.Vin)))
 						return Results.BadRequest("A vehicle with that unit number, license plate or VIN already exists.");
-					vehicle.Id = Store.NextId(store.Vehicles, v => v.Id);
+					vehicle.Id = store.NextId(store.Vehicles, v => v.Id);
 					store.Vehicles.Add(vehicle);
 					return Results.Ok(true);
 				}
@@ -58,7 +58,7 @@ namespace JalvoDorApi
 					if (vehicle is null)
 						return Results.BadRequest("Please select a vehicle.");
 					checklist.Vehicle = vehicle;
-					checklist.Id = Store.NextId(store.VehicleCheckLists, c => c.Id);
+					checklist.Id = store.NextId(store.VehicleCheckLists, c => c.Id);
 					int nextItemId = store.VehicleCheckLists.SelectMany(c => c.ChecklistItems).Select(i => i.Id).DefaultIfEmpty(0).Max() + 1;
 					foreach (var item in checklist.ChecklistItems)
 					{

@@ -51,7 +51,7 @@ namespace JalvoDorApi
 			{
 				string refusal = CheckWorkItem(store, model, 0);
 				if (refusal != null) return Results.BadRequest(refusal);
-				store.WorkItems.Add(new WorkItemModel { Id = Store.NextId(store.WorkItems, w => w.Id), Project = model.Project.Trim(), ClientId = model.ClientId, Archived = model.Archived });
+				store.WorkItems.Add(new WorkItemModel { Id = store.NextId(store.WorkItems, w => w.Id), Project = model.Project.Trim(), ClientId = model.ClientId, Archived = model.Archived });
 				return Results.Ok(true);
 			}));
 			api.MapGet("WorkItem/GetWorkItemById", (int id) => Locked(store, () =>
@@ -121,7 +121,7 @@ namespace JalvoDorApi
 						store.Blocks[index] = row;
 					else
 					{
-						row.Id = Store.NextId(store.Blocks, b => b.Id);
+						row.Id = store.NextId(store.Blocks, b => b.Id);
 						store.Blocks.Add(row);
 					}
 				}
@@ -134,7 +134,7 @@ namespace JalvoDorApi
 				if (store.Blocks.Any(b => b.BlockTypeId == model.BlockTypeId && b.ClientId == model.ClientId && SameName(b.BlockName, model.BlockName)))
 					return Results.BadRequest("There is already a worksite with that name, worksite type and client.");
 				var row = Store.Copy(model);
-				row.Id = Store.NextId(store.Blocks, b => b.Id);
+				row.Id = store.NextId(store.Blocks, b => b.Id);
 				row.BlockName = row.BlockName.Trim();
 				store.Blocks.Add(row);
 				return Results.Ok(true);

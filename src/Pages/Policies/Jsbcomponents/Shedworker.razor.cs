@@ -384,7 +384,7 @@ public partial class Shedworker
         JSBList.Add(new()
         {
             Description = "Working With Chemicals",
-            URLID = "transportation",
+            URLID = "workingwithchemicals",
             Activities = new()
                 {
                     new JSBModel() // 1
