@@ -100,9 +100,9 @@ namespace JalvoDor.Tests
 			await using var host = await TestHost.Start();
 			await host.SignIn("reports@jalvodor.test", "Reports#2026");
 			var period = await Seed(host);
-			// Emma's record with no worksite: no worksite filter lists or drops it.
+			// Ada's record with no worksite: no worksite filter lists or drops it, and the crew filter lists her.
 			var brushing = host.Store.Timesheets[0].TimesheetDetails[0];
-			host.Store.Timesheets[0].TimesheetDetails.Add(new TimesheetDetailModel { Id = 5, Date = brushing.Date, CrewMember = Emma, Client = 1, WorkTask = 2, Hours = 2 });
+			host.Store.Timesheets[0].TimesheetDetails.Add(new TimesheetDetailModel { Id = 5, Date = brushing.Date, CrewMember = Ada, Client = 1, WorkTask = 2, Hours = 2 });
 			var page = host.Context.Render<DetailedTimesheetSummary>();
 			page.WaitForAssertion(() => page.Find("select"));
 			TestHost.Settle(page);
@@ -112,6 +112,7 @@ namespace JalvoDor.Tests
 			Assert.Contains("<th class=\"text-end\" scope=\"col\">29</th>", page.Markup);
 
 			await page.InvokeAsync(() => page.Find("#showFilters").Click());
+			Assert.Contains(page.FindAll("label"), l => l.TextContent == "Ada Admin" && l.GetAttribute("for")?.StartsWith("crew") == true);
 			var liam = page.FindAll("label").First(l => l.TextContent == "Liam Lead" && l.GetAttribute("for").StartsWith("crew"));
 			page.Find("#" + liam.GetAttribute("for")).Input(false);
 			page.Find("button.btn-success").Click();

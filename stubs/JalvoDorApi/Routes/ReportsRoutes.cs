@@ -206,9 +206,14 @@ namespace JalvoDorApi
 				var ops = Ops(store, d);
 				if (ops != null)
 					summary.OpsList.TryAdd(d.Id, new(ops.Id, ops.ProductLitres.ToString("N2")));
-				var key = new TimesheetSummaryDetails { clientId = d.Client, worktaskId = d.WorkTask, worksiteId = d.Worksite, crewmemberId = d.CrewMember, crewleadId = sheet.CrewLeadId };
-				if (!summary.TimesheetSummaryDetails.Any(x => x.clientId == key.clientId && x.worktaskId == key.worktaskId && x.worksiteId == key.worksiteId && x.crewmemberId == key.crewmemberId && x.crewleadId == key.crewleadId))
-					summary.TimesheetSummaryDetails.Add(key);
+				// A record with no worksite stands under 0 and under every listed worksite: no worksite choice takes it
+				// out of the crew and lead lists that the pages build from these rows.
+				foreach (int site in d.Worksite == 0 ? inRange.Select(e => e.Detail.Worksite).Distinct() : new[] { d.Worksite })
+				{
+					var key = new TimesheetSummaryDetails { clientId = d.Client, worktaskId = d.WorkTask, worksiteId = site, crewmemberId = d.CrewMember, crewleadId = sheet.CrewLeadId };
+					if (!summary.TimesheetSummaryDetails.Any(x => x.clientId == key.clientId && x.worktaskId == key.worktaskId && x.worksiteId == key.worksiteId && x.crewmemberId == key.crewmemberId && x.crewleadId == key.crewleadId))
+						summary.TimesheetSummaryDetails.Add(key);
+				}
 			}
 
 			var rows = inRange.Where(e => Passes(e, p)).ToList();
