@@ -193,6 +193,7 @@ namespace JalvoDorApi
 			bool personal = p.GetPersonalVehicle?.Contains(true) == true;
 			var inRange = Entries(store, false).Where(e => InRange(e.Detail.Date, p.StartDate, p.EndDate) && (!employee || Match(p.CrewMemberId, e.Detail.CrewMember))).ToList();
 			var summary = new TimesheetSummaryModel();
+			var sites = inRange.Select(e => e.Detail.Worksite).Distinct().ToList();
 			foreach (var (sheet, d) in inRange)
 			{
 				summary.ClientList.TryAdd(d.Client, ClientName(store, d.Client));
@@ -208,7 +209,7 @@ namespace JalvoDorApi
 					summary.OpsList.TryAdd(d.Id, new(ops.Id, ops.ProductLitres.ToString("N2")));
 				// A record with no worksite stands under 0 and under every listed worksite: no worksite choice takes it
 				// out of the crew and lead lists that the pages build from these rows.
-				foreach (int site in d.Worksite == 0 ? inRange.Select(e => e.Detail.Worksite).Distinct() : new[] { d.Worksite })
+				foreach (int site in d.Worksite == 0 ? sites : new List<int> { d.Worksite })
 				{
 					var key = new TimesheetSummaryDetails { clientId = d.Client, worktaskId = d.WorkTask, worksiteId = site, crewmemberId = d.CrewMember, crewleadId = sheet.CrewLeadId };
 					if (!summary.TimesheetSummaryDetails.Any(x => x.clientId == key.clientId && x.worktaskId == key.worktaskId && x.worksiteId == key.worksiteId && x.crewmemberId == key.crewmemberId && x.crewleadId == key.crewleadId))
