@@ -153,10 +153,10 @@ namespace JalvoDorApi
 						return Results.BadRequest($"There is no work task {unknown}.");
 
 					// A task the client already had keeps its link id; a new one gets the next free id.
-					int nextId = store.Clients.SelectMany(c => c.DefaultWorkTasks).Select(d => d.Id).DefaultIfEmpty(0).Max() + 1;
+					var links = store.Clients.SelectMany(c => c.DefaultWorkTasks).ToList();
 					stored.DefaultWorkTasks = taskIds.Select(id => new ClientWorkTaskModel
 					{
-						Id = stored.DefaultWorkTasks.FirstOrDefault(d => d.WorkTask.Id == id)?.Id ?? nextId++,
+						Id = stored.DefaultWorkTasks.FirstOrDefault(d => d.WorkTask.Id == id)?.Id ?? store.NextId(links, d => d.Id),
 						ClientId = stored.Id,
 						WorkTask = new WorkTaskModel { Id = id }
 					}).ToList();

@@ -59,10 +59,10 @@ namespace JalvoDorApi
 						return Results.BadRequest("Please select a vehicle.");
 					checklist.Vehicle = vehicle;
 					checklist.Id = store.NextId(store.VehicleCheckLists, c => c.Id);
-					int nextItemId = store.VehicleCheckLists.SelectMany(c => c.ChecklistItems).Select(i => i.Id).DefaultIfEmpty(0).Max() + 1;
+					var items = store.VehicleCheckLists.SelectMany(c => c.ChecklistItems).ToList();
 					foreach (var item in checklist.ChecklistItems)
 					{
-						item.Id = nextItemId++;
+						item.Id = store.NextId(items, i => i.Id);
 						item.CheckListItem = store.CheckListItems.FirstOrDefault(t => t.Id == item.CheckListItem?.Id) ?? item.CheckListItem;
 					}
 					store.VehicleCheckLists.Add(checklist);
