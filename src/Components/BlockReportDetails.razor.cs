@@ -845,7 +845,7 @@ namespace JalvoDor.Components
                 BlockReportList = await ReportEndpoint.GetSummaryByWorksiteType(clientId, clientName, blockTypeId, blockTypeName);
                 // Every row that is not invoiced starts selected, and invoiced rows start
                 // unselected. This way the totals open on the work still to be billed.
-                BlockReportList.ForEach(x => x.Selected = x.Invoiced ? false : true);
+                BlockReportList?.ForEach(x => x.Selected = x.Invoiced ? false : true);
                 
                 if (BlockReportList != null )
                 {
