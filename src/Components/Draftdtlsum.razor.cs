@@ -271,7 +271,7 @@ public class BlockReportSummary : ComponentBase
         BlockReportList = TimesheetDetailService.blockReportList;
 
         // Rows not yet invoiced start selected; invoiced rows start unselected.
-        BlockReportList.ForEach(x => x.Selected = (bool)x.Invoiced ? false : true);
+        BlockReportList?.ForEach(x => x.Selected = (bool)x.Invoiced ? false : true);
 
         if (BlockReportList is not null)
         {
