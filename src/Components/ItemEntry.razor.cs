@@ -64,7 +64,7 @@ public partial class ItemEntry : ComponentBase
         // A group value of "0" is the placeholder option; any other value is parsed as an int, so
         // a non-numeric value throws here.
         selectedItems = e.Value.ToString() == "0"
-            ? null
+            ? new List<ItemModel>()
             : selectedWorkTask.DefaultWorkItems.Where(x => x.WorkItem.Id == int.Parse(e.Value.ToString())).FirstOrDefault().WorkItem.AssignedItems;
         // Changing the group clears item, count and price so no row keeps an item from the
         // previous group.
@@ -78,10 +78,10 @@ public partial class ItemEntry : ComponentBase
     {
         errorMessage = "";
         // selectedItems is only filled by ChangeItemGroup; this rebuilds it from the row's stored
-        // group id for a row whose group was set before the current selection.
-        if (selectedItems.Count == 0)
+        // group id so it matches the group of the row being changed.
+        string workItemId = timesheetItemList[index].SelectedItemGroupId;
+        if (!string.IsNullOrEmpty(workItemId) && workItemId != "0")
         {
-            string workItemId = timesheetItemList[index].SelectedItemGroupId;
             selectedItems = selectedWorkTask.DefaultWorkItems.Where(x => x.WorkItem.Id == int.Parse(workItemId)).FirstOrDefault().WorkItem.AssignedItems;
         }
         timesheetItemList[index].ItemCount = 0;
