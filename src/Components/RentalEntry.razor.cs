@@ -850,14 +850,15 @@ public class RentalEntry : ComponentBase
         var selectedItem = selectedProject.AssignedItems
             .Where(x => x.Id == int.Parse(e.Value.ToString()))
             .FirstOrDefault();
-        rentalList[index].UnitAmount = selectedItem.Price;
+        rentalList[index].UnitAmount = selectedItem?.Price ?? 0;
         rentalList[index].UnitAmountString = rentalList[index].UnitAmount.ToString();
         var isRental = !selectedProject.IsRental;
         myItem.Units = isRental ? 1 : 0;
+        rentalList[index].Amount = myItem.Units * rentalList[index].UnitAmount;
         rentalList[index].priceUpdated = false;
         rentalList[index].crewUpdated = false;
         ComponentRefresh.CallRequestRefresh();
-        return selectedItem.Price;
+        return selectedItem?.Price ?? 0;
     }
     #endregion change item
     #region Checking Units/Unit amount
@@ -1012,7 +1013,7 @@ public class RentalEntry : ComponentBase
     Task<List<CrewMemberModel>> FilterCrewList(UserModel user, object checkedValue, int index)
     {
         List<CrewMemberModel>? newCrew = new();
-        newCrew = rentalList[index].CrewMembers;
+        newCrew = rentalList[index].CrewMembers.ToList();
         MessageService.ErrorMessage = "";
         currentIndex = index;
         // The checkbox reports its state as a boolean, so "TRUE" after upper-casing means checked.
@@ -1020,8 +1021,8 @@ public class RentalEntry : ComponentBase
         var crewMember = dailyCrewList
             .Where(x => x.crewMember.Id == user.Id)
             .FirstOrDefault();
-        // A lead joins at the front, and others join at the end. Any unchecked event, or a member
-        // already present, leads to removal.
+        // A lead joins at the front, and others join at the end. Any unchecked event leads to
+        // removal, and a member already present stays.
         if (check == "TRUE" && !newCrew.Contains(crewMember))
         {
             if (crewMember.IsLead)
@@ -1033,7 +1034,7 @@ public class RentalEntry : ComponentBase
                 newCrew.Add(crewMember);
             }
         }
-        else
+        else if (check != "TRUE")
         {
             newCrew.Remove(crewMember);
         }
