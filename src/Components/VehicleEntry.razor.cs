@@ -217,7 +217,7 @@ namespace JalvoDor.Components
                                 {
                                     // Picking a day part zeroes DailyKm, so a row carries only one
                                     // billing measure.
-                                    myItem.DayPart = decimal.Parse(e.Value.ToString());
+                                    myItem.DayPart = decimal.Parse(e.Value.ToString(), CultureInfo.InvariantCulture);
                                     myItem.DailyKm = 0;
                                 })));
                                 builder.AddAttribute(45, "value", BindConverter.FormatValue(additionalVehicleList[item.Index].DayPart, (CultureInfo)null));
@@ -252,8 +252,11 @@ namespace JalvoDor.Components
                                 {
                                     // Entering kilometres zeroes DayPart, the reverse of the
                                     // day-part handler.
-                                    myItem.DailyKm = int.Parse(e.Value.ToString());
-                                    myItem.DayPart = 0;
+                                    if (int.TryParse(e.Value?.ToString(), NumberStyles.Integer, CultureInfo.InvariantCulture, out int km))
+                                    {
+                                        myItem.DailyKm = km;
+                                        myItem.DayPart = 0;
+                                    }
                                 })));
                                 builder.AddAttribute(66, "value", BindConverter.FormatValue(additionalVehicleList[item.Index].DailyKm, CultureInfo.InvariantCulture));
                                 builder.AddAttribute(67, "oninput", EventCallback.Factory.CreateBinder(this, new Action<int>(value =>
