@@ -88,10 +88,10 @@ namespace JalvoDor.Pages.Blocks
             builder.AddAttribute(22, "id", "blocktype");
             builder.AddAttribute(23, "aria-label", "BlockType");
             // Binding uses a raw select with a manual binder instead of an input component. The
-            // selected option therefore drives BlockTypeId directly, while ClientId stays the
-            // value taken from the route's type.
+            // selected option therefore drives BlockTypeId directly, and ClientId follows the
+            // client of the selected type.
             builder.AddAttribute(24, "value", BindConverter.FormatValue(model.BlockTypeId));
-            builder.AddAttribute(25, "onchange", EventCallback.Factory.CreateBinder(this, (int value) => model.BlockTypeId = value, model.BlockTypeId));
+            builder.AddAttribute(25, "onchange", EventCallback.Factory.CreateBinder(this, (int value) => { model.BlockTypeId = value; model.ClientId = BlockTypes.FirstOrDefault(b => b.Id == value)?.ClientId ?? model.ClientId; }, model.BlockTypeId));
             builder.SetUpdatesAttributeName("value");
             foreach (BlockTypeModel b in BlockTypes)
             {
