@@ -29,6 +29,7 @@ namespace JalvoDor.Pages.Certification
 
         private string errorMessage;
         private string infoMessage;
+        private bool loadFailed;
 
         //builds the page: a heading, the error and info alerts, and the edit form
         protected override void BuildRenderTree(RenderTreeBuilder builder)
@@ -56,6 +57,7 @@ namespace JalvoDor.Pages.Certification
             // Passing BuildForm as EditForm child content places the inputs inside the form's
             // EditContext, which validation and binding need.
             builder.AddAttribute(12, "ChildContent", (RenderFragment<EditContext>)(context => BuildForm));
+            builder.AddAttribute(13, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, SaveCertType));
             builder.CloseComponent();
         }
 
@@ -116,9 +118,8 @@ namespace JalvoDor.Pages.Certification
             builder.AddAttribute(8, "id", "btn_savecerttype");
             builder.AddAttribute(9, "type", "submit");
             builder.AddAttribute(10, "class", "btn btn-primary");
-            // Saving is wired to onclick instead of OnValidSubmit, so SaveCertType runs even when
-            // the DataAnnotations validation fails.
-            builder.AddAttribute(11, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, SaveCertType));
+            // Saving is wired to the form's OnValidSubmit, so SaveCertType runs only when the
+            // DataAnnotations validation passes.
             builder.AddContent(12, "Save");
             builder.CloseElement();
             builder.CloseElement();
@@ -148,7 +149,7 @@ namespace JalvoDor.Pages.Certification
         protected override async Task OnInitializedAsync()
         {
             // This value is replaced by the fetched model, so it survives only when the fetch
-            // throws; then a save would send a model with just the Id set. A non-numeric Id throws
+            // throws; then saving is blocked. A non-numeric Id throws
             // here before the try.
             model.Id = int.Parse(Id);
             try
@@ -158,15 +159,21 @@ namespace JalvoDor.Pages.Certification
             }
             catch (Exception ex)
             {
-                // Failures only reach the browser console; the form stays bound to whatever model
-                // is current and no alert is shown.
+                // Failures are logged to the browser console, an alert is shown and saving is
+                // blocked.
                 Console.WriteLine(ex.Message);
+                loadFailed = true;
+                errorMessage = "The certificate type could not be loaded. Please try again later.";
             }
 
         }
 
         private async Task SaveCertType()
         {
+            if (loadFailed)
+            {
+                return;
+            }
             // The error is cleared before the call, so a repeat failure shows a single current
             // message.
             errorMessage = "";
