@@ -49,6 +49,7 @@ namespace JalvoDor.Pages.Certification
 
         private string errorMessage;
         private string infoMessage;
+        private bool loaded;
 
         /**
          * Builds the page: a heading, the error and info alerts, and the edit form.
@@ -79,6 +80,7 @@ namespace JalvoDor.Pages.Certification
             // EditForm. That way the inputs sit inside the form's EditContext, and validation and
             // binding work for them.
             builder.AddAttribute(12, "ChildContent", (RenderFragment<EditContext>)(context => BuildForm));
+            builder.AddAttribute(13, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, SaveCertificate));
             builder.CloseComponent();
         }
 
@@ -165,9 +167,8 @@ namespace JalvoDor.Pages.Certification
             builder.AddAttribute(10, "id", "btn_savecertificate");
             builder.AddAttribute(11, "type", "submit");
             builder.AddAttribute(12, "class", "btn btn-primary");
-            // Saving runs from the button's onclick rather than from the form's OnValidSubmit, so
-            // SaveCertificate is called whether or not the DataAnnotations validation passes.
-            builder.AddAttribute(13, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, SaveCertificate));
+            // Saving runs from the form's OnValidSubmit, so SaveCertificate is only called when
+            // the DataAnnotations validation passes.
             builder.AddContent(14, "Save");
             builder.CloseElement();
             builder.CloseElement();
@@ -177,9 +178,9 @@ namespace JalvoDor.Pages.Certification
         //the options of the certificate type dropdown
         private void BuildCertificateTypeOptions(RenderTreeBuilder builder)
         {
-            // The placeholder's value is "0", not empty, so leaving it selected binds "0" into
-            // CertificateType. A Required check on that field will not catch it.
-            builder.AddMarkupContent(0, "<option value=\"0\">Select Certificate Type</option>");
+            // The placeholder's value is empty, so leaving it selected leaves CertificateType
+            // empty and a Required check on that field catches it.
+            builder.AddMarkupContent(0, "<option value=\"\">Select Certificate Type</option>");
             foreach (CertificateTypeModel type in CertificateTypes)
             {
                 builder.OpenElement(1, "option");
@@ -255,13 +256,15 @@ namespace JalvoDor.Pages.Certification
                 // dropdown shows only its placeholder option.
                 model = await CertificateEndpoint.GetCertificateById(int.Parse(Id));
                 CertificateTypes = await CertificateTypeEndpoint.GetAll();
+                loaded = true;
 
             }
             catch (Exception ex)
             {
-                // Load failures are only written to the browser console; errorMessage is not set,
-                // so the page renders with an empty form and no visible alert.
+                // Load failures are written to the browser console and shown as an alert; saving
+                // stays disabled because the certificate was not loaded.
                 Console.WriteLine(ex.Message);
+                errorMessage = "The certificate could not be loaded.";
             }
 
         }
@@ -273,6 +276,10 @@ namespace JalvoDor.Pages.Certification
          */
         private async Task SaveCertificate()
         {
+            if (!loaded)
+            {
+                return;
+            }
             // The error is cleared first so that a successful save followed by navigation never
             // leaves a stale alert behind, and a second failure just shows the same message again.
             errorMessage = "";
