@@ -414,12 +414,18 @@ public class BookingIndex : ComponentBase
 
     private async Task OnMinDateChanged(ChangeEventArgs e)
     {
-        await SetMinDate(DateTime.Parse(e.Value.ToString()));
+        if (DateTime.TryParse(e.Value?.ToString(), out DateTime date))
+        {
+            await SetMinDate(date);
+        }
     }
 
     private async Task OnMaxDateChanged(ChangeEventArgs e)
     {
-        await SetMaxDate(DateTime.Parse(e.Value.ToString()));
+        if (DateTime.TryParse(e.Value?.ToString(), out DateTime date))
+        {
+            await SetMaxDate(date);
+        }
     }
 
     private bool loaded = true;
