@@ -298,7 +298,13 @@ namespace JalvoDor.Pages.Checkfront
             await GetBookings();
         }
 
-        async Task OnMinDateChanged(ChangeEventArgs e) => await SetMinDate(DateTime.Parse(e.Value.ToString()));
+        async Task OnMinDateChanged(ChangeEventArgs e)
+        {
+            if (DateTime.TryParse(e.Value?.ToString(), out DateTime date))
+            {
+                await SetMinDate(date);
+            }
+        }
         public DateTime MinStart
         {
             get => minStartDate;
@@ -312,7 +318,13 @@ namespace JalvoDor.Pages.Checkfront
             await GetBookings();
         }
 
-        async Task OnMaxDateChanged(ChangeEventArgs e) => await SetMaxDate(DateTime.Parse(e.Value.ToString()));
+        async Task OnMaxDateChanged(ChangeEventArgs e)
+        {
+            if (DateTime.TryParse(e.Value?.ToString(), out DateTime date))
+            {
+                await SetMaxDate(date);
+            }
+        }
         public DateTime MaxStart
         {
             get => maxStartDate;
@@ -364,9 +376,10 @@ namespace JalvoDor.Pages.Checkfront
 
                 loaded = true;
             }
-            catch
+            catch (Exception ex)
             {
-                errorMessage = "There are no bookings.";
+                errorMessage = "Unable to load bookings: " + ex.Message;
+                loaded = true;
             }
         }
 
