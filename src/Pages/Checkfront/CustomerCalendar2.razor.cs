@@ -330,9 +330,9 @@ namespace JalvoDor.Pages.Checkfront
         }
 
         private async Task OnMinDateChanged(ChangeEventArgs e)
-            => await SetMinDate(DateTime.Parse(e.Value.ToString()));
+            => await (DateTime.TryParse(e.Value?.ToString(), out var date) ? SetMinDate(date) : Task.CompletedTask);
         private async Task OnMaxDateChanged(ChangeEventArgs e)
-            => await SetMaxDate(DateTime.Parse(e.Value.ToString()));
+            => await (DateTime.TryParse(e.Value?.ToString(), out var date) ? SetMaxDate(date) : Task.CompletedTask);
 
         public DateTime MinStart
         {
@@ -393,9 +393,10 @@ namespace JalvoDor.Pages.Checkfront
                 }
                 loaded = true;
             }
-            catch
+            catch (Exception ex)
             {
-                errorMessage = "There are no bookings.";
+                errorMessage = "Unable to load bookings: " + ex.Message;
+                loaded = true;
             }
         }
     }
