@@ -19,6 +19,7 @@ namespace JalvoDor.Pages.Herbicides
         private List<HerbicideModel> HerbicideList = new List<HerbicideModel>();
         private string errorMessage;
         private string infoMessage;
+        private bool loadFailed;
 
         protected async override Task OnInitializedAsync()
         {
@@ -34,15 +35,22 @@ namespace JalvoDor.Pages.Herbicides
             }
             catch (Exception ex)
             {
-                // Load failures are only logged. The form then shows an empty list and a default
-                // model.
+                // Load failures are logged and shown to the user, and saving is blocked. The form
+                // then shows an empty list and a default model.
                 Console.WriteLine(ex.Message);
+                loadFailed = true;
+                errorMessage = "The product could not be loaded. Please reload the page and try again.";
             }
 
         }
         private async Task SaveProduct()
         {
             errorMessage = "";
+            if (loadFailed)
+            {
+                errorMessage = "The product could not be loaded. Please reload the page and try again.";
+                return;
+            }
             // Sends the herbicide's display name along with its id. If no herbicide matches, such
             // as the "Select Herbicide" option with id 0, the name is null.
             model.HerbicideName = HerbicideList.Where(x => x.Id == model.HerbicideId).FirstOrDefault()?.Product;
