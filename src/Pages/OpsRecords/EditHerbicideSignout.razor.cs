@@ -417,7 +417,7 @@ public class EditHerbicideSignout : ComponentBase
         }
 
         model.Date = model.Date.Date;
-        model.ClientName = clients.Where(x => x.Id == model.ClientId).FirstOrDefault().ClientName;
+        model.ClientName = clients.Where(x => x.Id == model.ClientId).FirstOrDefault()?.ClientName ?? model.ClientName;
         model.UserName = certifiedUsers.Where(x => x.Id == model.UserId)
             .Select(x => $"{x.FirstName} {x.LastName} - {x.Certificates[0].CertificateNumber}")
             .FirstOrDefault();
@@ -438,7 +438,7 @@ public class EditHerbicideSignout : ComponentBase
         {
             errorMessage = $"There are {inventoryLitres}L remaining in inventory for {herbicide.HerbicideName}.";
 
-            model.Litres = inventoryLitres > 0 ? -(inventoryLitres) : 0;
+            model.Litres = inventoryLitres > 0 ? inventoryLitres : 0;
             productVolume = products.Where(x => x.Id == model.ProductId).FirstOrDefault().ContainerVolume;
 
             model.Containers = Math.Round(model.Litres / productVolume, 2);
@@ -455,6 +455,8 @@ public class EditHerbicideSignout : ComponentBase
             {
                 errorMessage =
                     "Your signout was not updated. Please try again. You may already have an identical signout for that date.";
+                model.Litres = model.SignoutType == SignoutTypes.Usage || model.SignoutType == SignoutTypes.Disposal ? -model.Litres : model.Litres;
+                model.Containers = model.SignoutType == SignoutTypes.Usage || model.SignoutType == SignoutTypes.Disposal ? -model.Containers : model.Containers;
             }
         }
     }
