@@ -146,7 +146,7 @@ public class EditOpsRecord : ComponentBase
                     () => model.AreaTreated);
 
                 // The remaining hectares are shown only once a worksite is chosen.
-                if (model.BlockId > 0)
+                if (model.BlockId > 0 && selectedBlock != null)
                 {
                     c.OpenElement(1, "p");
                     c.AddAttribute(2, "class", "text-muted");
@@ -443,7 +443,7 @@ public class EditOpsRecord : ComponentBase
             builder.OpenElement(7, "input");
             builder.AddAttribute(8, "class", "form-check-input fs-5");
             builder.AddAttribute(9, "type", "checkbox");
-            builder.AddAttribute(10, "id", "unselectedpests");
+            builder.AddAttribute(10, "id", $"unselectedpests{pest.Id}");
             builder.AddAttribute(11, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, e => SelectPest(pest, e)));
             builder.AddAttribute(12, "checked", isSelected);
             builder.AddAttribute(13, "value", value);
@@ -453,7 +453,7 @@ public class EditOpsRecord : ComponentBase
 
             builder.OpenElement(15, "label");
             builder.AddAttribute(16, "class", "form-check-label fs-5");
-            builder.AddAttribute(17, "for", "unselectedpests");
+            builder.AddAttribute(17, "for", $"unselectedpests{pest.Id}");
             builder.AddContent(18, pest.PestName);
             builder.CloseElement();
 
@@ -641,11 +641,10 @@ public class EditOpsRecord : ComponentBase
 
             ClientBlockTypeList = BlockTypeList.Where(x => x.ClientId == model.ClientId).ToList();
 
-            // This throws when no listed type matches the record's type, because FirstOrDefault
-            // then returns null. The catch below absorbs it, and later lookups are skipped.
+            // When no listed type matches the record's type, the worksite list is left empty.
             BlockList = BlockTypeList
-                .Where(x => x.Id == selectedBlockTypeId).FirstOrDefault().AssignedBlocks
-                .Where(x => x.BlockHa > 0).ToList();
+                .Where(x => x.Id == selectedBlockTypeId).FirstOrDefault()?.AssignedBlocks?
+                .Where(x => x.BlockHa > 0).ToList() ?? new();
 
             // The original worksite and area are kept so the cap in CalculateRate can count this
             // record's own hectares as still available.
