@@ -42,6 +42,7 @@ public partial class EditTimesheetOps
     public int selectedBlockTypeId;
     private int originalBlockId;
     private decimal originalHa;
+    private bool loadFailed;
 
     [Parameter] public string? returnPage { get; set; }
 
@@ -75,8 +76,8 @@ public partial class EditTimesheetOps
         try
         {
             // This call replaces the whole model, including the Id set above. The lists below are
-            // loaded one after another. A failure leaves the rest at their empty defaults and only
-            // writes the message to the console.
+            // loaded one after another. A failure leaves the rest at their empty defaults, shows an
+            // error and blocks saving.
             model = await OpsRecordEndpoint.GetOpsRecordById(model.Id);
             PestList = await PestEndpoint.GetAll();
             ProductList = await HerbicideEndpoint.GetAll();
@@ -95,6 +96,8 @@ public partial class EditTimesheetOps
         catch (Exception ex)
         {
             Console.WriteLine(ex.Message);
+            loadFailed = true;
+            errorMessage = "The ops record could not be loaded. Please reload the page.";
         }
 
     }
@@ -142,7 +145,11 @@ public partial class EditTimesheetOps
     {
         // The pest check only compares the label text. Pests emptied through SelectPest are
         // flagged there, but that flag does not block the save.
-        if (pestLabel == "Select Pest(s)")
+        if (loadFailed)
+        {
+            errorMessage = "The ops record could not be loaded. Please reload the page.";
+        }
+        else if (pestLabel == "Select Pest(s)")
         {
             errorMessage = "Select at least one pest";
             
@@ -284,9 +291,8 @@ public partial class EditTimesheetOps
 
         if(prodStr.ToUpper().Contains("RTU"))
         {
-            // Unlike the branches below, this one has no null check. If no method contains
-            // "BASAL", it throws.
-            model.MethodId = MethodList.Where(x => x.MethodName.ToUpper().Contains("BASAL")).FirstOrDefault().Id;
+            // If no method contains "BASAL", the method stays unset.
+            model.MethodId = MethodList.Where(x => x.MethodName.ToUpper().Contains("BASAL")).FirstOrDefault()?.Id ?? 0;
         }
         if(prodStr.ToUpper().Contains("XRT"))
         {
