@@ -426,7 +426,7 @@ public class NewHerbicideSignout : ComponentBase
         if ((model.SignoutType == SignoutTypes.Usage) && Math.Abs(model.Litres) > inventoryLitres)
         {
             errorMessage = $"There are {inventoryLitres}L remaining in inventory for {herbicide.HerbicideName}.";
-            model.Litres = inventoryLitres > 0 ? -inventoryLitres : 0;
+            model.Litres = inventoryLitres > 0 ? inventoryLitres : 0;
             productVolume = products.Where(x => x.Id == model.ProductId).FirstOrDefault().ContainerVolume;
             model.Containers = decimal.Round(model.Litres / productVolume, 2);
             return;
@@ -442,11 +442,22 @@ public class NewHerbicideSignout : ComponentBase
             else
             {
                 errorMessage = "Your signout was not entered. Please try again. You may already have an identical signout for that date.";
+                NegateSignoutVolume();
             }
         }
         catch (Exception ex)
         {
             errorMessage = ex.Message;
+            NegateSignoutVolume();
+        }
+    }
+
+    private void NegateSignoutVolume()
+    {
+        if (model.SignoutType == SignoutTypes.Usage || model.SignoutType == SignoutTypes.Disposal)
+        {
+            model.Containers = -model.Containers;
+            model.Litres = -model.Litres;
         }
     }
 
