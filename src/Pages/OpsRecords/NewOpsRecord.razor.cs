@@ -141,7 +141,7 @@ namespace JalvoDor.Pages.OpsRecords
 
             // The area is capped at the selected worksite's remaining hectares, e.g. 12 Ha typed
             // against 8.5 Ha remaining records 8.5 Ha.
-            if (a > selectedBlock.RemainingHa)
+            if (selectedBlock != null && a > selectedBlock.RemainingHa)
             {
                 a = selectedBlock.RemainingHa;
             }
@@ -317,7 +317,7 @@ namespace JalvoDor.Pages.OpsRecords
             if (productName.ToUpper().Contains("RTU"))
             {
                 // An RTU product selects the first method containing BASAL.
-                model.MethodId = MethodList.Where(x => x.MethodName.ToUpper().Contains("BASAL")).FirstOrDefault().Id;
+                model.MethodId = MethodList.Where(x => x.MethodName.ToUpper().Contains("BASAL")).FirstOrDefault()?.Id ?? 0;
             }
 
             if (productName.ToUpper().Contains("XRT"))
