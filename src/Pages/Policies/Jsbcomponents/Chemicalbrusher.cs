@@ -261,7 +261,7 @@ __builder.AddMarkupContent(58, @"<div class=""border border-success border-4 p-3
                         // This activity uses only the flat SafetyMeasures list, because its headed
                         // lists are null.
                         Activity = "Physical activity",
-                        RiskLevel = " Low",
+                        RiskLevel = "Low",
                         PotentialHazard = "Injuries, lifting and bending, ergonomic injuries, dehydration",
                         SafetyMeasures = new List<SafetyMeasure>()
                         {
