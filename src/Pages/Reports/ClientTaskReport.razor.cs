@@ -46,7 +46,7 @@ namespace JalvoDor.Pages.Reports
 
             // Rows already invoiced start unselected, so the totals shown cover only work not yet
             // invoiced until the user ticks them again.
-            ClientTaskList.ForEach(x => x.Selected = x.Invoiced ? false : true);
+            ClientTaskList?.ForEach(x => x.Selected = x.Invoiced ? false : true);
 
             if (ClientTaskList != null)
             {
@@ -66,7 +66,7 @@ namespace JalvoDor.Pages.Reports
 
             ClientTaskList = await ReportEndpoint.GetClientTaskList(selectedClientId, startDate, endDate);
 
-            ClientTaskList.ForEach(x => x.Selected = x.Invoiced ? false : true);
+            ClientTaskList?.ForEach(x => x.Selected = x.Invoiced ? false : true);
 
             if (ClientTaskList != null)
             {
@@ -95,7 +95,7 @@ namespace JalvoDor.Pages.Reports
 
             ClientTaskList = await ReportEndpoint.GetClientTaskList(selectedClientId, startDateFilter, maxDate);
 
-            ClientTaskList.ForEach(x => x.Selected = x.Invoiced ? false : true);
+            ClientTaskList?.ForEach(x => x.Selected = x.Invoiced ? false : true);
 
             if (ClientTaskList != null)
             {
