@@ -222,7 +222,7 @@ public class DetailedPayroll : ComponentBase
                     builder.AddAttribute(77, "class", "text-end");
                     // Weighted average price per hectare across ha-priced rows. For example, 2 ha
                     // at $100 and 1 ha at $130 gives 330 / 3 = $110.00.
-                    builder.AddContent(78, user.Sum(x => x.HaPrice) > 0
+                    builder.AddContent(78, user.Sum(x => x.HaPrice) > 0 && totalHa != 0
                         ? string.Format("{0:C2}", user.Where(x => x.HaPrice > 0).Sum(x => x.HaPrice * x.Ha) / totalHa)
                         : "");
                     builder.CloseElement();
@@ -251,7 +251,7 @@ public class DetailedPayroll : ComponentBase
                     // Weighted average price per piece across piece-rate rows, shown to four
                     // decimals. For example, 100 items at 0.20 and 50 at 0.35 gives 37.50 / 150 =
                     // 0.2500.
-                    builder.AddContent(94, user.Sum(x => x.ItemPrice) > 0
+                    builder.AddContent(94, user.Sum(x => x.ItemPrice) > 0 && pieceRateItems != 0
                         ? string.Format("{0:C4}", user.Where(x => x.ItemPrice > 0).Sum(x => x.ItemPrice * x.ItemCount) / pieceRateItems)
                         : "");
                     builder.CloseElement();
@@ -535,6 +535,11 @@ public class DetailedPayroll : ComponentBase
 
     public async Task ExportCsv()
     {
+        if (PayrollList == null)
+        {
+            return;
+        }
+
         loadingCSV = true;
 
         List<DetailedPayrollCSVExportModel> DetailedPayrollExport = new List<DetailedPayrollCSVExportModel>();
@@ -573,6 +578,12 @@ public class DetailedPayroll : ComponentBase
         // The file name uses the pay period's short dates, in the current culture's format.
         var dateRange = payPeriods.Where(x => x.Id == int.Parse(selectedPayPeriodId))
             .Select(x => x.StartDate.ToShortDateString() + "_" + x.EndDate.ToShortDateString()).FirstOrDefault();
+
+        if (dateRange == null)
+        {
+            loadingCSV = false;
+            return;
+        }
 
         // Slashes from the date format are not allowed in file names, so they become dashes.
         var fileName = "Detailed_Payroll_" + dateRange.Replace("/", "-") + ".csv";
