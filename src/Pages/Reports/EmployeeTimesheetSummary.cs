@@ -90,16 +90,16 @@ using System.Text;
             }
             ));
             __builder.CloseComponent();
-            // An empty TimesheetList here means the selected period, with its default filters,
+            // An empty AllDetails here means the selected period, with its default filters,
             // returned no entries.
-            if (TimesheetList.Count() > 0)
+            if (AllDetails.Count() > 0)
             {
                 if (loaded)
                 {
-                    // These are the earliest and latest dates among the loaded rows. The reset
-                    // button appears only when the chosen dates are narrower than this span.
-                    var minDate = TimesheetList.Select(x => x.Detail.Date.Date).Min();
-                    var maxDate = TimesheetList.Select(x => x.Detail.Date.Date).Max();
+                    // These are the earliest and latest dates among the rows loaded for the period.
+                    // The reset button appears only when the chosen dates are narrower than this span.
+                    var minDate = AllDetails.Select(x => x.Date.Date).Min();
+                    var maxDate = AllDetails.Select(x => x.Date.Date).Max();
                     __builder.OpenElement(30, "div");
                     __builder.AddAttribute(31, "class", "row ");
                     __builder.OpenElement(32, "div");
@@ -999,8 +999,7 @@ using System.Text;
         AllDetails = new List<TimesheetDetailModel>();
 
         // The pay period bounds are set here and then copied into Parameters and into
-        // StartDate/EndDate. UpdateFilters falls back to StartDate/EndDate whenever it is passed
-        // null dates, so these two fields must track the period that is currently selected.
+        // StartDate/EndDate. These two fields track the period that is currently selected.
         selectedPayPeriodId = e.Value.ToString();
 
         // "0" is the "Select a Pay Period" placeholder. Choosing it clears the state above but
@@ -1211,10 +1210,9 @@ using System.Text;
     {
         var check = checkedValue.Value.ToString();
 
-        // A null date argument falls back to the period bounds kept in StartDate/EndDate, not to
-        // the value Parameters already holds.
-        Parameters.StartDate = (startDate == null) ? StartDate : startDate;
-        Parameters.EndDate = (endDate == null) ? EndDate : endDate;
+        // A null date argument keeps the value Parameters already holds.
+        Parameters.StartDate = (startDate == null) ? Parameters.StartDate : startDate;
+        Parameters.EndDate = (endDate == null) ? Parameters.EndDate : endDate;
 
         if (clientId > 0)
         {
@@ -1461,7 +1459,7 @@ using System.Text;
                                 HaPrice = haPrice,
                                 DailyHours = item.ItemHours / countVehicles,
                                 ItemDescription = itemDescription,
-                                ItemCount = item.ItemCount / countVehicles,
+                                ItemCount = item.ItemCount / countVehicles + (Equals(vehicle, detail.Detail.VehicleUse.First()) ? item.ItemCount % countVehicles : 0),
                                 ItemHourRate = (decimal)item.ItemHourRate,
                                 ItemPrice = item.ItemPrice,
                                 VehicleUnit = vehicleDescription,
