@@ -140,8 +140,11 @@ namespace JalvoDor.Pages.Reports {
 
         protected override async Task OnInitializedAsync() {
             payPeriods = await TimesheetEndpoint.GetAllPayPeriods();
-            // The third pay period in the returned list is preselected, so the list needs at least
-            // three entries or this index throws.
+            // The third pay period in the returned list is preselected; with fewer than three
+            // entries the placeholder stays selected and no report loads.
+            if (payPeriods.Count < 3) {
+                return;
+            }
             selectedPayPeriodId = payPeriods[2].Id.ToString();
             ChangeEventArgs e = new ChangeEventArgs();
             e.Value = selectedPayPeriodId;
