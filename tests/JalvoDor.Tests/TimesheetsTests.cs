@@ -151,9 +151,10 @@ namespace JalvoDor.Tests
 			member.Find("#prorate").Change("3");
 			member.Find("form").Submit();
 			member.Find("#btn_savecrewmember").Click();
+			TestHost.Settle(member);
 
-			member.WaitForAssertion(() => Assert.Contains("Your crew member was not updated.", member.Markup));
 			Assert.Contains("Pro Rate must be between 0 and 2.", member.Markup);
+			Assert.DoesNotContain("Your crew member was not updated.", member.Markup);
 			Assert.Equal(1m, host.Store.CrewLists[0].CrewMembers[1].ProRate);
 		}
 

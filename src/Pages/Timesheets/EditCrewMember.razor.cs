@@ -135,7 +135,7 @@ namespace JalvoDor.Pages.Timesheets
                 formBuilder.AddAttribute(46, "id", "btn_savecrewmember");
                 formBuilder.AddAttribute(47, "type", "submit");
                 formBuilder.AddAttribute(48, "class", "btn btn-primary");
-                formBuilder.AddAttribute(49, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, SaveCrewMember));
+                formBuilder.AddAttribute(49, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, async () => { if (context.Validate()) await SaveCrewMember(); }));
                 formBuilder.AddContent(50, "Save");
                 formBuilder.CloseElement();
                 formBuilder.CloseElement();
