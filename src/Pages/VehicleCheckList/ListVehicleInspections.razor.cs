@@ -261,7 +261,7 @@ namespace JalvoDor.Pages.VehicleCheckList
             builder.AddAttribute(6, "name", "status");
             builder.AddAttribute(7, "id", status);
             builder.AddAttribute(8, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => SelectStatus(status)));
-            builder.AddAttribute(9, "value", BindConverter.FormatValue(Status));
+            builder.AddAttribute(9, "value", BindConverter.FormatValue(status));
             // The binder writes the raw input value back into Status, while the onclick handler
             // also sets Status and refilters.
             builder.AddAttribute(10, "onchange", EventCallback.Factory.CreateBinder(this, value => Status = value, Status));
@@ -356,6 +356,8 @@ namespace JalvoDor.Pages.VehicleCheckList
             {
                 errorMessage = "";
                 list = await VehicleChecklistEndpoint.GetAllVehicleCheckLists(startDate, endDate);
+                showIncomplete = list.Where(x => x.ChecklistItems.Any(a => a.CorrectiveAction != null && !a.CorrectiveAction.DateCompleted.HasValue)).Count() == 0 ? false : true;
+                showComplete = list.Where(x => x.ChecklistItems.Any(a => a.CorrectiveAction != null && a.CorrectiveAction.DateCompleted.HasValue)).Count() == 0 ? false : true;
                 operators = await UserEndpoint.GetAllUsers();
                 // Reapplies the current Status filter to the freshly loaded list; otherwise the
                 // table would keep showing rows from the previous date range.
