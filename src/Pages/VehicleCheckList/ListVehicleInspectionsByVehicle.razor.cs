@@ -90,9 +90,9 @@ public class ListVehicleInspectionsByVehicle : ComponentBase
         builder.AddAttribute(15, "class", "form-control");
         builder.AddAttribute(16, "type", "date");
         builder.AddAttribute(17, "value", startDate.ToString("yyyy-MM-dd"));
-        // The date input sends "yyyy-MM-dd", which DateTime.Parse reads; the new value is only
-        // stored and takes effect when View is pressed.
-        builder.AddAttribute(18, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, (ChangeEventArgs e) => SetStartDate(DateTime.Parse(e.Value.ToString()))));
+        // The date input sends "yyyy-MM-dd", or an empty value when cleared, which leaves the date
+        // as it was; the new value is only stored and takes effect when View is pressed.
+        builder.AddAttribute(18, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, (ChangeEventArgs e) => { if (DateTime.TryParse(e.Value?.ToString(), out DateTime date)) SetStartDate(date); }));
         builder.CloseElement();
         builder.AddMarkupContent(19, "<small id=\"from\" class=\"form-text text-muted\">Start</small>");
         builder.CloseElement();
@@ -103,7 +103,7 @@ public class ListVehicleInspectionsByVehicle : ComponentBase
         builder.AddAttribute(23, "class", "form-control");
         builder.AddAttribute(24, "type", "date");
         builder.AddAttribute(25, "value", endDate.ToString("yyyy-MM-dd"));
-        builder.AddAttribute(26, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, (ChangeEventArgs e) => SetEndDate(DateTime.Parse(e.Value.ToString()))));
+        builder.AddAttribute(26, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, (ChangeEventArgs e) => { if (DateTime.TryParse(e.Value?.ToString(), out DateTime date)) SetEndDate(date); }));
         builder.CloseElement();
         builder.AddMarkupContent(27, "<small id=\"to\" class=\"form-text text-muted\">End</small>");
         builder.CloseElement();
