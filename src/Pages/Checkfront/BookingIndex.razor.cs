@@ -490,9 +490,10 @@ public class BookingIndex : ComponentBase
 
             loaded = true;
         }
-        catch
+        catch (Exception ex)
         {
-            errorMessage = "There are no bookings.";
+            errorMessage = "Unable to load bookings: " + ex.Message;
+            loaded = true;
         }
 
 
