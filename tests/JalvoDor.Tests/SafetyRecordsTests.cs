@@ -60,9 +60,9 @@ namespace JalvoDor.Tests
 			var page = host.Context.Render<NewCertificate>(p => p.Add(x => x.Id, Emma));
 			page.WaitForAssertion(() => Assert.Contains(">WHMIS</option>", page.Markup));
 			await page.InvokeAsync(() => page.Find("input#method:not([type=date])").Change("NEW-1"));
-			await page.InvokeAsync(() => page.Find("select#certtype").Change("0"));
+			await page.InvokeAsync(() => page.Find("select#certtype").Change(page.Find("select#certtype option").GetAttribute("value")));
 			await page.InvokeAsync(() => page.Find("form").Submit());
-			page.WaitForAssertion(() => Assert.Contains("Your certificate was not created.", page.Markup));
+			Assert.Contains("The CertificateType field is required.", page.Markup);
 			await page.InvokeAsync(() => page.Find("select#certtype").Change("WHMIS"));
 			await page.InvokeAsync(() => page.Find("input#method:not([type=date])").Change("fa-1187"));
 			await page.InvokeAsync(() => page.Find("form").Submit());

@@ -119,9 +119,9 @@ namespace JalvoDor.Pages.Certification
         //the options of the certificate type dropdown
         private void BuildCertificateTypeOptions(RenderTreeBuilder builder)
         {
-            // The placeholder's value is "0", not empty, so leaving it selected binds "0" into
-            // CertificateType and a Required check will not reject it.
-            builder.AddMarkupContent(0, "<option value=\"0\">Select Certificate Type</option>");
+            // The placeholder's value is empty, so leaving it selected leaves CertificateType
+            // empty and a Required check on that field catches it.
+            builder.AddMarkupContent(0, "<option value=\"\">Select Certificate Type</option>");
             foreach (CertificateTypeModel type in CertificateTypes)
             {
                 builder.OpenElement(1, "option");
