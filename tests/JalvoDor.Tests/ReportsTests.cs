@@ -142,7 +142,7 @@ namespace JalvoDor.Tests
 		{
 			await using var host = await TestHost.Start();
 			await host.SignIn("reports@jalvodor.test", "Reports#2026");
-			await Seed(host);
+			var period = await Seed(host);
 			var edit = host.Context.Render<EditTimesheetSummaryDetail>(p => p.Add(x => x.userId, Liam).Add(x => x.TimesheetId, "2").Add(x => x.DetailId, "4")
 				.Add(x => x.fullName, "Liam Lead").Add(x => x.clientName, "North Forest Ltd").Add(x => x.taskName, "Brushing").Add(x => x.queryString, "q")
 				.Add(x => x.opsId, "0").Add(x => x.block, "Block A"));
@@ -150,11 +150,17 @@ namespace JalvoDor.Tests
 			TestHost.Settle(edit);
 			edit.Find("input#hours").Change("30");
 			edit.Find("#btn_savecrewmember").Click();
-			edit.WaitForAssertion(() => Assert.Contains("Your timesheet was not updated.", edit.Markup));
+			TestHost.Settle(edit);
 			Assert.Contains("Please make sure you enter more than 0 hours and less than 24.", edit.Markup);
-			Assert.Equal(9m, host.Store.Timesheets[1].TimesheetDetails.Single().Hours);
+			Assert.DoesNotContain("Your timesheet was not updated.", edit.Markup);
 
 			edit.Find("input#hours").Change("7");
+			// The API refuses a date outside the timesheet's pay period; the form keeps what was entered.
+			edit.Find("input#date").Change(period.EndDate.AddDays(1).ToString("yyyy-MM-dd"));
+			edit.Find("#btn_savecrewmember").Click();
+			edit.WaitForAssertion(() => Assert.Contains("Your timesheet was not updated.", edit.Markup));
+			Assert.Equal(9m, host.Store.Timesheets[1].TimesheetDetails.Single().Hours);
+			edit.Find("input#date").Change(period.StartDate.ToString("yyyy-MM-dd"));
 			edit.Find("#btn_savecrewmember").Click();
 			edit.WaitForAssertion(() => Assert.EndsWith("/detailedtimesheetsummary/q", host.Get<Microsoft.AspNetCore.Components.NavigationManager>().Uri));
 			Assert.Equal(7m, host.Store.Timesheets[1].TimesheetDetails.Single().Hours);

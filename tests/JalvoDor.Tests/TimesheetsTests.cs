@@ -89,11 +89,17 @@ namespace JalvoDor.Tests
 			TestHost.Settle(edit);
 			edit.Find("input#hours").Change("30");
 			edit.Find("#btn_savecrewmember").Click();
-			edit.WaitForAssertion(() => Assert.Contains("Your timesheet was not updated.", edit.Markup));
+			TestHost.Settle(edit);
 			Assert.Contains("Please make sure you enter more than 0 hours and less than 24.", edit.Markup);
+			Assert.DoesNotContain("Your timesheet was not updated.", edit.Markup);
 
 			edit.Find("input#hours").Change("6.5");
 			edit.Find("#dailyha").Change("2");
+			// The API refuses a date outside the timesheet's pay period; the form keeps what was entered.
+			edit.Find("input#date").Change(period.EndDate.AddDays(1).ToString("yyyy-MM-dd"));
+			edit.Find("#btn_savecrewmember").Click();
+			edit.WaitForAssertion(() => Assert.Contains("Your timesheet was not updated.", edit.Markup));
+			edit.Find("input#date").Change(period.StartDate.ToString("yyyy-MM-dd"));
 			edit.Find("#btn_savecrewmember").Click();
 			edit.WaitForAssertion(() => Assert.EndsWith("/newtimesheet/q", host.Get<NavigationManager>().Uri));
 			var stored = host.Store.Timesheets.Single().TimesheetDetails.Single();

@@ -133,11 +133,11 @@ public class EditTimesheetSummaryDetail : ComponentBase
         builder.AddMarkupContent(12, "\r\n");
         builder.OpenComponent<EditForm>(13);
         builder.AddAttribute(14, "Model", detailModel);
-        builder.AddAttribute(15, "ChildContent", (RenderFragment<EditContext>)(context => form => BuildFormContent(form)));
+        builder.AddAttribute(15, "ChildContent", (RenderFragment<EditContext>)(context => form => BuildFormContent(form, context)));
         builder.CloseComponent();
     }
 
-    private void BuildFormContent(RenderTreeBuilder builder)
+    private void BuildFormContent(RenderTreeBuilder builder, EditContext context)
     {
         builder.OpenComponent<DataAnnotationsValidator>(16);
         builder.CloseComponent();
@@ -636,8 +636,8 @@ public class EditTimesheetSummaryDetail : ComponentBase
         builder.AddAttribute(308, "type", "submit");
         builder.AddAttribute(309, "class", "btn btn-primary");
         // The button is type submit inside the EditForm, and it also calls SaveDetail directly on
-        // click.
-        builder.AddAttribute(310, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => SaveDetail()));
+        // click once the form's rules pass.
+        builder.AddAttribute(310, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, async () => { if (context.Validate()) await SaveDetail(); }));
         builder.AddContent(311, "Save");
         builder.CloseElement();
         builder.CloseElement();

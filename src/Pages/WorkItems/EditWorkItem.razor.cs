@@ -109,6 +109,7 @@ public class EditWorkItem : ComponentBase
         // The fragment ignores the EditContext it is given and always renders BuildFormContent
         // against the page's model.
         builder.AddAttribute(12, "ChildContent", (RenderFragment<EditContext>)(context => BuildFormContent));
+        builder.AddAttribute(13, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, SaveWorkItem));
         builder.CloseComponent();
     }
 
@@ -191,7 +192,6 @@ public class EditWorkItem : ComponentBase
         builder.AddAttribute(95, "id", "btn_saveworkitem");
         builder.AddAttribute(96, "type", "submit");
         builder.AddAttribute(97, "class", "btn btn-primary");
-        builder.AddAttribute(98, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, SaveWorkItem));
         builder.AddContent(99, "Save");
         builder.CloseElement();
         builder.CloseElement();
