@@ -74,6 +74,7 @@ public class EditOpsRecord : ComponentBase
     public int selectedBlockTypeId = new();
 
     private decimal originalHa = new();
+    private bool loadFailed;
 
     public List<Directions> Directions = new();
 
@@ -596,8 +597,8 @@ public class EditOpsRecord : ComponentBase
     }
 
     /// <summary>
-    /// Loads the record and every lookup list in turn. Any failure is only written to the console,
-    /// so the page then renders with whatever lists were loaded before the failure.
+    /// Loads the record and every lookup list in turn. A failure is written to the console and
+    /// shown, and blocks saving; the page then renders with whatever lists were loaded before it.
     /// </summary>
     protected override async Task OnInitializedAsync()
     {
@@ -660,6 +661,8 @@ public class EditOpsRecord : ComponentBase
         catch (Exception ex)
         {
             Console.WriteLine(ex.Message);
+            loadFailed = true;
+            errorMessage = "The ops record could not be loaded. Please reload the page.";
         }
     }
 
@@ -769,13 +772,17 @@ public class EditOpsRecord : ComponentBase
     }
 
     /// <summary>
-    /// Saving is blocked only when pestLabel equals the placeholder text. On success the page
-    /// navigates to the list. On failure it stays and shows a message that suggests a possible
-    /// duplicate.
+    /// Saving is blocked when the record did not load or pestLabel equals the placeholder text. On
+    /// success the page navigates to the list. On failure it stays and shows a message that
+    /// suggests a possible duplicate.
     /// </summary>
     private async Task SaveOpsRecord()
     {
-        if (pestLabel == "Select Pest(s)")
+        if (loadFailed)
+        {
+            errorMessage = "The ops record could not be loaded. Please reload the page.";
+        }
+        else if (pestLabel == "Select Pest(s)")
         {
             errorMessage = "Select at least one pest";
         }
@@ -951,9 +958,9 @@ public class EditOpsRecord : ComponentBase
 
         if (productName.ToUpper().Contains("RTU"))
         {
-            // This throws when no method name contains BASAL. The XRT and truck branches instead
-            // fall back to 0.
-            model.MethodId = MethodList.Where(x => x.MethodName.ToUpper().Contains("BASAL")).FirstOrDefault().Id;
+            // When no method name contains BASAL, the method stays unset, as in the XRT and truck
+            // branches.
+            model.MethodId = MethodList.Where(x => x.MethodName.ToUpper().Contains("BASAL")).FirstOrDefault()?.Id ?? 0;
         }
 
         if (productName.ToUpper().Contains("XRT"))
