@@ -17,11 +17,10 @@ namespace JalvoDor.Pages.Policies.Jsbcomponents
                 URLID = "",
                 Activities = new List<JSBModel> { 
                 new JSBModel{
-                    // The leading and trailing spaces are kept as written; the markup lowercases
-                    // RiskLevel, but " medium" does not equal "medium", so this activity gets the
-                    // danger colour instead of the warning colour.
+                    // The markup lowercases RiskLevel and compares it with "medium", so the level
+                    // carries no spaces and this activity gets the warning colour.
                     Activity = "Using the splitter ",
-                    RiskLevel = " Medium",
+                    RiskLevel = "Medium",
                     PotentialHazard = "Crush injury, hearing damage, burn hazard, exposure to fumes",
                     SafetyMeasures = new List<SafetyMeasure>()
                     {
