@@ -499,8 +499,12 @@ public class DetailedPayroll : ComponentBase
     protected override async Task OnInitializedAsync()
     {
         payPeriods = await TimesheetEndpoint.GetAllPayPeriods();
-        // The third pay period in the returned list is preselected, so the list must hold at least
-        // three entries or indexing throws.
+        // The third pay period in the returned list is preselected; with fewer than three entries
+        // the placeholder stays selected and no report loads.
+        if (payPeriods.Count < 3)
+        {
+            return;
+        }
         selectedPayPeriodId = payPeriods[2].Id.ToString();
         await ChangePayPeriod(new ChangeEventArgs { Value = selectedPayPeriodId });
     }
