@@ -448,7 +448,7 @@ namespace JalvoDor.Pages.Reports
                                     HaPrice = haPrice,
                                     DailyHours = item.ItemHours / countVehicles,
                                     ItemDescription = itemDescription,
-                                    ItemCount = item.ItemCount / countVehicles,
+                                    ItemCount = item.ItemCount / countVehicles + (Equals(vehicle, detail.Detail.VehicleUse.First()) ? item.ItemCount % countVehicles : 0),
                                     ItemHourRate = (decimal)item.ItemHourRate,
                                     ItemPrice = item.ItemPrice,
                                     VehicleUnit = vehicleDescription,
@@ -712,10 +712,10 @@ namespace JalvoDor.Pages.Reports
         {
             var stringValue = checkedValue.Value.ToString();
             Parameters.StartDate = startDate == null
-                ? StartDate
+                ? Parameters.StartDate
                 : startDate;
             Parameters.EndDate = endDate == null
-                ? EndDate
+                ? Parameters.EndDate
                 : endDate;
 
             if (clientId > 0)
