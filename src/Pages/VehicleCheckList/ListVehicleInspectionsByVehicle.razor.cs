@@ -291,7 +291,7 @@ public class ListVehicleInspectionsByVehicle : ComponentBase
             Status = value;
             OnParametersSetAsync();
         }));
-        builder.AddAttribute(9, "value", BindConverter.FormatValue(Status));
+        builder.AddAttribute(9, "value", BindConverter.FormatValue(value));
         builder.AddAttribute(10, "onchange", EventCallback.Factory.CreateBinder(this, (string newValue) => Status = newValue, Status));
         builder.SetUpdatesAttributeName("value");
         builder.CloseElement();
@@ -381,6 +381,8 @@ public class ListVehicleInspectionsByVehicle : ComponentBase
         {
             errorMessage = "";
             list = (await VehiclChecklistEndpoint.GetAllVehicleCheckLists(startDate, endDate)).Where(x => x.Vehicle.Id == int.Parse(Id)).ToList();
+            showIncomplete = list.Where(x => x.ChecklistItems.Any(a => a.CorrectiveAction != null && !a.CorrectiveAction.DateCompleted.HasValue)).Count() > 0 ? true : false;
+            showComplete = list.Where(x => x.ChecklistItems.Any(a => a.CorrectiveAction != null && a.CorrectiveAction.DateCompleted.HasValue)).Count() > 0 ? true : false;
 
             operators = await UserEndpoint.GetAllUsers();
             await OnParametersSetAsync();
