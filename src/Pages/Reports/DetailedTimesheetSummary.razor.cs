@@ -413,7 +413,7 @@ namespace JalvoDor.Pages.Reports
                 var block = TimesheetSummary.BlockList.Where(x => x.Key == detail.Detail.Worksite).FirstOrDefault().Value != null
                     ? TimesheetSummary.BlockList.Where(x => x.Key == detail.Detail.Worksite).FirstOrDefault().Value
                     : "";
-                var avgItemPrice = detail.Detail.TimesheetItems.Sum(x => x.ItemPrice) > 0
+                var avgItemPrice = detail.Detail.TimesheetItems.Sum(x => x.ItemPrice) > 0 && detail.Detail.TimesheetItems.Sum(x => x.ItemCount) != 0
                     ? detail.Detail.TimesheetItems.Sum(x => x.ItemPrice * x.ItemCount) / (decimal)detail.Detail.TimesheetItems.Sum(x => x.ItemCount)
                     : 0;
                 var haPrice = detail.Detail.HaPrice > 0

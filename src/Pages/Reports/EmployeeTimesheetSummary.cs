@@ -754,7 +754,7 @@ using System.Text;
                                 var rowBlock = TimesheetSummary.BlockList.Where(x => x.Key == detail.Detail.Worksite).FirstOrDefault().Value != null ? TimesheetSummary.BlockList.Where(x => x.Key == detail.Detail.Worksite).FirstOrDefault().Value : "";
                                 // The same weighted average as in the export: total price × count,
                                 // divided by total count, shown only when some item has a price.
-                                var rowItemPrice = detail.Detail.TimesheetItems.Sum(x => x.ItemPrice) > 0 ? (detail.Detail.TimesheetItems.Sum(x => x.ItemPrice * x.ItemCount) / detail.Detail.TimesheetItems.Sum(x => x.ItemCount)).ToString("C", CultureInfo.CurrentCulture) : "";
+                                var rowItemPrice = detail.Detail.TimesheetItems.Sum(x => x.ItemPrice) > 0 && detail.Detail.TimesheetItems.Sum(x => x.ItemCount) != 0 ? (detail.Detail.TimesheetItems.Sum(x => x.ItemPrice * x.ItemCount) / detail.Detail.TimesheetItems.Sum(x => x.ItemCount)).ToString("C", CultureInfo.CurrentCulture) : "";
                                 var rowHaPrice = detail.Detail.HaPrice > 0 ? detail.Detail.HaPrice.ToString("C", CultureInfo.CurrentCulture) : "";
                                 var rowClient = TimesheetSummary.ClientList.Where(x => x.Key == detail.Detail.Client).FirstOrDefault().Value;
                                 var rowTask = TimesheetSummary.TaskList.Where(x => x.Key == detail.Detail.WorkTask).FirstOrDefault().Value;
@@ -1422,7 +1422,7 @@ using System.Text;
             var block = TimesheetSummary.BlockList.Where(x => x.Key == detail.Detail.Worksite).FirstOrDefault().Value != null ? TimesheetSummary.BlockList.Where(x => x.Key == detail.Detail.Worksite).FirstOrDefault().Value : "";
             // Weighted average price per item, used only when at least one item has a price. For
             // example, 10 items at 2.00 and 30 at 4.00 give (20 + 120) / 40 = 3.50.
-            var avgItemPrice = detail.Detail.TimesheetItems.Sum(x => x.ItemPrice) > 0 ? detail.Detail.TimesheetItems.Sum(x => x.ItemPrice * x.ItemCount) / detail.Detail.TimesheetItems.Sum(x => x.ItemCount) : 0;
+            var avgItemPrice = detail.Detail.TimesheetItems.Sum(x => x.ItemPrice) > 0 && detail.Detail.TimesheetItems.Sum(x => x.ItemCount) != 0 ? detail.Detail.TimesheetItems.Sum(x => x.ItemPrice * x.ItemCount) / detail.Detail.TimesheetItems.Sum(x => x.ItemCount) : 0;
             var haPrice = detail.Detail.HaPrice > 0 ? detail.Detail.HaPrice : 0;
             var clientName = TimesheetSummary.ClientList.Where(x => x.Key == detail.Detail.Client).FirstOrDefault().Value;
             var taskName = TimesheetSummary.TaskList.Where(x => x.Key == detail.Detail.WorkTask).FirstOrDefault().Value;
