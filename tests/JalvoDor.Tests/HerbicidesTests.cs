@@ -176,6 +176,17 @@ namespace JalvoDor.Tests
 			// The link goes with the record, and its id is never given again.
 			Assert.Equal(0, linked.OpsRecordId);
 			Assert.Equal(2, (await host.Get<IOpsRecordEndpoint>().CreateOpsRecord(Record(LeadId, 1, 2, 6, 1))).Id);
+
+			// A record on a worksite type the page does not offer keeps its area when the litres change.
+			var planted = Record(LeadId, 1, 2, 6, 1);
+			(planted.BlockTypeId, planted.BlockId) = (1, 1);
+			int plantedId = (await host.Get<IOpsRecordEndpoint>().CreateOpsRecord(planted)).Id;
+			page = host.Context.Render<EditOpsRecord>(p => p.Add(x => x.Id, plantedId.ToString()));
+			page.WaitForAssertion(() => Assert.Equal("6", page.Find("#productlitres").GetAttribute("value")));
+			TestHost.Settle(page);
+			page.Find("#productlitres").Change("9");
+			page.Find("#btn_saveopsrecord").Click();
+			page.WaitForAssertion(() => Assert.Equal((3m, 3m), host.Store.OpsRecords.Where(r => r.Id == plantedId).Select(r => (r.AreaTreated, r.Rate)).Single()));
 		}
 
 		[Fact]
@@ -201,6 +212,10 @@ namespace JalvoDor.Tests
 			edit.Find("#Containers").Change("4");
 			edit.Find("form").Submit();
 			edit.WaitForAssertion(() => Assert.Contains("There are 30L remaining in inventory for Brushkill XRT.", edit.Markup));
+			// The form then offers what the inventory holds, and saving it as it stands uses all of it.
+			Assert.Equal("3.17", edit.Find("#Containers").GetAttribute("value"));
+			edit.Find("form").Submit();
+			edit.WaitForAssertion(() => Assert.Equal(-30m, host.Store.HerbicideSignouts.Single().Litres));
 
 			edit.Find("#Containers").Change("1");
 			edit.Find("form").Submit();

@@ -186,6 +186,10 @@ namespace JalvoDor.Tests
 			await using var host = await TestHost.Start();
 			await host.SignIn("employee@jalvodor.test", "Employee#2026");
 			var period = await Seed(host);
+			// Emma's second day: 301 items over two of her vehicles.
+			host.Store.Vehicles.Add(new VehicleModel { Id = 72, UnitNumber = "T-72", Personal = true, User = Emma });
+			host.Store.Timesheets[0].TimesheetDetails[2].VehicleUse.Add(new VehicleUseModel { VehicleId = 72, DayPart = 1 });
+			host.Store.Timesheets[0].TimesheetDetails[2].TimesheetItems[0].ItemCount = 301;
 			var page = host.Context.Render<EmployeeTimesheetSummary>();
 			page.WaitForAssertion(() => page.Find("select"));
 			TestHost.Settle(page);
@@ -194,6 +198,21 @@ namespace JalvoDor.Tests
 			page.WaitForAssertion(() => Assert.Contains("Displaying records 1 to 2 of 2", page.Markup));
 			Assert.Contains("<th class=\"text-end\" scope=\"col\">12</th>", page.Markup);
 			Assert.DoesNotContain("Liam", page.Find("tbody").TextContent);
+			// The export splits the items over the vehicles without losing any.
+			await page.InvokeAsync(() => page.FindAll("button").First(b => b.TextContent.Contains("Export to CSV")).Click());
+			page.WaitForAssertion(() => Assert.Single(host.Context.JSInterop.Invocations["FileSaveAs"]));
+			var rows = ((string)host.Context.JSInterop.Invocations["FileSaveAs"][0].Arguments[1]).Trim().Split('\n').Skip(1);
+			Assert.Equal(301, rows.Sum(r => int.Parse(r.Split(',')[9])));
+
+			// A start date past every record keeps the filters with the no-data message, and ticking a filter keeps the chosen date.
+			var day2 = host.Store.Timesheets[0].TimesheetDetails[2].Date;
+			await page.InvokeAsync(() => page.Find("#showFilters").Click());
+			await page.InvokeAsync(() => page.Find("#startdate_filter").Change(day2.AddDays(1).ToString("yyyy-MM-dd")));
+			page.WaitForAssertion(() => Assert.Contains("There is no data for the selected parameters.", page.Markup));
+			await page.InvokeAsync(() => page.Find("#startdate_filter").Change(day2.ToString("yyyy-MM-dd")));
+			page.WaitForAssertion(() => Assert.Contains("Displaying records 1 to 1 of 1", page.Markup));
+			await page.InvokeAsync(() => page.Find("#client0").Input(false));
+			Assert.Equal(day2.ToString("yyyy-MM-dd"), page.Find("#startdate_filter").GetAttribute("value"));
 		}
 
 		[Fact]

@@ -43,6 +43,10 @@ namespace JalvoDor.Tests
 			page.Find("#addTruck").Click();
 			page.WaitForElement("#Truck").Change("1");
 			page.WaitForElement("#totalKM").Change("40");
+			// A reimbursement taken at its catalogue price is worth that price.
+			page.WaitForElement("#addItem0").Click();
+			page.WaitForElement("#category1").Input("3");
+			page.WaitForElement("#rental1").Input("6");
 			page.WaitForElement("#btn_add").Click();
 
 			page.WaitForAssertion(() => Assert.Equal(2, host.Store.Timesheets.Single().TimesheetDetails.Count));
@@ -50,6 +54,7 @@ namespace JalvoDor.Tests
 			Assert.Equal(new[] { AdminId, EmployeeId }, details.Select(d => d.CrewMember));
 			Assert.All(details, d => Assert.Equal((8m, 1, 3), (d.Hours, d.Client, d.WorkTask)));
 			Assert.Equal(40, Assert.Single(details[0].VehicleUse).DailyKm);
+			Assert.Equal(0.55m, Assert.Single(details.SelectMany(d => d.RentalList)).Amount);
 			Assert.Empty(details[1].VehicleUse);
 
 			page.Find("#showData").Click();

@@ -211,6 +211,16 @@ namespace JalvoDor.Tests
 			page.WaitForAssertion(() => Assert.Equal("http://localhost/editblocktypes/2", Uri(host)));
 			var block = host.Store.Blocks.Single(b => b.BlockName == "BR-03");
 			Assert.Equal((2, 1, 7.5m, 7.5m, 140m), (block.BlockTypeId, block.ClientId, block.BlockHa, block.RemainingHa, block.BlockPrice));
+
+			// Another client's worksite type picked in the form takes its client along.
+			var other = host.Context.Render<NewBlock>(p => p.Add(x => x.Id, "2"));
+			other.WaitForAssertion(() => Assert.Contains("Thinning Blocks", other.Markup));
+			await Change(other, "#blocktype", "3");
+			await Change(other, "#blockname", "TH-01");
+			await Change(other, "#blockha", "2");
+			await Submit(other);
+			other.WaitForAssertion(() => Assert.Equal("http://localhost/editblocktypes/3", Uri(host)));
+			Assert.Equal((3, 2), host.Store.Blocks.Where(b => b.BlockName == "TH-01").Select(b => (b.BlockTypeId, b.ClientId)).Single());
 		}
 
 		[Fact]
