@@ -43,6 +43,10 @@ namespace JalvoDor.Tests
 			page.Find("#addTruck").Click();
 			page.WaitForElement("#Truck").Change("1");
 			page.WaitForElement("#totalKM").Change("40");
+			// A reimbursement taken at its catalogue price is worth that price.
+			page.WaitForElement("#addItem0").Click();
+			page.WaitForElement("#category1").Input("3");
+			page.WaitForElement("#rental1").Input("6");
 			page.WaitForElement("#btn_add").Click();
 
 			page.WaitForAssertion(() => Assert.Equal(2, host.Store.Timesheets.Single().TimesheetDetails.Count));
@@ -50,6 +54,7 @@ namespace JalvoDor.Tests
 			Assert.Equal(new[] { AdminId, EmployeeId }, details.Select(d => d.CrewMember));
 			Assert.All(details, d => Assert.Equal((8m, 1, 3), (d.Hours, d.Client, d.WorkTask)));
 			Assert.Equal(40, Assert.Single(details[0].VehicleUse).DailyKm);
+			Assert.Equal(0.55m, Assert.Single(details.SelectMany(d => d.RentalList)).Amount);
 			Assert.Empty(details[1].VehicleUse);
 
 			page.Find("#showData").Click();
@@ -89,11 +94,17 @@ namespace JalvoDor.Tests
 			TestHost.Settle(edit);
 			edit.Find("input#hours").Change("30");
 			edit.Find("#btn_savecrewmember").Click();
-			edit.WaitForAssertion(() => Assert.Contains("Your timesheet was not updated.", edit.Markup));
+			TestHost.Settle(edit);
 			Assert.Contains("Please make sure you enter more than 0 hours and less than 24.", edit.Markup);
+			Assert.DoesNotContain("Your timesheet was not updated.", edit.Markup);
 
 			edit.Find("input#hours").Change("6.5");
 			edit.Find("#dailyha").Change("2");
+			// The API refuses a date outside the timesheet's pay period; the form keeps what was entered.
+			edit.Find("input#date").Change(period.EndDate.AddDays(1).ToString("yyyy-MM-dd"));
+			edit.Find("#btn_savecrewmember").Click();
+			edit.WaitForAssertion(() => Assert.Contains("Your timesheet was not updated.", edit.Markup));
+			edit.Find("input#date").Change(period.StartDate.ToString("yyyy-MM-dd"));
 			edit.Find("#btn_savecrewmember").Click();
 			edit.WaitForAssertion(() => Assert.EndsWith("/newtimesheet/q", host.Get<NavigationManager>().Uri));
 			var stored = host.Store.Timesheets.Single().TimesheetDetails.Single();
@@ -151,9 +162,10 @@ namespace JalvoDor.Tests
 			member.Find("#prorate").Change("3");
 			member.Find("form").Submit();
 			member.Find("#btn_savecrewmember").Click();
+			TestHost.Settle(member);
 
-			member.WaitForAssertion(() => Assert.Contains("Your crew member was not updated.", member.Markup));
 			Assert.Contains("Pro Rate must be between 0 and 2.", member.Markup);
+			Assert.DoesNotContain("Your crew member was not updated.", member.Markup);
 			Assert.Equal(1m, host.Store.CrewLists[0].CrewMembers[1].ProRate);
 		}
 

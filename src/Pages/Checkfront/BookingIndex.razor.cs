@@ -414,12 +414,18 @@ public class BookingIndex : ComponentBase
 
     private async Task OnMinDateChanged(ChangeEventArgs e)
     {
-        await SetMinDate(DateTime.Parse(e.Value.ToString()));
+        if (DateTime.TryParse(e.Value?.ToString(), out DateTime date))
+        {
+            await SetMinDate(date);
+        }
     }
 
     private async Task OnMaxDateChanged(ChangeEventArgs e)
     {
-        await SetMaxDate(DateTime.Parse(e.Value.ToString()));
+        if (DateTime.TryParse(e.Value?.ToString(), out DateTime date))
+        {
+            await SetMaxDate(date);
+        }
     }
 
     private bool loaded = true;
@@ -484,9 +490,10 @@ public class BookingIndex : ComponentBase
 
             loaded = true;
         }
-        catch
+        catch (Exception ex)
         {
-            errorMessage = "There are no bookings.";
+            errorMessage = "Unable to load bookings: " + ex.Message;
+            loaded = true;
         }
 
 

@@ -74,6 +74,7 @@ public class EditOpsRecord : ComponentBase
     public int selectedBlockTypeId = new();
 
     private decimal originalHa = new();
+    private bool loadFailed;
 
     public List<Directions> Directions = new();
 
@@ -146,7 +147,7 @@ public class EditOpsRecord : ComponentBase
                     () => model.AreaTreated);
 
                 // The remaining hectares are shown only once a worksite is chosen.
-                if (model.BlockId > 0)
+                if (model.BlockId > 0 && selectedBlock != null)
                 {
                     c.OpenElement(1, "p");
                     c.AddAttribute(2, "class", "text-muted");
@@ -443,7 +444,7 @@ public class EditOpsRecord : ComponentBase
             builder.OpenElement(7, "input");
             builder.AddAttribute(8, "class", "form-check-input fs-5");
             builder.AddAttribute(9, "type", "checkbox");
-            builder.AddAttribute(10, "id", "unselectedpests");
+            builder.AddAttribute(10, "id", $"unselectedpests{pest.Id}");
             builder.AddAttribute(11, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, e => SelectPest(pest, e)));
             builder.AddAttribute(12, "checked", isSelected);
             builder.AddAttribute(13, "value", value);
@@ -453,7 +454,7 @@ public class EditOpsRecord : ComponentBase
 
             builder.OpenElement(15, "label");
             builder.AddAttribute(16, "class", "form-check-label fs-5");
-            builder.AddAttribute(17, "for", "unselectedpests");
+            builder.AddAttribute(17, "for", $"unselectedpests{pest.Id}");
             builder.AddContent(18, pest.PestName);
             builder.CloseElement();
 
@@ -596,8 +597,8 @@ public class EditOpsRecord : ComponentBase
     }
 
     /// <summary>
-    /// Loads the record and every lookup list in turn. Any failure is only written to the console,
-    /// so the page then renders with whatever lists were loaded before the failure.
+    /// Loads the record and every lookup list in turn. A failure is written to the console and
+    /// shown, and blocks saving; the page then renders with whatever lists were loaded before it.
     /// </summary>
     protected override async Task OnInitializedAsync()
     {
@@ -641,11 +642,10 @@ public class EditOpsRecord : ComponentBase
 
             ClientBlockTypeList = BlockTypeList.Where(x => x.ClientId == model.ClientId).ToList();
 
-            // This throws when no listed type matches the record's type, because FirstOrDefault
-            // then returns null. The catch below absorbs it, and later lookups are skipped.
+            // When no listed type matches the record's type, the worksite list is left empty.
             BlockList = BlockTypeList
-                .Where(x => x.Id == selectedBlockTypeId).FirstOrDefault().AssignedBlocks
-                .Where(x => x.BlockHa > 0).ToList();
+                .Where(x => x.Id == selectedBlockTypeId).FirstOrDefault()?.AssignedBlocks?
+                .Where(x => x.BlockHa > 0).ToList() ?? new();
 
             // The original worksite and area are kept so the cap in CalculateRate can count this
             // record's own hectares as still available.
@@ -661,6 +661,8 @@ public class EditOpsRecord : ComponentBase
         catch (Exception ex)
         {
             Console.WriteLine(ex.Message);
+            loadFailed = true;
+            errorMessage = "The ops record could not be loaded. Please reload the page.";
         }
     }
 
@@ -770,13 +772,17 @@ public class EditOpsRecord : ComponentBase
     }
 
     /// <summary>
-    /// Saving is blocked only when pestLabel equals the placeholder text. On success the page
-    /// navigates to the list. On failure it stays and shows a message that suggests a possible
-    /// duplicate.
+    /// Saving is blocked when the record did not load or pestLabel equals the placeholder text. On
+    /// success the page navigates to the list. On failure it stays and shows a message that
+    /// suggests a possible duplicate.
     /// </summary>
     private async Task SaveOpsRecord()
     {
-        if (pestLabel == "Select Pest(s)")
+        if (loadFailed)
+        {
+            errorMessage = "The ops record could not be loaded. Please reload the page.";
+        }
+        else if (pestLabel == "Select Pest(s)")
         {
             errorMessage = "Select at least one pest";
         }
@@ -952,9 +958,9 @@ public class EditOpsRecord : ComponentBase
 
         if (productName.ToUpper().Contains("RTU"))
         {
-            // This throws when no method name contains BASAL. The XRT and truck branches instead
-            // fall back to 0.
-            model.MethodId = MethodList.Where(x => x.MethodName.ToUpper().Contains("BASAL")).FirstOrDefault().Id;
+            // When no method name contains BASAL, the method stays unset, as in the XRT and truck
+            // branches.
+            model.MethodId = MethodList.Where(x => x.MethodName.ToUpper().Contains("BASAL")).FirstOrDefault()?.Id ?? 0;
         }
 
         if (productName.ToUpper().Contains("XRT"))

@@ -175,16 +175,16 @@ namespace JalvoDor.Pages.Reports
                 Parameters.StartDate = DateTime.Parse(paramArray[1]);
                 Parameters.EndDate = DateTime.Parse(paramArray[2]);
                 Parameters.ClientId = new List<int>();
-                var clientstring = paramArray[3].Split(',').ToList();
+                var clientstring = paramArray[3].Split(',', StringSplitOptions.RemoveEmptyEntries).ToList();
                 clientstring.ForEach(x => Parameters.ClientId.Add(int.Parse(x)));
                 Parameters.WorkTaskId = new List<int>();
-                var worktaskstring = paramArray[4].Split(',').ToList();
+                var worktaskstring = paramArray[4].Split(',', StringSplitOptions.RemoveEmptyEntries).ToList();
                 worktaskstring.ForEach(x => Parameters.WorkTaskId.Add(int.Parse(x)));
                 Parameters.WorkSiteId = new List<int>();
-                var worksitestring = paramArray[5].Split(',').ToList();
+                var worksitestring = paramArray[5].Split(',', StringSplitOptions.RemoveEmptyEntries).ToList();
                 worksitestring.ForEach(x => Parameters.WorkSiteId.Add(int.Parse(x)));
-                Parameters.CrewMemberId = paramArray[6].Split(',').ToList();
-                Parameters.CrewLeadId = paramArray[7].Split(',').ToList();
+                Parameters.CrewMemberId = paramArray[6].Split(',', StringSplitOptions.RemoveEmptyEntries).ToList();
+                Parameters.CrewLeadId = paramArray[7].Split(',', StringSplitOptions.RemoveEmptyEntries).ToList();
                 Parameters.PageNumber = int.Parse(paramArray[8]);
                 showFilters = bool.Parse(paramArray[9]);
                 countPages = (Parameters.PageNumber * Parameters.PageSize) + 1 - Parameters.PageSize;
@@ -413,7 +413,7 @@ namespace JalvoDor.Pages.Reports
                 var block = TimesheetSummary.BlockList.Where(x => x.Key == detail.Detail.Worksite).FirstOrDefault().Value != null
                     ? TimesheetSummary.BlockList.Where(x => x.Key == detail.Detail.Worksite).FirstOrDefault().Value
                     : "";
-                var avgItemPrice = detail.Detail.TimesheetItems.Sum(x => x.ItemPrice) > 0
+                var avgItemPrice = detail.Detail.TimesheetItems.Sum(x => x.ItemPrice) > 0 && detail.Detail.TimesheetItems.Sum(x => x.ItemCount) != 0
                     ? detail.Detail.TimesheetItems.Sum(x => x.ItemPrice * x.ItemCount) / (decimal)detail.Detail.TimesheetItems.Sum(x => x.ItemCount)
                     : 0;
                 var haPrice = detail.Detail.HaPrice > 0
@@ -448,7 +448,7 @@ namespace JalvoDor.Pages.Reports
                                     HaPrice = haPrice,
                                     DailyHours = item.ItemHours / countVehicles,
                                     ItemDescription = itemDescription,
-                                    ItemCount = item.ItemCount / countVehicles,
+                                    ItemCount = item.ItemCount / countVehicles + (Equals(vehicle, detail.Detail.VehicleUse.First()) ? item.ItemCount % countVehicles : 0),
                                     ItemHourRate = (decimal)item.ItemHourRate,
                                     ItemPrice = item.ItemPrice,
                                     VehicleUnit = vehicleDescription,
@@ -712,10 +712,10 @@ namespace JalvoDor.Pages.Reports
         {
             var stringValue = checkedValue.Value.ToString();
             Parameters.StartDate = startDate == null
-                ? StartDate
+                ? Parameters.StartDate
                 : startDate;
             Parameters.EndDate = endDate == null
-                ? EndDate
+                ? Parameters.EndDate
                 : endDate;
 
             if (clientId > 0)

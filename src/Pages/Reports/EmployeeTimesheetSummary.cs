@@ -90,16 +90,16 @@ using System.Text;
             }
             ));
             __builder.CloseComponent();
-            // An empty TimesheetList here means the selected period, with its default filters,
+            // An empty AllDetails here means the selected period, with its default filters,
             // returned no entries.
-            if (TimesheetList.Count() > 0)
+            if (AllDetails.Count() > 0)
             {
                 if (loaded)
                 {
-                    // These are the earliest and latest dates among the loaded rows. The reset
-                    // button appears only when the chosen dates are narrower than this span.
-                    var minDate = TimesheetList.Select(x => x.Detail.Date.Date).Min();
-                    var maxDate = TimesheetList.Select(x => x.Detail.Date.Date).Max();
+                    // These are the earliest and latest dates among the rows loaded for the period.
+                    // The reset button appears only when the chosen dates are narrower than this span.
+                    var minDate = AllDetails.Select(x => x.Date.Date).Min();
+                    var maxDate = AllDetails.Select(x => x.Date.Date).Max();
                     __builder.OpenElement(30, "div");
                     __builder.AddAttribute(31, "class", "row ");
                     __builder.OpenElement(32, "div");
@@ -754,7 +754,7 @@ using System.Text;
                                 var rowBlock = TimesheetSummary.BlockList.Where(x => x.Key == detail.Detail.Worksite).FirstOrDefault().Value != null ? TimesheetSummary.BlockList.Where(x => x.Key == detail.Detail.Worksite).FirstOrDefault().Value : "";
                                 // The same weighted average as in the export: total price × count,
                                 // divided by total count, shown only when some item has a price.
-                                var rowItemPrice = detail.Detail.TimesheetItems.Sum(x => x.ItemPrice) > 0 ? (detail.Detail.TimesheetItems.Sum(x => x.ItemPrice * x.ItemCount) / detail.Detail.TimesheetItems.Sum(x => x.ItemCount)).ToString("C", CultureInfo.CurrentCulture) : "";
+                                var rowItemPrice = detail.Detail.TimesheetItems.Sum(x => x.ItemPrice) > 0 && detail.Detail.TimesheetItems.Sum(x => x.ItemCount) != 0 ? (detail.Detail.TimesheetItems.Sum(x => x.ItemPrice * x.ItemCount) / detail.Detail.TimesheetItems.Sum(x => x.ItemCount)).ToString("C", CultureInfo.CurrentCulture) : "";
                                 var rowHaPrice = detail.Detail.HaPrice > 0 ? detail.Detail.HaPrice.ToString("C", CultureInfo.CurrentCulture) : "";
                                 var rowClient = TimesheetSummary.ClientList.Where(x => x.Key == detail.Detail.Client).FirstOrDefault().Value;
                                 var rowTask = TimesheetSummary.TaskList.Where(x => x.Key == detail.Detail.WorkTask).FirstOrDefault().Value;
@@ -999,8 +999,7 @@ using System.Text;
         AllDetails = new List<TimesheetDetailModel>();
 
         // The pay period bounds are set here and then copied into Parameters and into
-        // StartDate/EndDate. UpdateFilters falls back to StartDate/EndDate whenever it is passed
-        // null dates, so these two fields must track the period that is currently selected.
+        // StartDate/EndDate. These two fields track the period that is currently selected.
         selectedPayPeriodId = e.Value.ToString();
 
         // "0" is the "Select a Pay Period" placeholder. Choosing it clears the state above but
@@ -1211,10 +1210,9 @@ using System.Text;
     {
         var check = checkedValue.Value.ToString();
 
-        // A null date argument falls back to the period bounds kept in StartDate/EndDate, not to
-        // the value Parameters already holds.
-        Parameters.StartDate = (startDate == null) ? StartDate : startDate;
-        Parameters.EndDate = (endDate == null) ? EndDate : endDate;
+        // A null date argument keeps the value Parameters already holds.
+        Parameters.StartDate = (startDate == null) ? Parameters.StartDate : startDate;
+        Parameters.EndDate = (endDate == null) ? Parameters.EndDate : endDate;
 
         if (clientId > 0)
         {
@@ -1424,7 +1422,7 @@ using System.Text;
             var block = TimesheetSummary.BlockList.Where(x => x.Key == detail.Detail.Worksite).FirstOrDefault().Value != null ? TimesheetSummary.BlockList.Where(x => x.Key == detail.Detail.Worksite).FirstOrDefault().Value : "";
             // Weighted average price per item, used only when at least one item has a price. For
             // example, 10 items at 2.00 and 30 at 4.00 give (20 + 120) / 40 = 3.50.
-            var avgItemPrice = detail.Detail.TimesheetItems.Sum(x => x.ItemPrice) > 0 ? detail.Detail.TimesheetItems.Sum(x => x.ItemPrice * x.ItemCount) / detail.Detail.TimesheetItems.Sum(x => x.ItemCount) : 0;
+            var avgItemPrice = detail.Detail.TimesheetItems.Sum(x => x.ItemPrice) > 0 && detail.Detail.TimesheetItems.Sum(x => x.ItemCount) != 0 ? detail.Detail.TimesheetItems.Sum(x => x.ItemPrice * x.ItemCount) / detail.Detail.TimesheetItems.Sum(x => x.ItemCount) : 0;
             var haPrice = detail.Detail.HaPrice > 0 ? detail.Detail.HaPrice : 0;
             var clientName = TimesheetSummary.ClientList.Where(x => x.Key == detail.Detail.Client).FirstOrDefault().Value;
             var taskName = TimesheetSummary.TaskList.Where(x => x.Key == detail.Detail.WorkTask).FirstOrDefault().Value;
@@ -1461,7 +1459,7 @@ using System.Text;
                                 HaPrice = haPrice,
                                 DailyHours = item.ItemHours / countVehicles,
                                 ItemDescription = itemDescription,
-                                ItemCount = item.ItemCount / countVehicles,
+                                ItemCount = item.ItemCount / countVehicles + (Equals(vehicle, detail.Detail.VehicleUse.First()) ? item.ItemCount % countVehicles : 0),
                                 ItemHourRate = (decimal)item.ItemHourRate,
                                 ItemPrice = item.ItemPrice,
                                 VehicleUnit = vehicleDescription,

@@ -90,9 +90,9 @@ public class ListVehicleInspectionsByVehicle : ComponentBase
         builder.AddAttribute(15, "class", "form-control");
         builder.AddAttribute(16, "type", "date");
         builder.AddAttribute(17, "value", startDate.ToString("yyyy-MM-dd"));
-        // The date input sends "yyyy-MM-dd", which DateTime.Parse reads; the new value is only
-        // stored and takes effect when View is pressed.
-        builder.AddAttribute(18, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, (ChangeEventArgs e) => SetStartDate(DateTime.Parse(e.Value.ToString()))));
+        // The date input sends "yyyy-MM-dd", or an empty value when cleared, which leaves the date
+        // as it was; the new value is only stored and takes effect when View is pressed.
+        builder.AddAttribute(18, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, (ChangeEventArgs e) => { if (DateTime.TryParse(e.Value?.ToString(), out DateTime date)) SetStartDate(date); }));
         builder.CloseElement();
         builder.AddMarkupContent(19, "<small id=\"from\" class=\"form-text text-muted\">Start</small>");
         builder.CloseElement();
@@ -103,7 +103,7 @@ public class ListVehicleInspectionsByVehicle : ComponentBase
         builder.AddAttribute(23, "class", "form-control");
         builder.AddAttribute(24, "type", "date");
         builder.AddAttribute(25, "value", endDate.ToString("yyyy-MM-dd"));
-        builder.AddAttribute(26, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, (ChangeEventArgs e) => SetEndDate(DateTime.Parse(e.Value.ToString()))));
+        builder.AddAttribute(26, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, (ChangeEventArgs e) => { if (DateTime.TryParse(e.Value?.ToString(), out DateTime date)) SetEndDate(date); }));
         builder.CloseElement();
         builder.AddMarkupContent(27, "<small id=\"to\" class=\"form-text text-muted\">End</small>");
         builder.CloseElement();
@@ -291,7 +291,7 @@ public class ListVehicleInspectionsByVehicle : ComponentBase
             Status = value;
             OnParametersSetAsync();
         }));
-        builder.AddAttribute(9, "value", BindConverter.FormatValue(Status));
+        builder.AddAttribute(9, "value", BindConverter.FormatValue(value));
         builder.AddAttribute(10, "onchange", EventCallback.Factory.CreateBinder(this, (string newValue) => Status = newValue, Status));
         builder.SetUpdatesAttributeName("value");
         builder.CloseElement();
@@ -381,6 +381,8 @@ public class ListVehicleInspectionsByVehicle : ComponentBase
         {
             errorMessage = "";
             list = (await VehiclChecklistEndpoint.GetAllVehicleCheckLists(startDate, endDate)).Where(x => x.Vehicle.Id == int.Parse(Id)).ToList();
+            showIncomplete = list.Where(x => x.ChecklistItems.Any(a => a.CorrectiveAction != null && !a.CorrectiveAction.DateCompleted.HasValue)).Count() > 0 ? true : false;
+            showComplete = list.Where(x => x.ChecklistItems.Any(a => a.CorrectiveAction != null && a.CorrectiveAction.DateCompleted.HasValue)).Count() > 0 ? true : false;
 
             operators = await UserEndpoint.GetAllUsers();
             await OnParametersSetAsync();
