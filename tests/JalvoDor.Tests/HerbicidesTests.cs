@@ -184,8 +184,8 @@ namespace JalvoDor.Tests
 			page = host.Context.Render<EditOpsRecord>(p => p.Add(x => x.Id, plantedId.ToString()));
 			page.WaitForAssertion(() => Assert.Equal("6", page.Find("#productlitres").GetAttribute("value")));
 			TestHost.Settle(page);
-			page.Find("#productlitres").Change("9");
-			page.Find("#btn_saveopsrecord").Click();
+			await page.InvokeAsync(() => page.Find("#productlitres").Change("9"));
+			await page.InvokeAsync(() => page.Find("#btn_saveopsrecord").Click());
 			page.WaitForAssertion(() => Assert.Equal((3m, 3m), host.Store.OpsRecords.Where(r => r.Id == plantedId).Select(r => (r.AreaTreated, r.Rate)).Single()));
 		}
 
@@ -216,6 +216,7 @@ namespace JalvoDor.Tests
 			Assert.Equal("3.17", edit.Find("#Containers").GetAttribute("value"));
 			edit.Find("form").Submit();
 			edit.WaitForAssertion(() => Assert.Equal(-30m, host.Store.HerbicideSignouts.Single().Litres));
+			TestHost.Settle(edit);
 
 			edit.Find("#Containers").Change("1");
 			edit.Find("form").Submit();
