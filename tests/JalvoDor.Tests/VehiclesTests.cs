@@ -5,7 +5,6 @@ using JalvoDor.Pages.VehicleCheckList;
 using JalvoDor.Pages.Vehicles;
 using Microsoft.AspNetCore.Components;
 using Xunit;
-using NewVehicleCheckList = JalvoDor.Portal.JalvoDor.Pages.VehicleCheckList.NewVehicleCheckList;
 
 namespace JalvoDor.Tests
 {
