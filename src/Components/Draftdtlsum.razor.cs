@@ -197,7 +197,7 @@ public class BlockReportSummary : ComponentBase
             builder.AddMarkupContent(14, "<td></td>\r\n");
 
             int itemCount = rows.Sum(x => x.ItemCount);
-            AddNumberCell(builder, 15, itemCount > 0 ? (object)decimal.Round((decimal)itemCount, 2) : "");
+            AddNumberCell(builder, 15, itemCount > 0 ? (object)decimal.Round(itemCount, 2) : "");
 
             // Shown only when the summed rates are positive. The value is the sum of rate × hours
             // over rows with a positive rate. For example, 20 × 3 plus 15 × 2 gives $90.00.
@@ -271,7 +271,7 @@ public class BlockReportSummary : ComponentBase
         BlockReportList = TimesheetDetailService.blockReportList;
 
         // Rows not yet invoiced start selected; invoiced rows start unselected.
-        BlockReportList?.ForEach(x => x.Selected = (bool)x.Invoiced ? false : true);
+        BlockReportList?.ForEach(x => x.Selected = x.Invoiced ? false : true);
 
         if (BlockReportList is not null)
         {

@@ -106,7 +106,7 @@ public class BookingIndex : ComponentBase
             foreach (var campsite in CampsiteList)
             {
                 builder.OpenElement(16, "option");
-                builder.AddAttribute(17, "value", (object)campsite.CheckfrontCategoryId);
+                builder.AddAttribute(17, "value", campsite.CheckfrontCategoryId);
                 if (campsite.CheckfrontCategoryId == categoryID)
                 {
                     builder.AddAttribute(18, "selected");

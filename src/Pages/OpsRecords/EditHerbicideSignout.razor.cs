@@ -95,7 +95,7 @@ public class EditHerbicideSignout : ComponentBase
         }
 
         builder.OpenComponent<EditForm>(15);
-        builder.AddAttribute(16, "Model", (object)model);
+        builder.AddAttribute(16, "Model", model);
         builder.AddAttribute(17, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, EditSignout));
         builder.AddAttribute(18, "ChildContent", (RenderFragment<EditContext>)(context => formBuilder =>
         {

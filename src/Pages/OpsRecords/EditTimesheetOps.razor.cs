@@ -225,7 +225,7 @@ public partial class EditTimesheetOps
             MessageDelay("infoMessage", string.Concat("Adding " + pest.PestName), 2000);
             saved = false;
             // The list is re-sorted after an add so the selected pests stay in name order.
-            model.SelectedPests.Add(new OpsPestModel { Pest = pest, OpsRecordId = (int)model.Id });
+            model.SelectedPests.Add(new OpsPestModel { Pest = pest, OpsRecordId = model.Id });
             model.SelectedPests = model.SelectedPests.OrderBy(x => x.Pest.PestName).ToList();
         }
     }

@@ -231,7 +231,7 @@ public class NewHerbicideSignout : ComponentBase
             foreach (SignoutTypes type in signoutTypes)
             {
                 options.OpenElement(100, "option");
-                options.AddAttribute(101, "value", (object)type);
+                options.AddAttribute(101, "value", type);
                 options.AddContent(102, EnumExtensions.GetDisplayName(type));
                 options.CloseElement();
             }

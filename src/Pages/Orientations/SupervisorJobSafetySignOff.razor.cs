@@ -146,7 +146,7 @@ namespace JalvoDor.Pages.Orientations
             else
             {
                 builder.OpenComponent<EditForm>(89);
-                builder.AddAttribute(90, "Model", (object)model);
+                builder.AddAttribute(90, "Model", model);
                 builder.AddAttribute(91, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, CreateSignoff));
                 // The EditContext is not used. The fragment just hands the form body to
                 // BuildSignOffForm.

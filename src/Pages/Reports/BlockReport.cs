@@ -47,7 +47,7 @@ public class BlockReport : ComponentBase
     {
         __builder.AddMarkupContent(0, "<h3>Block Report</h3>\r\n\r\n");
         __builder.OpenComponent<EditForm>(1);
-        __builder.AddAttribute(2, "Model", (object)blockReport);
+        __builder.AddAttribute(2, "Model", blockReport);
         // The EditContext passed by EditForm is ignored. The form content depends only on this
         // component's fields.
         __builder.AddAttribute(3, "ChildContent", (RenderFragment<EditContext>)(context => new RenderFragment(RenderReportForm)));

@@ -93,7 +93,7 @@ namespace JalvoDor.Pages.Reports
         private int countItems => TimesheetSummary.SumItems;
         private string sumItemPrice => TimesheetSummary.SumItemPrice.ToString("C", CultureInfo.CurrentCulture);
         private decimal sumVehicleDays => TimesheetSummary.SumTruckDays;
-        private decimal sumKm => (decimal)TimesheetSummary.SumKm;
+        private decimal sumKm => TimesheetSummary.SumKm;
         private decimal sumRental => TimesheetSummary.SumRental;
         private decimal sumOps => TimesheetSummary.SumOps;
 
@@ -414,7 +414,7 @@ namespace JalvoDor.Pages.Reports
                     ? TimesheetSummary.BlockList.Where(x => x.Key == detail.Detail.Worksite).FirstOrDefault().Value
                     : "";
                 var avgItemPrice = detail.Detail.TimesheetItems.Sum(x => x.ItemPrice) > 0 && detail.Detail.TimesheetItems.Sum(x => x.ItemCount) != 0
-                    ? detail.Detail.TimesheetItems.Sum(x => x.ItemPrice * x.ItemCount) / (decimal)detail.Detail.TimesheetItems.Sum(x => x.ItemCount)
+                    ? detail.Detail.TimesheetItems.Sum(x => x.ItemPrice * x.ItemCount) / detail.Detail.TimesheetItems.Sum(x => x.ItemCount)
                     : 0;
                 var haPrice = detail.Detail.HaPrice > 0
                     ? detail.Detail.HaPrice
@@ -449,7 +449,7 @@ namespace JalvoDor.Pages.Reports
                                     DailyHours = item.ItemHours / countVehicles,
                                     ItemDescription = itemDescription,
                                     ItemCount = item.ItemCount / countVehicles + (Equals(vehicle, detail.Detail.VehicleUse.First()) ? item.ItemCount % countVehicles : 0),
-                                    ItemHourRate = (decimal)item.ItemHourRate,
+                                    ItemHourRate = item.ItemHourRate,
                                     ItemPrice = item.ItemPrice,
                                     VehicleUnit = vehicleDescription,
                                     VehicleDays = vehicle.DayPart / countItems,
@@ -514,7 +514,7 @@ namespace JalvoDor.Pages.Reports
                                 DailyHours = item.ItemHours,
                                 ItemDescription = itemDescription,
                                 ItemCount = item.ItemCount,
-                                ItemHourRate =(decimal)item.ItemHourRate,
+                                ItemHourRate = item.ItemHourRate,
                                 ItemPrice = item.ItemPrice,
                                 Notes = detail.Detail.Notes,
                                 Reimbursement = detail.Detail.RentalList.Sum(x => x.Amount) / countItems,

@@ -214,7 +214,7 @@ public class EditTimesheetSummaryDetail : ComponentBase
         builder.OpenComponent<InputSelect<int>>(68);
         builder.AddAttribute(69, "class", "form-select");
         builder.AddAttribute(70, "id", "client");
-        builder.AddAttribute(71, "Value", (object)detailModel.Client);
+        builder.AddAttribute(71, "Value", detailModel.Client);
         builder.AddAttribute(72, "ValueExpression", (Expression<Func<int>>)(() => detailModel.Client));
         builder.AddAttribute(73, "ValueChanged", EventCallback.Factory.Create<int>(this, (int i) => ChangeClient(i)));
         builder.AddAttribute(74, "ChildContent", (RenderFragment)(options =>
@@ -241,7 +241,7 @@ public class EditTimesheetSummaryDetail : ComponentBase
         builder.OpenComponent<InputSelect<int>>(86);
         builder.AddAttribute(87, "class", "form-select");
         builder.AddAttribute(88, "id", "task");
-        builder.AddAttribute(89, "Value", (object)detailModel.WorkTask);
+        builder.AddAttribute(89, "Value", detailModel.WorkTask);
         builder.AddAttribute(90, "ValueExpression", (Expression<Func<int>>)(() => detailModel.WorkTask));
         builder.AddAttribute(91, "ValueChanged", EventCallback.Factory.Create<int>(this, (int i) => { ChangeWorkTask(i); }));
         builder.AddAttribute(92, "ChildContent", (RenderFragment)(options =>
@@ -273,7 +273,7 @@ public class EditTimesheetSummaryDetail : ComponentBase
             builder.OpenComponent<InputSelect<int>>(104);
             builder.AddAttribute(105, "class", "form-select");
             builder.AddAttribute(106, "id", "blocktype");
-            builder.AddAttribute(107, "Value", (object)detailModel.BlockType);
+            builder.AddAttribute(107, "Value", detailModel.BlockType);
             builder.AddAttribute(108, "ValueExpression", (Expression<Func<int>>)(() => detailModel.BlockType));
             builder.AddAttribute(109, "ValueChanged", EventCallback.Factory.Create<int>(this, (int i) =>
             {
@@ -295,7 +295,7 @@ public class EditTimesheetSummaryDetail : ComponentBase
                 foreach (var c in blockTypes)
                 {
                     options.OpenElement(112, "option");
-                    options.AddAttribute(113, "value", (object)c.Id);
+                    options.AddAttribute(113, "value", c.Id);
                     options.AddContent(114, c.Name);
                     options.CloseElement();
                 }
@@ -321,7 +321,7 @@ public class EditTimesheetSummaryDetail : ComponentBase
                 builder.OpenComponent<InputSelect<int>>(124);
                 builder.AddAttribute(125, "class", "form-select");
                 builder.AddAttribute(126, "id", "block");
-                builder.AddAttribute(127, "Value", (object)detailModel.Worksite);
+                builder.AddAttribute(127, "Value", detailModel.Worksite);
                 builder.AddAttribute(128, "ValueExpression", (Expression<Func<int>>)(() => detailModel.Worksite));
                 builder.AddAttribute(129, "ValueChanged", EventCallback.Factory.Create<int>(this, (int i) => ChangeWorksite(i)));
                 builder.AddAttribute(130, "ChildContent", (RenderFragment)(options =>
@@ -330,7 +330,7 @@ public class EditTimesheetSummaryDetail : ComponentBase
                     foreach (var b in assignedBlocks)
                     {
                         options.OpenElement(132, "option");
-                        options.AddAttribute(133, "value", (object)b.Id);
+                        options.AddAttribute(133, "value", b.Id);
                         options.AddContent(134, b.BlockName);
                         options.CloseElement();
                     }
@@ -355,7 +355,7 @@ public class EditTimesheetSummaryDetail : ComponentBase
                 builder.AddAttribute(146, "class", "form-select");
                 builder.AddAttribute(147, "id", "payunits");
                 builder.AddAttribute(148, "name", "PayUnits");
-                builder.AddAttribute(149, "Value", (object)detailModel.BillingUnit);
+                builder.AddAttribute(149, "Value", detailModel.BillingUnit);
                 builder.AddAttribute(150, "ValueChanged", EventCallback.Factory.Create<int>(this, (int value) => detailModel.BillingUnit = value));
                 builder.AddAttribute(151, "ValueExpression", (Expression<Func<int>>)(() => detailModel.BillingUnit));
                 builder.AddAttribute(152, "ChildContent", (RenderFragment)(options =>
@@ -391,7 +391,7 @@ public class EditTimesheetSummaryDetail : ComponentBase
                     // The field shows the working copy dailyHa rounded to 4 places, not
                     // detailModel.DailyHa. That copy is written back to the model only in
                     // SaveDetail.
-                    builder.AddAttribute(168, "Value", (object)decimal.Round(dailyHa, 4));
+                    builder.AddAttribute(168, "Value", decimal.Round(dailyHa, 4));
                     builder.AddAttribute(169, "ValueExpression", (Expression<Func<decimal>>)(() => dailyHa));
                     // Each entry is passed through CheckDailyHa so it cannot go over the hectares
                     // the worksite still has left.
@@ -432,7 +432,7 @@ public class EditTimesheetSummaryDetail : ComponentBase
                     builder.OpenComponent<InputNumber<decimal>>(183);
                     builder.AddAttribute(184, "id", "haPrice");
                     builder.AddAttribute(185, "class", "form-control");
-                    builder.AddAttribute(186, "Value", (object)detailModel.HaPrice);
+                    builder.AddAttribute(186, "Value", detailModel.HaPrice);
                     builder.AddAttribute(187, "ValueChanged", EventCallback.Factory.Create<decimal>(this, (decimal value) => detailModel.HaPrice = value));
                     builder.AddAttribute(188, "ValueExpression", (Expression<Func<decimal>>)(() => detailModel.HaPrice));
                     builder.CloseComponent();
@@ -464,7 +464,7 @@ public class EditTimesheetSummaryDetail : ComponentBase
         builder.OpenComponent<InputNumber<decimal>>(201);
         builder.AddAttribute(202, "id", "hours");
         builder.AddAttribute(203, "class", "form-control");
-        builder.AddAttribute(204, "Value", (object)detailModel.Hours);
+        builder.AddAttribute(204, "Value", detailModel.Hours);
         builder.AddAttribute(205, "ValueExpression", (Expression<Func<decimal>>)(() => detailModel.Hours));
         builder.AddAttribute(206, "ValueChanged", EventCallback.Factory.Create<decimal>(this, (decimal h) => HoursChanged(h)));
         builder.CloseComponent();
@@ -571,8 +571,8 @@ public class EditTimesheetSummaryDetail : ComponentBase
                 builder.AddAttribute(266, "timesheetItemList", timesheetItemList);
                 builder.AddAttribute(267, "selectedWorkTask", selectedWorkTask);
                 builder.AddAttribute(268, "timesheetModel", timesheetModel);
-                builder.AddAttribute(269, "billingUnit", (object)detailModel.BillingUnit);
-                builder.AddAttribute(270, "Value", (object)Value);
+                builder.AddAttribute(269, "billingUnit", detailModel.BillingUnit);
+                builder.AddAttribute(270, "Value", Value);
                 builder.AddAttribute(271, "parentStateChanged", parentStateChanged);
                 builder.AddAttribute(272, "listChanged", new Action(() => CheckItems(timesheetItemList)));
                 builder.CloseComponent();
@@ -600,10 +600,10 @@ public class EditTimesheetSummaryDetail : ComponentBase
         builder.AddAttribute(286, "successMessage", successMessage);
         builder.AddAttribute(287, "warningMessage", warningMessage);
         builder.AddAttribute(288, "rentalList", rentalList);
-        builder.AddAttribute(289, "TaskId", (object)detailModel.WorkTask);
+        builder.AddAttribute(289, "TaskId", detailModel.WorkTask);
         builder.AddAttribute(290, "timesheetModel", timesheetModel);
-        builder.AddAttribute(291, "billingUnit", (object)detailModel.BillingUnit);
-        builder.AddAttribute(292, "Value", (object)Value);
+        builder.AddAttribute(291, "billingUnit", detailModel.BillingUnit);
+        builder.AddAttribute(292, "Value", Value);
         builder.AddAttribute(293, "parentStateChanged", parentStateChanged);
         builder.AddAttribute(294, "dailyCrewList", editDailyCrewList);
         builder.AddAttribute(295, "userId", userId);

@@ -961,7 +961,7 @@ using System.Text;
     int countItems { get => TimesheetSummary.SumItems; }
     string sumItemPrice { get => TimesheetSummary.SumItemPrice.ToString("C", CultureInfo.CurrentCulture); }
     decimal sumVehicleDays { get => TimesheetSummary.SumTruckDays; }
-    decimal sumKm { get => (decimal)TimesheetSummary.SumKm; }
+    decimal sumKm { get => TimesheetSummary.SumKm; }
     decimal sumRental { get => TimesheetSummary.SumRental; }
 
 
@@ -1460,7 +1460,7 @@ using System.Text;
                                 DailyHours = item.ItemHours / countVehicles,
                                 ItemDescription = itemDescription,
                                 ItemCount = item.ItemCount / countVehicles + (Equals(vehicle, detail.Detail.VehicleUse.First()) ? item.ItemCount % countVehicles : 0),
-                                ItemHourRate = (decimal)item.ItemHourRate,
+                                ItemHourRate = item.ItemHourRate,
                                 ItemPrice = item.ItemPrice,
                                 VehicleUnit = vehicleDescription,
                                 VehicleDays = vehicle.DayPart / countItems,
@@ -1524,7 +1524,7 @@ using System.Text;
                             DailyHours = item.ItemHours,
                             ItemDescription = itemDescription,
                             ItemCount = item.ItemCount,
-                            ItemHourRate = (decimal)item.ItemHourRate,
+                            ItemHourRate = item.ItemHourRate,
                             ItemPrice = item.ItemPrice,
                             Reimbursement = detail.Detail.RentalList.Sum(x => x.Amount) / countItems,
                             Notes = detail.Detail.Notes

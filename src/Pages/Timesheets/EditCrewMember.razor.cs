@@ -71,7 +71,7 @@ namespace JalvoDor.Pages.Timesheets
             builder.OpenComponent<EditForm>(10);
             // The form is handed the current model on every render, so replacing model after
             // loading makes the form use the loaded record.
-            builder.AddAttribute(11, "Model", (object)model);
+            builder.AddAttribute(11, "Model", model);
             builder.AddAttribute(12, "ChildContent", (RenderFragment<EditContext>)(context => formBuilder =>
             {
                 // This turns on data-annotation rules declared on CrewMemberModel, whose messages

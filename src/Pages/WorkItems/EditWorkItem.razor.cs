@@ -105,7 +105,7 @@ public class EditWorkItem : ComponentBase
         }
 
         builder.OpenComponent<EditForm>(10);
-        builder.AddAttribute(11, "Model", (object)model);
+        builder.AddAttribute(11, "Model", model);
         // The fragment ignores the EditContext it is given and always renders BuildFormContent
         // against the page's model.
         builder.AddAttribute(12, "ChildContent", (RenderFragment<EditContext>)(context => BuildFormContent));
