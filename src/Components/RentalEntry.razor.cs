@@ -852,8 +852,8 @@ public class RentalEntry : ComponentBase
             .FirstOrDefault();
         rentalList[index].UnitAmount = selectedItem?.Price ?? 0;
         rentalList[index].UnitAmountString = rentalList[index].UnitAmount.ToString();
-        var isRental = !selectedProject.IsRental;
-        myItem.Units = isRental ? 1 : 0;
+        var isReimbursement = !selectedProject.IsRental;
+        myItem.Units = isReimbursement ? 1 : 0;
         rentalList[index].Amount = myItem.Units * rentalList[index].UnitAmount;
         rentalList[index].priceUpdated = false;
         rentalList[index].crewUpdated = false;

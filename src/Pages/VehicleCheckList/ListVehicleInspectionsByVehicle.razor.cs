@@ -36,7 +36,7 @@ public class ListVehicleInspectionsByVehicle : ComponentBase
 
 
     [Inject]
-    private IVehicleCheckListEndpoint VehiclChecklistEndpoint { get; set; }
+    private IVehicleCheckListEndpoint VehicleChecklistEndpoint { get; set; }
 
     
     /// <summary>
@@ -309,7 +309,7 @@ public class ListVehicleInspectionsByVehicle : ComponentBase
             errorMessage = "";
             // Id comes from the route as text, so a non-numeric value makes int.Parse throw and is
             // reported through errorMessage rather than crashing the page.
-            list = await VehiclChecklistEndpoint.GetVehicleCorrectiveActionsById(int.Parse(Id));
+            list = await VehicleChecklistEndpoint.GetVehicleCorrectiveActionsById(int.Parse(Id));
             // Each radio is shown only if at least one inspection has a corrective action in that
             // state; an open action is one with no DateCompleted.
             showIncomplete = list.Where(x => x.ChecklistItems.Any(a => a.CorrectiveAction != null && !a.CorrectiveAction.DateCompleted.HasValue)).Count() > 0 ? true : false;
@@ -380,7 +380,7 @@ public class ListVehicleInspectionsByVehicle : ComponentBase
         try
         {
             errorMessage = "";
-            list = (await VehiclChecklistEndpoint.GetAllVehicleCheckLists(startDate, endDate)).Where(x => x.Vehicle.Id == int.Parse(Id)).ToList();
+            list = (await VehicleChecklistEndpoint.GetAllVehicleCheckLists(startDate, endDate)).Where(x => x.Vehicle.Id == int.Parse(Id)).ToList();
             showIncomplete = list.Where(x => x.ChecklistItems.Any(a => a.CorrectiveAction != null && !a.CorrectiveAction.DateCompleted.HasValue)).Count() > 0 ? true : false;
             showComplete = list.Where(x => x.ChecklistItems.Any(a => a.CorrectiveAction != null && a.CorrectiveAction.DateCompleted.HasValue)).Count() > 0 ? true : false;
 
