@@ -13,7 +13,7 @@ namespace JalvoDorApi
 	/// </summary>
 	public static class ReportsRoutes
 	{
-		private const int Submitted = 2;
+		internal const int Submitted = 2;
 		private const decimal GstRate = 0.05m;
 
 		public static void MapReportsRoutes(this RouteGroupBuilder api, Store store)

@@ -77,7 +77,7 @@ namespace JalvoDorApi
 					if (string.IsNullOrEmpty(posted.CrewLeadId) || posted.PayPeriod == null || posted.PayPeriod.Id < 1)
 						return Results.BadRequest("A timesheet needs its crew lead and pay period.");
 					var timesheet = Find(store, posted);
-					if (timesheet?.Status.Id == 2)
+					if (timesheet?.Status.Id == ReportsRoutes.Submitted)
 						return Results.BadRequest("This timesheet has been submitted.");
 					var added = posted.TimesheetDetails.Where(d => d.Id == 0).ToList();
 					string refusal = added.Select(d => CheckDetail(d, posted.PayPeriod.Id)).FirstOrDefault(r => r != null);
@@ -110,7 +110,7 @@ namespace JalvoDorApi
 						return Results.BadRequest("There is no saved timesheet for this pay period.");
 					if (posted.Status.Id is not (1 or 2))
 						return Results.BadRequest("A timesheet is either open (1) or submitted (2).");
-					if (posted.Status.Id == 2 && timesheet.Status.Id == 2)
+					if (posted.Status.Id == ReportsRoutes.Submitted && timesheet.Status.Id == ReportsRoutes.Submitted)
 						return Results.BadRequest("Your timesheet has already been submitted.");
 					timesheet.Status = new TimesheetStatusModel { Id = posted.Status.Id };
 					return Results.Ok(true);
@@ -216,7 +216,7 @@ namespace JalvoDorApi
 			var timesheet = store.Timesheets.FirstOrDefault(t => t.TimesheetDetails.Any(d => d.Id == detailId));
 			if (timesheet == null)
 				return (null, Results.BadRequest("There is no such timesheet record."));
-			if (timesheet.Status.Id == 2)
+			if (timesheet.Status.Id == ReportsRoutes.Submitted)
 				return (null, Results.BadRequest("This timesheet has been submitted."));
 			return (timesheet, null);
 		}
