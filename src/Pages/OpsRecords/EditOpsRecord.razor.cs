@@ -931,9 +931,7 @@ public class EditOpsRecord : ComponentBase
         if (searchString != "" && result != null)
         {
             blockOptionLabel = "Select Worksite";
-            string id = result.Id.ToString();
-
-            SetBlockId(int.Parse(id));
+            SetBlockId(result.Id);
         }
         else
         {

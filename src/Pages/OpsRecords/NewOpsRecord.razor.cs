@@ -292,8 +292,7 @@ namespace JalvoDor.Pages.OpsRecords
             if (searchString != "" && match != null)
             {
                 blockOptionLabel = "Select Worksite";
-                string id = match.Id.ToString();
-                SetBlockId(int.Parse(id));
+                SetBlockId(match.Id);
             }
             else
             {
