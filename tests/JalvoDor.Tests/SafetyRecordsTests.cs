@@ -78,12 +78,12 @@ namespace JalvoDor.Tests
 
 			var type = host.Context.Render<EditCertType>(p => p.Add(x => x.Id, "1"));
 			type.WaitForAssertion(() => Assert.Equal("First Aid Level 1", type.Find("#certtype").GetAttribute("value")));
-			foreach (string name in new[] { " whmis ", "" })
-			{
-				await type.InvokeAsync(() => type.Find("#certtype").Change(name));
-				await type.InvokeAsync(() => type.Find("#btn_savecerttype").Click());
-				type.WaitForAssertion(() => Assert.Contains("Your certificate type was not updated.", type.Markup));
-			}
+			await type.InvokeAsync(() => type.Find("#certtype").Change(" whmis "));
+			await type.InvokeAsync(() => type.Find("#btn_savecerttype").Click());
+			type.WaitForAssertion(() => Assert.Contains("Your certificate type was not updated.", type.Markup));
+			await type.InvokeAsync(() => type.Find("#certtype").Change(""));
+			await type.InvokeAsync(() => type.Find("#btn_savecerttype").Click());
+			Assert.Contains("The CertType field is required.", type.Markup);
 			Assert.Equal("First Aid Level 1", host.Store.CertificateTypes.Single(t => t.Id == 1).CertType);
 		}
 
