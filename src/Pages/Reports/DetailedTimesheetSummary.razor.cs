@@ -67,8 +67,6 @@ namespace JalvoDor.Pages.Reports
         private List<BlockModel> dailyHaList = new();
         public List<UserModel> removedUsers = new();
         private bool loadingCSV = false;
-        private DateTime? StartDate;
-        private DateTime? EndDate;
         private string clientSearch = "";
         private string taskSearch = "";
         private string blockSearch = "";
@@ -227,8 +225,8 @@ namespace JalvoDor.Pages.Reports
                     payPeriodEndDate = payPeriods.Where(x => x.Id == int.Parse(selectedPayPeriodId)).FirstOrDefault().EndDate;
                 }
 
-                StartDate = Parameters.StartDate = payPeriodStartDate;
-                EndDate = Parameters.EndDate = payPeriodEndDate;
+                Parameters.StartDate = payPeriodStartDate;
+                Parameters.EndDate = payPeriodEndDate;
  
 
                 TimesheetSummary = await TimesheetEndpoint.GetTimesheetSummary(Parameters);

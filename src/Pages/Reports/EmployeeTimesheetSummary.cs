@@ -917,8 +917,6 @@ using System.Text;
     private int pageCount;
     private DateTime payPeriodStartDate;
     private DateTime payPeriodEndDate;
-    private DateTime? StartDate;
-    private DateTime? EndDate;
     public int detailId;
 
     private List<PayPeriodModel> payPeriods = new();
@@ -998,8 +996,7 @@ using System.Text;
         ResetFilters();
         AllDetails = new List<TimesheetDetailModel>();
 
-        // The pay period bounds are set here and then copied into Parameters and into
-        // StartDate/EndDate. These two fields track the period that is currently selected.
+        // The pay period bounds are set here and then copied into Parameters.
         selectedPayPeriodId = e.Value.ToString();
 
         // "0" is the "Select a Pay Period" placeholder. Choosing it clears the state above but
@@ -1024,8 +1021,8 @@ using System.Text;
                 payPeriodEndDate = payPeriods.Where(x => x.Id == Int32.Parse(selectedPayPeriodId)).FirstOrDefault().EndDate;
             }
 
-            StartDate = Parameters.StartDate = payPeriodStartDate;
-            EndDate = Parameters.EndDate = payPeriodEndDate;
+            Parameters.StartDate = payPeriodStartDate;
+            Parameters.EndDate = payPeriodEndDate;
             // The Parameters object was just replaced, so this list is empty here. It is limited
             // to the signed-in user's id, which keeps the report to that user's own entries.
             // userId is only set when the user is authenticated.
