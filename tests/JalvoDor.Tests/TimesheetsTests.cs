@@ -72,6 +72,74 @@ namespace JalvoDor.Tests
 		}
 
 		[Fact]
+		public async Task NewTimeSheetKeepsEachSavedDayAcrossPayPeriodsAndComesBackToTheTaskPicked()
+		{
+			await using var host = await TestHost.Start();
+			await host.SignIn();
+			var period = (await host.Get<ITimesheetEndpoint>().GetCurrentPayPeriods())[1];
+			var page = host.Context.Render<NewTimeSheet>();
+			page.WaitForAssertion(() => Assert.Contains("Coastal Timber", page.Markup));
+			TestHost.Settle(page);
+			// Coastal Timber's own task 3 is another task, so General Labour is picked from all tasks.
+			page.Find("#client").Change("2");
+			page.Find("#task").Input("all");
+			page.Find("#task").Change("all");
+			page.Find("#alltasks").Input("3");
+			page.Find("#alltasks").Change("3");
+			foreach (int day in new[] { 0, 1 })
+			{
+				page.Find("#date").Change(period.StartDate.AddDays(day).ToString("yyyy-MM-dd"));
+				page.WaitForElement("input#hours").Input("8");
+				page.Find("input#hours").Change("8");
+				page.WaitForElement("#btn_add").Click();
+				page.WaitForAssertion(() => Assert.Equal(2 * (day + 1), host.Store.Timesheets.Single().TimesheetDetails.Count));
+			}
+
+			// Leaving the pay period and coming back shows both saved days.
+			page.Find("select[aria-label='Pay Period']").Change((period.Id - 1).ToString());
+			page.Find("select[aria-label='Pay Period']").Change(period.Id.ToString());
+			page.WaitForAssertion(() => Assert.Contains("Total Days: 2", page.Markup));
+
+			// Back from the crew page, the task is the one picked from all tasks.
+			string queryString = page.Find("#a_addcrew").GetAttribute("href").Split('/', 4)[3];
+			var back = host.Context.Render<NewTimeSheet>(p => p.Add(x => x.queryString, queryString));
+			back.WaitForAssertion(() => Assert.Equal("3", back.Find("#alltasks").GetAttribute("value")));
+			Assert.NotNull(back.Find("input#hours"));
+		}
+
+		[Fact]
+		public async Task NewTimeSheetSplitsItemsAcrossTheCrewWithinTheCount()
+		{
+			await using var host = await TestHost.Start();
+			await host.SignIn();
+			var lead = await host.Get<ITimesheetEndpoint>().GetUserById(AdminId);
+			foreach (string id in new[] { LeadId, "8d4c1f36-0a51-4c8e-9b1e-3f7a2d9e0a04", "8d4c1f36-0a51-4c8e-9b1e-3f7a2d9e0a05" })
+				lead.CrewList.CrewMembers.Add(new CrewMemberModel { crewMember = new UserModel { Id = id }, ProRate = 1 });
+			Assert.NotNull(await host.Get<ICrewListEndpoint>().AddCrew(lead.CrewList));
+			host.Store.WorkTasks.Single(t => t.Id == 3).DefaultWorkItems.Add(new WorkTaskItemModel { WorkTaskId = 3, WorkItem = new WorkItemModel { Id = 1 } });
+
+			var page = host.Context.Render<NewTimeSheet>();
+			page.WaitForAssertion(() => Assert.Contains("North Forest Ltd", page.Markup));
+			TestHost.Settle(page);
+			page.Find("#client").Change("1");
+			page.Find("#task").Input("all");
+			page.Find("#task").Change("all");
+			page.Find("#alltasks").Input("3");
+			page.Find("#alltasks").Change("3");
+			page.Find("#addItem").Click();
+			page.Find("#workitemgroup").Change("1");
+			page.Find("#workitems").Input("1");
+			page.Find("#itemcount").Change("3");
+			page.WaitForElement("input#hours").Input("8");
+			page.Find("input#hours").Change("8");
+			page.WaitForElement("#btn_add").Click();
+
+			// Three items for a crew of five: the others' shares stay within the count, and the first takes the rest.
+			page.WaitForAssertion(() => Assert.Equal(5, host.Store.Timesheets.Single().TimesheetDetails.Count));
+			Assert.Equal(new[] { 3, 0, 0, 0, 0 }, host.Store.Timesheets.Single().TimesheetDetails.Select(d => d.TimesheetItems.Single().ItemCount));
+		}
+
+		[Fact]
 		public async Task EditTimesheetDetailAndEditTimesheetOpsStoreTheirChangesAndGoBack()
 		{
 			await using var host = await TestHost.Start();
@@ -123,6 +191,38 @@ namespace JalvoDor.Tests
 				Uri.UnescapeDataString(host.Get<NavigationManager>().Uri)));
 			var record = host.Store.OpsRecords.Single();
 			Assert.Equal((4.5m, 3m, 1.5m), (record.ProductLitres, record.AreaTreated, record.Rate));
+		}
+
+		[Fact]
+		public async Task TheDetailEditPagesKeepAnItemOutsideTheTasksGroupsAndSaveNothingTheyCouldNotLoad()
+		{
+			await using var host = await TestHost.Start();
+			await host.SignIn();
+			var period = (await host.Get<ITimesheetEndpoint>().GetCurrentPayPeriods())[1];
+			var detail = Detail(period.StartDate, AdminId, 8);
+			(detail.WorkTask, detail.BlockType, detail.Worksite) = (1, 1, 1);
+			detail.TimesheetItems.Add(new TimesheetItemModel { ItemId = 1, ItemTypeId = 1, ItemCount = 100, ItemHours = 8 });
+			var saved = await host.Get<ITimesheetEndpoint>().AddTimesheet(Timesheet(period, AdminId, detail));
+			// Planting's Seedlings group is swapped for another after the item was saved.
+			host.Store.WorkTasks.Single(t => t.Id == 1).DefaultWorkItems[0].WorkItem = new WorkItemModel { Id = 2 };
+
+			IRenderedComponent<EditTimesheetDetail> Edit(string detailId) => host.Context.Render<EditTimesheetDetail>(p => p.Add(x => x.userId, AdminId)
+				.Add(x => x.TimesheetPayperiodId, period.Id.ToString()).Add(x => x.DetailId, detailId).Add(x => x.fullName, "Ada Admin")
+				.Add(x => x.clientName, "North Forest Ltd").Add(x => x.taskName, "Planting").Add(x => x.queryString, "q").Add(x => x.opsId, "0").Add(x => x.block, "PU-01"));
+			var edit = Edit(saved.TimesheetDetails[0].Id.ToString());
+			edit.WaitForAssertion(() => Assert.Single(edit.FindAll("#workitemgroup")));
+			Assert.DoesNotContain("could not be loaded", edit.Markup);
+
+			const string message = "The timesheet detail could not be loaded. Please reload the page.";
+			var missing = Edit("99");
+			missing.WaitForAssertion(() => Assert.Contains(message, missing.Markup));
+			missing.Find("#btn_savecrewmember").Click();
+			Assert.Contains(message, missing.Markup);
+			var summary = host.Context.Render<JalvoDor.Pages.Reports.EditTimesheetSummaryDetail>(p => p.Add(x => x.userId, AdminId).Add(x => x.TimesheetId, saved.Id.ToString())
+				.Add(x => x.DetailId, "99").Add(x => x.fullName, "Ada Admin").Add(x => x.clientName, "North Forest Ltd").Add(x => x.taskName, "Planting")
+				.Add(x => x.queryString, "q").Add(x => x.opsId, "0").Add(x => x.block, "PU-01"));
+			summary.WaitForAssertion(() => Assert.Contains(message, summary.Markup));
+			Assert.Equal(8m, host.Store.Timesheets.Single().TimesheetDetails.Single().Hours);
 		}
 
 		[Fact]

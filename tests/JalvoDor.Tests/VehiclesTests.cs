@@ -146,6 +146,8 @@ namespace JalvoDor.Tests
 			Assert.Equal(2, list.FindAll("tr.table-info").Count);
 			Assert.DoesNotContain(thisMonth.AddMonths(-3).ToString("yyyy-MM-dd"), list.Markup);
 
+			// An inspection by someone no longer among the users is still listed.
+			host.Store.VehicleCheckLists.Single(c => c.InspectionDate == thisMonth.AddMonths(-3)).OperatorId = "a-former-employee";
 			var byVehicle = host.Context.Render<ListVehicleInspectionsByVehicle>(p => p.Add(x => x.Id, "1").Add(x => x.Status, "incomplete"));
 			byVehicle.WaitForAssertion(() => Assert.Contains(thisMonth.AddMonths(-3).ToString("yyyy-MM-dd"), byVehicle.Find("tbody").TextContent));
 			TestHost.Settle(byVehicle);

@@ -92,6 +92,7 @@ public class EditTimesheetSummaryDetail : ComponentBase
     private VehicleUseModel vehicleUseModel = new VehicleUseModel();
     public TimesheetModel timesheetModel = new TimesheetModel();
     public TimesheetDetailModel detailModel = new TimesheetDetailModel();
+    private bool loadFailed;
     public List<TimesheetItemModel> timesheetItemList = new List<TimesheetItemModel>();
     private decimal Hours = 0;
     private bool showItemSection = false;
@@ -652,8 +653,8 @@ public class EditTimesheetSummaryDetail : ComponentBase
             payPeriods = await TimesheetEndpoint.GetAllPayPeriods();
             TimesheetList = await TimesheetEndpoint.GetTimesheetList(payPeriods, userId);
             // TimesheetId comes from the route and must parse as an int and be in the user's list,
-            // or this line throws. Any such failure is caught below and only logged, which leaves
-            // the page half-loaded.
+            // or this line throws. Any such failure is caught below, which shows a message and
+            // blocks saving the half-loaded page.
             int payPeriodId = TimesheetList.Where(x => x.Id == int.Parse(TimesheetId)).FirstOrDefault().PayPeriod.Id;
             List<int> timesheetIds = TimesheetList.Select(x => x.Id).ToList();
             // The full timesheet is loaded by pay period and user rather than by id. The detail is
@@ -770,9 +771,9 @@ public class EditTimesheetSummaryDetail : ComponentBase
                 foreach (var item in timesheetItemList)
                 {
                     // Matches each saved item to the default work item group that contains it, so
-                    // the item entry can show its group. Every saved item must belong to one of
-                    // the task's groups.
-                    item.SelectedItemGroupId = selectedWorkTask.DefaultWorkItems.Where(x => x.WorkItem.AssignedItems.Select(y => y.Id).Contains(item.ItemId)).FirstOrDefault().WorkItem.Id.ToString();
+                    // the item entry can show its group. An item in none of the task's groups
+                    // keeps no group.
+                    item.SelectedItemGroupId = selectedWorkTask.DefaultWorkItems.Where(x => x.WorkItem.AssignedItems.Select(y => y.Id).Contains(item.ItemId)).FirstOrDefault()?.WorkItem.Id.ToString();
                     item.ItemPriceString = item.ItemPrice.ToString();
                 }
             }
@@ -784,6 +785,9 @@ public class EditTimesheetSummaryDetail : ComponentBase
         catch (Exception ex)
         {
             Console.WriteLine(ex.Message);
+            loadFailed = true;
+            detailModel ??= new TimesheetDetailModel();
+            errorMessage = "The timesheet detail could not be loaded. Please reload the page.";
         }
 
     }
@@ -801,6 +805,11 @@ public class EditTimesheetSummaryDetail : ComponentBase
     private async Task SaveDetail()
     {
         errorMessage = "";
+        if (loadFailed)
+        {
+            errorMessage = "The timesheet detail could not be loaded. Please reload the page.";
+            return;
+        }
 
         // The checks run in this order and stop at the first failure, so only one message is shown
         // at a time.

@@ -83,6 +83,7 @@ namespace JalvoDor.Pages.Timesheets
         public TimesheetDetailModel detailModel = new TimesheetDetailModel();
         public List<TimesheetItemModel> timesheetItemList = new List<TimesheetItemModel>();
        private bool showItemSection = false;
+        private bool loadFailed;
 
         public List<RentalReimbursementModel> rentalList = new List<RentalReimbursementModel>();
 
@@ -172,10 +173,9 @@ namespace JalvoDor.Pages.Timesheets
                     foreach (var item in timesheetItemList)
                     {
                         // Each saved item is matched to the default work item group whose assigned
-                        // items contain its ItemId. FirstOrDefault returns null when no group
-                        // matches, and the exception lands in the catch, leaving the page partly
-                        // loaded.
-                        item.SelectedItemGroupId = selectedWorkTask.DefaultWorkItems.Where(x => x.WorkItem.AssignedItems.Select(y => y.Id).Contains(item.ItemId)).FirstOrDefault().WorkItem.Id.ToString();
+                        // items contain its ItemId. An item in no group, such as one whose group the
+                        // task no longer lists, keeps no group and the item editor shows none.
+                        item.SelectedItemGroupId = selectedWorkTask.DefaultWorkItems.Where(x => x.WorkItem.AssignedItems.Select(y => y.Id).Contains(item.ItemId)).FirstOrDefault()?.WorkItem.Id.ToString();
                         item.ItemPriceString = item.ItemPrice.ToString();
                     }
                 }
@@ -189,7 +189,12 @@ namespace JalvoDor.Pages.Timesheets
             }
             catch (Exception ex)
             {
+                // A failed step leaves the page partly loaded, so it says so and blocks saving; a
+                // missing detail leaves an empty model for the form.
                 Console.WriteLine(ex.Message);
+                loadFailed = true;
+                detailModel ??= new TimesheetDetailModel();
+                errorMessage = "The timesheet detail could not be loaded. Please reload the page.";
             }
         }
         private void RefreshMe()
@@ -202,6 +207,11 @@ namespace JalvoDor.Pages.Timesheets
         private async Task SaveDetail()
         {
             errorMessage = "";
+            if (loadFailed)
+            {
+                errorMessage = "The timesheet detail could not be loaded. Please reload the page.";
+                return;
+            }
             
                 
                 // These checks repeat the item rules before saving, so a save with unchecked items

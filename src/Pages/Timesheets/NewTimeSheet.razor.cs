@@ -284,13 +284,15 @@ namespace JalvoDor.Pages.Timesheets
                 dailyRecordDate = DateTime.Parse(parameters[1]);
                 selectedClientId = parameters[2];
                 selectedClient = selectedClientId != "0" ? ClientList.Where(x => x.Id == int.Parse(parameters[2])).FirstOrDefault() : selectedClient = new();
-                // A remembered client task is kept only if the client still lists it; otherwise
-                // the full task list is shown.
-                selectedClientWorkTaskId = selectedClientId == "0" ? "0" : selectedClient.DefaultWorkTasks.Select(x => x.Id).Contains(int.Parse(parameters[3])) ? parameters[3] : "all";
+                // A remembered client task is kept only if the client still lists it for the same
+                // task; otherwise the task came from, or is now only in, the full task list.
+                selectedClientWorkTaskId = selectedClientId == "0" ? "0" : selectedClient.DefaultWorkTasks.Any(x => x.Id == int.Parse(parameters[3]) && x.WorkTask.Id == int.Parse(parameters[4])) ? parameters[3] : "all";
                 StateHasChanged();
                 selectedWorkTask = allWorkTasks.Where(x => x.Id == int.Parse(parameters[4])).FirstOrDefault();
                 ChangeEventArgs e = new ChangeEventArgs();
-                e.Value = int.Parse(parameters[4]);
+                // LoadWorkTaskDetails reads a client-task id, or a task id once the full task list
+                // is shown, so a kept client task is passed by its client-task id.
+                e.Value = selectedClientWorkTaskId == parameters[3] ? parameters[3] : parameters[4];
                 // LoadWorkTaskDetails clears the worksite and writes the task id into
                 // selectedClientWorkTaskId. The client-task id and the worksite are therefore put
                 // back after it.
@@ -713,9 +715,11 @@ namespace JalvoDor.Pages.Timesheets
                 }
 
                 // Keeps TimesheetList in step so switching back to this pay period finds the saved
-                // timesheet.
-                if (!TimesheetList.Contains(Timesheet))
+                // timesheet: the returned copy replaces the pay period's earlier one. A failed save
+                // returns null, which is not listed.
+                if (Timesheet != null && !TimesheetList.Contains(Timesheet))
                 {
+                    TimesheetList.RemoveAll(x => x.PayPeriod.Id == Timesheet.PayPeriod.Id);
                     TimesheetList.Add(Timesheet);
                 }
 
@@ -1185,9 +1189,10 @@ namespace JalvoDor.Pages.Timesheets
             return false;
         }
         /// <summary>
-        /// Splits each item count across the crew. Every member but the first gets round(count /
-        /// n), and the first takes what is left, so the counts always total the entered count.
-        /// Example: 10 items for 3 crew gives 4, 3 and 3; 11 items gives 3, 4 and 4. Each member's
+        /// Splits each item count across the crew. Every member but the first gets floor(count /
+        /// n), and the first takes what is left, so the counts always total the entered count and
+        /// none is negative. Example: 10 items for 3 crew gives 4, 3 and 3; 11 items gives 5, 3
+        /// and 3; 3 items for 5 crew gives 3, 0, 0, 0 and 0. Each member's
         /// ItemHours is the full day's Hours divided by the number of item lines.
         /// </summary>
         private List<TimesheetItemModel> CalculateItems(CrewMemberModel crewmember, List<TimesheetItemModel> timesheetItems)
@@ -1203,9 +1208,9 @@ namespace JalvoDor.Pages.Timesheets
                     item.ItemPrice = 0;
                 }
 
-                // Math.Round on a decimal rounds halves to even. So 5 items for 2 crew gives 2 to
-                // the second member and 3 to the first.
-                int myCount = (int)Math.Round((decimal)item.ItemCount / DailyCrewList.Count);
+                // Rounding down keeps the other members' shares within the count. So 5 items for 2
+                // crew gives 2 to the second member and 3 to the first.
+                int myCount = (int)Math.Floor((decimal)item.ItemCount / DailyCrewList.Count);
 
                 if (DailyCrewList.First() == crewmember)
                 {

@@ -227,10 +227,10 @@ public class ListVehicleInspectionsByVehicle : ComponentBase
 
                 builder.OpenElement(68, "td");
                 // The operator's name is looked up in the users loaded alongside the inspections,
-                // matched on OperatorId.
-                builder.AddContent(69, operators.Where(x => x.Id == item.OperatorId).FirstOrDefault().FirstName);
+                // matched on OperatorId; when no user matches, the cell renders just a space.
+                builder.AddContent(69, operators.Where(x => x.Id == item.OperatorId).FirstOrDefault()?.FirstName);
                 builder.AddContent(70, " ");
-                builder.AddContent(71, operators.Where(x => x.Id == item.OperatorId).FirstOrDefault().LastName);
+                builder.AddContent(71, operators.Where(x => x.Id == item.OperatorId).FirstOrDefault()?.LastName);
                 builder.CloseElement();
 
                 builder.OpenElement(72, "td");

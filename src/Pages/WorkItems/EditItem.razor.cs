@@ -47,9 +47,6 @@ namespace JalvoDor.Pages.WorkItems
             ItemTypes = await ItemTypeEndpoint.GetAll();
             clientModel = await ClientEndpoint.GetClientNameById(int.Parse(Client));
 
-            // The same route Id is used as both the item id and the work item id, so the project
-            // select starts on the work item with that number.
-            model.WorkItemId = int.Parse(Id);
             InputValue = model.ItemTypeId;
             previousRK = model.RequestKey;
             previousSp = model.Species;
