@@ -28,11 +28,7 @@ namespace JalvoDor.Tests
 			page.Find("#task").Change("3");
 			Assert.Contains("This task requires a worksite, but there are no worksites for this client.", page.Markup);
 
-			page.Find("#client").Change("1");
-			page.Find("#task").Input("all");
-			page.Find("#task").Change("all");
-			page.Find("#alltasks").Input("3");
-			page.Find("#alltasks").Change("3");
+			PickFromAllTasks(page, "1", "3");
 			page.Find("input#hours").Input("30");
 			page.Find("input#hours").Change("30");
 			Assert.Contains("Please make sure you enter more than 0 hours and less than 24.", page.Markup);
@@ -81,11 +77,7 @@ namespace JalvoDor.Tests
 			page.WaitForAssertion(() => Assert.Contains("Coastal Timber", page.Markup));
 			TestHost.Settle(page);
 			// Coastal Timber's own task 3 is another task, so General Labour is picked from all tasks.
-			page.Find("#client").Change("2");
-			page.Find("#task").Input("all");
-			page.Find("#task").Change("all");
-			page.Find("#alltasks").Input("3");
-			page.Find("#alltasks").Change("3");
+			PickFromAllTasks(page, "2", "3");
 			foreach (int day in new[] { 0, 1 })
 			{
 				page.Find("#date").Change(period.StartDate.AddDays(day).ToString("yyyy-MM-dd"));
@@ -121,11 +113,7 @@ namespace JalvoDor.Tests
 			var page = host.Context.Render<NewTimeSheet>();
 			page.WaitForAssertion(() => Assert.Contains("North Forest Ltd", page.Markup));
 			TestHost.Settle(page);
-			page.Find("#client").Change("1");
-			page.Find("#task").Input("all");
-			page.Find("#task").Change("all");
-			page.Find("#alltasks").Input("3");
-			page.Find("#alltasks").Change("3");
+			PickFromAllTasks(page, "1", "3");
 			page.Find("#addItem").Click();
 			page.Find("#workitemgroup").Change("1");
 			page.Find("#workitems").Input("1");
@@ -338,6 +326,18 @@ namespace JalvoDor.Tests
 			saved.Status = new TimesheetStatusModel { Id = 1 };
 			Assert.True(await timesheets.SubmitTimesheet(saved));
 			Assert.Equal(1, (await timesheets.GetTimesheetList(periods, AdminId)).Single().Status.Id);
+		}
+
+		/// <summary>
+		/// Picks the client, then the task from the full task list rather than the client's own.
+		/// </summary>
+		private static void PickFromAllTasks(IRenderedComponent<NewTimeSheet> page, string client, string task)
+		{
+			page.Find("#client").Change(client);
+			page.Find("#task").Input("all");
+			page.Find("#task").Change("all");
+			page.Find("#alltasks").Input(task);
+			page.Find("#alltasks").Change(task);
 		}
 
 		private static TimesheetModel Timesheet(PayPeriodModel period, string leadId, params TimesheetDetailModel[] details) =>
